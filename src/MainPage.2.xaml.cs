@@ -352,21 +352,6 @@ namespace GalmeVio
         {
             FormLoadingMoveImage(true);
             await Task.Delay(50);
-            await LoadChiTietTaiXiuLive();
-            await Task.Delay(50);
-            await LoadDanhSachTop10TaiXiu();
-            await Task.Delay(50);
-            await LoadNoHuMini();
-            await Task.Delay(50);
-            await LoadNoHuLive();
-            await Task.Delay(50);
-            await LoadNoHuLiveHK();
-            await Task.Delay(50);
-            await LoadNoHuLiveBigHK();
-            await Task.Delay(50);
-            await LoadNapAn();
-            await Task.Delay(50);
-            await LoadNotifiTorlaNix();
             FormLoadingMoveImage(false);
         }
         /// <summary>

@@ -541,17 +541,17 @@ namespace GalmeVio
 
                 m_vTaiXiuMiniView.LichSu_TaiXiuMini += ((object e, EventArgs h) =>
                 {
-                    Load_LichSuTaiXiu_Mini();
+                    LichSuTaiXiuDayDu_Click(e, h);
                 });
 
                 m_vTaiXiuMiniView.SoiCau_TaiXiuMini += ((object e, EventArgs h) =>
                 {
-                    Load_SoiCauTaiXiu_Mini();
+                    Cau_Click(e, h);
                 });
 
                 m_vTaiXiuMiniView.ChonSoTienDatCuoc += ((object e, EventArgs h) =>
                 {
-                    Load_ChonSoTienDatCuoc_Mini();
+                    DatCuoc_Click(e, h);
                 });
 
                 m_vTaiXiuMiniView.ThongBao += ((object e, EventArgs h) =>

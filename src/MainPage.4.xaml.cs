@@ -51,7 +51,7 @@ namespace GalmeVio
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        _Load_strThe_TaiXiuLive(((StrBetting)o).id_user, ((StrBetting)o).id_dispatch, ((StrBetting)o).id_type, ((StrBetting)o).bFirst, ((StrBetting)o).bIsOddOrEvent, ((StrBetting)o).lGold, ((StrBetting)o).id_key);
+                        DatCuoc_TaiXiuHK(o, e);
                         Loading(false);
                     });
                 };
@@ -301,9 +301,9 @@ namespace GalmeVio
                 AbsoluteLayout.SetLayoutFlags(m_vBongDa_VaoBanView, AbsoluteLayoutFlags.SizeProportional);
                 AbsoluteLayout.SetLayoutBounds(m_vBongDa_VaoBanView, new Rectangle(0, m_dHeight, 1, 1));
                 abs.Children.Add(m_vBongDa_VaoBanView);
-                m_vBongDa_VaoBanView.DongYDatCuoc += VaoBanBongDa_DongYDatCuoc;
-                m_vBongDa_VaoBanView.KhoaBan += VaoBanBongDa_KhoaBan;
-                m_vBongDa_VaoBanView.Close += VaoBanBongDa_Close;
+                m_vBongDa_VaoBanView.DongYDatCuoc += DatCuoc_BongDa;
+                m_vBongDa_VaoBanView.KhoaBan += KhoaBan_Function;
+                m_vBongDa_VaoBanView.Close += (o, e) => LoadBongDaFromAsync(m_vBongDaView.loaiBanBD);
             }
 
             m_vBongDa_VaoBanView.HienAnNen(false);
@@ -331,11 +331,11 @@ namespace GalmeVio
                 AbsoluteLayout.SetLayoutFlags(m_vBongDa_TaoBan_View, AbsoluteLayoutFlags.SizeProportional);
                 AbsoluteLayout.SetLayoutBounds(m_vBongDa_TaoBan_View, new Rectangle(0, m_dHeight, 1, 1));
                 abs.Children.Add(m_vBongDa_TaoBan_View);
-                m_vBongDa_TaoBan_View.ChonTranDau += TaoBanBongDa_ChonTranDau;
-                m_vBongDa_TaoBan_View.ChonLoaiBan += TaoBanBongDa_ChonLoaiBan;
-                m_vBongDa_TaoBan_View.ChonCua += TaoBanBongDa_ChonCua;
-                m_vBongDa_TaoBan_View.TaoBanBongDaMoi += TaoBanBongDa_TaoBanBongDaMoi;
-                m_vBongDa_TaoBan_View.TaoBanBongDaMoiLoi += TaoBanBongDa_TaoBanBongDaMoiLoi;
+                m_vBongDa_TaoBan_View.ChonTranDau += Load_BongDa_Function;
+                m_vBongDa_TaoBan_View.ChonLoaiBan += LoaiBan_Function;
+                m_vBongDa_TaoBan_View.ChonCua += Load_MyComboBox_Function;
+                m_vBongDa_TaoBan_View.TaoBanBongDaMoi += TaoBan_BongDa;
+                m_vBongDa_TaoBan_View.TaoBanBongDaMoiLoi += ThongBao_BongDa_Function;
             }
             abs.RaiseChild(m_vBongDa_TaoBan_View);
             m_vBongDa_TaoBan_View.HienAnNen(false);

@@ -356,7 +356,7 @@ namespace GalmeVio {
                                             // it loads with the state flag and the extra true
                                             // argument.
                                             if (id == M_Iid_taiXiuMini_HienTai) {
-                                                m_vLichSuDatCuocTaiXiuMiniView.Load(dt, 10, id);
+                                                m_vLichSuDatCuocTaiXiuMiniView.Load(dt, 10, id, false);
                                             }
                                             else {
                                                 m_vLichSuDatCuocTaiXiuMiniView.Load(dt, m_byteTrangThaiLoadLichSuDatCuocTaiXiuMini, id, true);

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 namespace GalmeVio.CustomViews
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("CustomViews\\BongDaView.xaml")]
     public partial class BongDaView : ContentView
     {
         public event EventHandler BackBongDa;

@@ -32,7 +32,7 @@ namespace GalmeVio.CustomViews
             lbNen.IsVisible = false;
             // Animates the translation back to 0,0 over 200 ms, and the view is hidden only after
             // the animation completes.
-            await TranslateTo(0, 0, 200);
+            await this.TranslateTo(0, 0, 200);
             this.IsVisible = false;
         }
 

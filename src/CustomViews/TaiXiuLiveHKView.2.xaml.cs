@@ -277,7 +277,7 @@ namespace GalmeVio.CustomViews
                 }
 			}
             // A die value outside 1..6 matches no case and leaves the previous image in place.
-            switch(cls_TaiXiuHK.byXiNgau1)
+            switch((byte)cls_TaiXiuHK.byXiNgau1)
 			{
                 case (byte)1: imgXiNgau1.Source = "MatXucXac1.png"; break;
                 case (byte)2: imgXiNgau1.Source = "MatXucXac2.png"; break;
@@ -287,7 +287,7 @@ namespace GalmeVio.CustomViews
                 case (byte)6: imgXiNgau1.Source = "MatXucXac6.png"; break;
 
 			}
-            switch (cls_TaiXiuHK.byXiNgau2)
+            switch ((byte)cls_TaiXiuHK.byXiNgau2)
             {
                 case (byte)1: imgXiNgau2.Source = "MatXucXac1.png"; break;
                 case (byte)2: imgXiNgau2.Source = "MatXucXac2.png"; break;
@@ -297,7 +297,7 @@ namespace GalmeVio.CustomViews
                 case (byte)6: imgXiNgau2.Source = "MatXucXac6.png"; break;
 
             }
-            switch (cls_TaiXiuHK.byXiNgau3)
+            switch ((byte)cls_TaiXiuHK.byXiNgau3)
             {
                 case (byte)1: imgXiNgau3.Source = "MatXucXac1.png"; break;
                 case (byte)2: imgXiNgau3.Source = "MatXucXac2.png"; break;

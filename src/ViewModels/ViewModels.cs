@@ -113,4 +113,50 @@ namespace GalmeVio.ViewModels
         public Color MauCuaDat { get; set; }
         public Color MauGOLD { get; set; }
     }
+
+    internal class LichSuTaiXiuMiniViewModel
+    {
+        public string stt { get; set; }
+        public string ThoiGian { get; set; }
+        public string CuaDat { get; set; }
+        public Color MauCuaDat { get; set; }
+        public string KetQua { get; set; }
+        public string Dat { get; set; }
+        public string TraVe { get; set; }
+        public string Nhan { get; set; }
+    }
+
+    internal class LichSuTaiXiuHKViewModel
+    {
+        public string stt { get; set; }
+        public string ThoiGian { get; set; }
+        public string CuaDat { get; set; }
+        public string KetQua { get; set; }
+        public string Dat { get; set; }
+        public string ThangThua { get; set; }
+        public Color MauThangThua { get; set; }
+        public string Nhan { get; set; }
+    }
+
+    internal class MyComboBoxViewModel
+    {
+        public int id_noiDung { get; set; }
+        public string noiDung { get; set; }
+    }
+
+    internal class TopTaiXiuViewModel
+    {
+        public string stt { get; set; }
+        public string IMG { get; set; }
+        public string NhanVat { get; set; }
+        public string GOLDThang { get; set; }
+    }
+
+    internal class DanhSachDaiLyViewModel
+    {
+        public int id_user { get; set; }
+        public string stt { get; set; }
+        public string TenDaiLy { get; set; }
+        public string SDT { get; set; }
+    }
 }
