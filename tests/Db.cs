@@ -1,6 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using MySqlConnector;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace GalmeVio.Tests
 {
@@ -15,6 +18,8 @@ namespace GalmeVio.Tests
         internal static void UseTestDatabase()
         {
             Environment.SetEnvironmentVariable("GALMEVIO_DB", ConnectionString);
+            // The app's settings file goes to a folder of the tests' own.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "galmevio-tests"));
         }
 
         public static object Scalar(string sql, params (string, object)[] args)
