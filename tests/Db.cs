@@ -20,6 +20,10 @@ namespace GalmeVio.Tests
             Environment.SetEnvironmentVariable("GALMEVIO_DB", ConnectionString);
             // The app's settings file goes to a folder of the tests' own.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "galmevio-tests"));
+            // The game server's stand-in, in this process, on a free port of this machine.
+            var server = new GameServer.MayChu(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
+            server.Start();
+            Environment.SetEnvironmentVariable("GALMEVIO_SERVER", "127.0.0.1:" + server.Port);
         }
 
         public static object Scalar(string sql, params (string, object)[] args)
@@ -39,6 +43,17 @@ namespace GalmeVio.Tests
             return Convert.ToInt32(Scalar(
                 "INSERT INTO Users (userName, password, fullName, mobile, gold, isVisible) VALUES (@n, @p, @f, @m, @g, @v); SELECT LAST_INSERT_ID();",
                 ("@n", name), ("@p", "E10ADC3949BA59ABBE56E057F20F883E"), ("@f", fullName ?? name), ("@m", Phone()), ("@g", gold), ("@v", !locked)));
+        }
+
+        public static string UserName(int id) => (string)Scalar("SELECT userName FROM Users WHERE id_user = @i", ("@i", id));
+
+        /// <summary>Signs in on the phone's sign-in form and returns the screen after it.</summary>
+        public static string SignIn(Host.DienThoai phone, string userName, string password = "123456")
+        {
+            phone.Lenh("type txtTenDangNhap_KhungDangNhap_DangKy " + userName);
+            phone.Lenh("type txtMatKhau_KhungDangNhap_DangKy " + password);
+            phone.Lenh("tap btnDangNhap_KhungDangNhap_DangKy");
+            return phone.Lenh("wait 0.5");
         }
 
         public static string Phone() => "09" + Random.Shared.Next(10000000, 99999999);
