@@ -34,7 +34,7 @@ namespace GalmeVio
                 if (m_vBangXepHangView == null)
                 {
                     m_vBangXepHangView = new BangXepHangView();
-                    AbsoluteLayout.SetLayoutFlags(m_vBangXepHangView, AbsoluteLayoutFlags.All);
+                    AbsoluteLayout.SetLayoutFlags(m_vBangXepHangView, AbsoluteLayoutFlags.SizeProportional);
                     AbsoluteLayout.SetLayoutBounds(m_vBangXepHangView, new Rectangle(0, m_dHeight, 1, 1));
                     abs.Children.Add(m_vBangXepHangView);
                 }
@@ -490,7 +490,7 @@ namespace GalmeVio
                 if (m_vLichSuChoiTaiXiu == null)
                 {
                     m_vLichSuChoiTaiXiu = new LichSuChoiTaiXiu();
-                    AbsoluteLayout.SetLayoutFlags(m_vLichSuChoiTaiXiu, AbsoluteLayoutFlags.All);
+                    AbsoluteLayout.SetLayoutFlags(m_vLichSuChoiTaiXiu, AbsoluteLayoutFlags.SizeProportional);
                     AbsoluteLayout.SetLayoutBounds(m_vLichSuChoiTaiXiu, new Rectangle(0, m_dHeight, 1, 1));
                     abs.Children.Add(m_vLichSuChoiTaiXiu);
                 }
@@ -530,7 +530,7 @@ namespace GalmeVio
                     if (m_vCauTaiXiuMiniView == null)
                     {
                         m_vCauTaiXiuMiniView = new CauTaiXiuMiniView(m_dWidth, m_dHeight);
-                        AbsoluteLayout.SetLayoutFlags(m_vCauTaiXiuMiniView, AbsoluteLayoutFlags.All);
+                        AbsoluteLayout.SetLayoutFlags(m_vCauTaiXiuMiniView, AbsoluteLayoutFlags.SizeProportional);
                         AbsoluteLayout.SetLayoutBounds(m_vCauTaiXiuMiniView, new Rectangle(0, m_dHeight, 1, 1));
                         abs.Children.Add(m_vCauTaiXiuMiniView);
                     }

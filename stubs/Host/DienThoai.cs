@@ -292,6 +292,8 @@ namespace GalmeVio.Host
                 texts.Add(l.Text);
             if (e is Button b && !string.IsNullOrEmpty(b.Text))
                 texts.Add(b.Text);
+            if (e is Image im && im.Source != null)
+                texts.Add(TenAnh(im.Source));
             foreach (Element c in ((IElementController)e).LogicalChildren)
                 Thu(c, texts);
         }
