@@ -169,7 +169,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vGui_RutGold);
                             m_vGui_RutGold.DongY_Clicked += (object o2, EventArgs ee) =>
                             {
-                                DongY_Menu_GuiRutGold(o2);
+                                btnSignIn_SignUp_Clicked_1(o2, ee);
                             };
                         }
                         this.abs.RaiseChild(m_vGui_RutGold);
@@ -197,7 +197,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vGui_RutGold);
                             m_vGui_RutGold.DongY_Clicked += (object o2, EventArgs ee) =>
                             {
-                                DongY_Menu_GuiRutGold(o2);
+                                btnSignIn_SignUp_Clicked_1(o2, ee);
                             };
                         }
                         this.abs.RaiseChild(m_vGui_RutGold);
