@@ -554,6 +554,10 @@ namespace GalmeVio
                     DatCuoc_Click(e, h);
                 });
 
+                m_vTaiXiuMiniView.DatCuocTai_TaiXiuMini += LocationTai_Click;
+                m_vTaiXiuMiniView.DatCuocXiu_TaiXiuMini += LocationXiu_Click;
+                m_vTaiXiuMiniView.Top_TaiXiuMini += BangTaiXiu_Click;
+
                 m_vTaiXiuMiniView.ThongBao += ((object e, EventArgs h) =>
                 {
                     var aa = h as CustomEventObject<int>;

@@ -221,6 +221,9 @@ namespace GalmeVio
                 Load_TaiXiuMini();
                 m_vChatChungView.IsVisible = m_vTaiXiuMiniView.IsVisible = false;
             }
+            // At home, outside the game rooms, with this version let in by the server.
+            m_bTrangThaiNgoaiSanAo = 1;
+            M_bKiemTraPhienBan = true;
             abs_KhungDangNhap_DangKy.IsVisible = false;
             lbTenBan.IsVisible = false;
             btnMainBack.IsVisible = false;

@@ -88,14 +88,6 @@ namespace GalmeVio
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                using (Classes.clsLichSuTaiXiu_HK str_ls = new Classes.clsLichSuTaiXiu_HK())
-                {
-                    str_ls.iId_users = m_clsUsers.siId_user;
-                    DataTable str_dTable = str_ls.Select_GanNhat_IdUser_With_IdUsers();
-                    Load_TaiXiuLive(str_dTable);
-                    str_dTable.Dispose();
-                }
-
                 m_iStatus = 6;
                 LayThongTinNhanVatTuSerVer((int)(m_clsUsers.siId_user));
             });

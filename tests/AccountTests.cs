@@ -63,11 +63,13 @@ namespace GalmeVio.Tests
         }
 
         [Fact]
-        public void HomeTileUnderMaintenanceSaysSoAndSettingsLastAndLogOutReturnsToSignIn()
+        public void HomeShowsTheEventsAndMaintenanceNoticeAndSettingsLastAndLogOutReturnsToSignIn()
         {
+            Db.Scalar("DELETE FROM SuKien; INSERT INTO SuKien (startTime, endTime, tieuDe) VALUES (NOW(), NOW() + INTERVAL 1 DAY, 'Đua top Tết')");
             var phone = new DienThoai();
             string name = Db.UserName(Db.NewUser());
             Db.SignIn(phone, name);
+            Db.Until(() => phone.ManHinh().Contains("lbTieuDeSuKien: Label \"Đua top Tết\""), phone);
             Assert.Contains("Xin lỗi! Poker đang bảo trì", phone.Lenh("tap btnPoker_Home"));
 
             bool amThanh = phone.Lenh("tap btnMainMenu").Contains("swAmThanh: Switch on");

@@ -23,6 +23,7 @@ namespace GalmeVio.Tests
             // The game server's stand-in, in this process, on a free port of this machine.
             var server = new GameServer.MayChu(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
             server.Start();
+            server.ChayVan(new GameServer.ThoiGianVan { MiniDatCuoc = 12, MiniKetQua = 2, LiveDatCuoc = 6, LiveQuay = 2 });
             Environment.SetEnvironmentVariable("GALMEVIO_SERVER", "127.0.0.1:" + server.Port);
         }
 
@@ -54,6 +55,32 @@ namespace GalmeVio.Tests
             phone.Lenh("type txtMatKhau_KhungDangNhap_DangKy " + password);
             phone.Lenh("tap btnDangNhap_KhungDangNhap_DangKy");
             return phone.Lenh("wait 0.5");
+        }
+
+        /// <summary>
+        /// Waits up to 30 seconds for the condition; the phone, if any, goes on taking the
+        /// server's messages meanwhile.
+        /// </summary>
+        public static void Until(Func<bool> condition, Host.DienThoai phone = null)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(30); !condition(); )
+            {
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException();
+                if (phone != null)
+                    phone.Lenh("wait 0");
+                else
+                    System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Waits until a round opens in the table, and gives its id.</summary>
+        public static int NewRound(string table, string id, Host.DienThoai phone = null)
+        {
+            string max = "SELECT MAX(" + id + ") FROM " + table;
+            object last = Scalar(max);
+            Until(() => !Equals(Scalar(max), last), phone);
+            return Convert.ToInt32(Scalar(max));
         }
 
         public static string Phone() => "09" + Random.Shared.Next(10000000, 99999999);

@@ -50,10 +50,17 @@ namespace GalmeVio.CustomViews
             set { lbDayKetQua.Text = value; }
         }
 
-        /// <summary>The round being played.</summary>
+        /// <summary>The round being played and its totals; a new round clears the stakes.</summary>
         public strTaiXiu str_TaiXiu
         {
-            set { btnPhien.Text = "#" + value.id_taiXiu; }
+            set
+            {
+                if (btnPhien.Text != "#" + value.id_taiXiu)
+                    XoaTienDatCuoc();
+                btnPhien.Text = "#" + value.id_taiXiu;
+                lbTongTai.Text = value.TongTienDatTai.ToString("N0");
+                lbTongXiu.Text = value.TongTienDatXiu.ToString("N0");
+            }
         }
 
         public void HienThiTrangThai(int tt)

@@ -103,11 +103,13 @@ namespace GalmeVio.Structs
     }
 
     /// <summary>
-    /// The mini round that the server's tick is about.
+    /// The mini round that the server's tick is about, with what is bet on each side.
     /// </summary>
     public struct strTaiXiu
     {
         public int id_taiXiu;
+        public long TongTienDatTai;
+        public long TongTienDatXiu;
     }
 
     /// <summary>

@@ -7,7 +7,8 @@
 // - register (2): name and phone must be free; the user is inserted and signed in the same way,
 //   or InfoUser_sucess carries the reason in name;
 // - LoadThongTinUser: LoadThanhToan with name "update" and the user;
-// - 80 and 81 (a chat message stored): LoadChat / LoadChat_TaiXiuHK to the other clients.
+// - 80 and 81 (a chat message stored): LoadChat / LoadChat_TaiXiuHK to the other clients;
+// - 40 (enter the live room) and MayChayDenGio, and the timed rounds: see VanChoi.cs.
 // It never sends a reply that the client would answer again.
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,7 @@ namespace GalmeVio.GameServer
             public TcpClient Tcp;
             public StreamWriter Ghi;
             public int IdUser;
+            public bool TrongPhongLive;
         }
 
         readonly TcpListener m_listener;
@@ -176,14 +178,15 @@ namespace GalmeVio.GameServer
             return u;
         }
 
-        static void ChayLenh(string sql, params (string, object)[] thamSo)
+        /// <summary>Runs the SQL and gives the first value it selects, if any.</summary>
+        static object ChayLenh(string sql, params (string, object)[] thamSo)
         {
             using var con = new MySqlConnection(ChuoiKetNoi);
             con.Open();
             using var cmd = new MySqlCommand(sql, con);
             foreach (var (ten, giaTri) in thamSo)
                 cmd.Parameters.AddWithValue(ten, giaTri);
-            cmd.ExecuteNonQuery();
+            return cmd.ExecuteScalar();
         }
 
         List<KetNoi> DangNhapRoi()

@@ -10,6 +10,7 @@ namespace GalmeVio.GameServer
         {
             using var server = new MayChu(MayChu.DiaChi);
             server.Start();
+            server.ChayVan(ThoiGianVan.Doc(args));
             Console.WriteLine("game server stand-in on " + MayChu.DiaChi);
             Thread.Sleep(Timeout.Infinite);
         }

@@ -178,7 +178,7 @@ namespace GalmeVio.Host
         IEnumerable<Element> CacPhanTuHien(Element e)
         {
             DatTen(e);
-            if (e is VisualElement ve && (!ve.IsVisible || NgoaiManHinh(ve)))
+            if (e is VisualElement ve && (!ve.IsVisible || ve.Scale == 0 || ve.Opacity == 0 || NgoaiManHinh(ve)))
                 yield break;
             yield return e;
             foreach (Element con in ((IElementController)e).LogicalChildren.ToList())
