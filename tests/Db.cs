@@ -23,7 +23,7 @@ namespace GalmeVio.Tests
             // The game server's stand-in, in this process, on a free port of this machine.
             var server = new GameServer.MayChu(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
             server.Start();
-            server.ChayVan(new GameServer.ThoiGianVan { MiniDatCuoc = 12, MiniKetQua = 2, LiveDatCuoc = 6, LiveQuay = 2 });
+            server.ChayVan(new GameServer.ThoiGianVan { MiniDatCuoc = 12, MiniKetQua = 2, LiveDatCuoc = 8, LiveQuay = 2 });
             Environment.SetEnvironmentVariable("GALMEVIO_SERVER", "127.0.0.1:" + server.Port);
         }
 
@@ -35,6 +35,16 @@ namespace GalmeVio.Tests
             foreach (var (name, value) in args)
                 cmd.Parameters.AddWithValue(name, value);
             return cmd.ExecuteScalar();
+        }
+
+        public static System.Data.DataTable Table(string sql)
+        {
+            using var con = new MySqlConnection(ConnectionString);
+            con.Open();
+            var dt = new System.Data.DataTable();
+            using (var r = new MySqlCommand(sql, con).ExecuteReader())
+                dt.Load(r);
+            return dt;
         }
 
         /// <summary>A new account with a fresh name; its password is "123456" as the client hashes it.</summary>
