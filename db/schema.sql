@@ -327,13 +327,16 @@ BEGIN
     SET iid_BanBongDa = LAST_INSERT_ID();
 END//
 
+-- A field left unset (NULL) keeps the table's value.
 CREATE OR REPLACE PROCEDURE pr_BanBongDa_Update(IN iid_BanBongDa INT, IN iid_keoBongDa INT, IN iid_user INT,
     IN byid_loaiBanBongDa TINYINT UNSIGNED, IN bytyLeAn TINYINT UNSIGNED, IN bytyLeBo TINYINT UNSIGNED,
     IN bchuBanChon_ChuKhach BOOLEAN, IN lbetMoney BIGINT, IN lbetMoney_ConLai BIGINT, IN bisVisible BOOLEAN)
 BEGIN
-    UPDATE BanBongDa SET id_keoBongDa = iid_keoBongDa, id_user = iid_user, id_loaiBanBongDa = byid_loaiBanBongDa,
-        tyLeAn = bytyLeAn, tyLeBo = bytyLeBo, chuBanChon_ChuKhach = bchuBanChon_ChuKhach, betMoney = lbetMoney,
-        betMoney_ConLai = lbetMoney_ConLai, isVisible = bisVisible
+    UPDATE BanBongDa SET id_keoBongDa = IFNULL(iid_keoBongDa, id_keoBongDa), id_user = IFNULL(iid_user, id_user),
+        id_loaiBanBongDa = IFNULL(byid_loaiBanBongDa, id_loaiBanBongDa), tyLeAn = IFNULL(bytyLeAn, tyLeAn),
+        tyLeBo = IFNULL(bytyLeBo, tyLeBo), chuBanChon_ChuKhach = IFNULL(bchuBanChon_ChuKhach, chuBanChon_ChuKhach),
+        betMoney = IFNULL(lbetMoney, betMoney), betMoney_ConLai = IFNULL(lbetMoney_ConLai, betMoney_ConLai),
+        isVisible = IFNULL(bisVisible, isVisible)
     WHERE id_BanBongDa = iid_BanBongDa;
 END//
 
@@ -354,21 +357,27 @@ BEGIN
 END//
 
 -- The user's last 30 tables and bets: a table shows its stake and what is left of it, a bet its
--- stake and the side it took (the other side from the table's owner).
+-- stake and the side it took (the other side from the table's owner). The rows gather in a
+-- table of their own so that each column keeps the type its reader casts to.
 CREATE OR REPLACE PROCEDURE pr_BanBongDa_Select_With_Select_Top30(IN iid_user INT)
 BEGIN
-    SELECT * FROM (
-        SELECT b.betMoney, b.betMoney_ConLai, b.chuBanChon_ChuKhach, b.id_loaiBanBongDa, k.kqThangThua, k.name AS tenKeo,
-            l.name AS tenLoai, k.tyLeChapTaiXiu, b.tyLeAn, b.tyLeBo, b.time
+    DROP TEMPORARY TABLE IF EXISTS LichSuBanBongDa;
+    CREATE TEMPORARY TABLE LichSuBanBongDa (betMoney BIGINT, betMoney_ConLai BIGINT, chuBanChon_ChuKhach BOOLEAN,
+        id_loaiBanBongDa TINYINT UNSIGNED, kqThangThua TINYINT UNSIGNED, tenKeo VARCHAR(100), tenLoai VARCHAR(50),
+        tyLeChapTaiXiu VARCHAR(20), tyLeAn TINYINT UNSIGNED, tyLeBo TINYINT UNSIGNED, time DATETIME);
+    INSERT INTO LichSuBanBongDa
+        SELECT b.betMoney, b.betMoney_ConLai, b.chuBanChon_ChuKhach, b.id_loaiBanBongDa, k.kqThangThua, k.name, l.name,
+            k.tyLeChapTaiXiu, b.tyLeAn, b.tyLeBo, b.time
         FROM BanBongDa b JOIN KeoBongDa k ON k.id_keoBongDa = b.id_keoBongDa JOIN LoaiBanBongDa l ON l.id_loaiBanBongDa = b.id_loaiBanBongDa
-        WHERE b.id_user = iid_user
-        UNION ALL
-        SELECT d.betMoney, CAST(0 AS SIGNED), NOT b.chuBanChon_ChuKhach, b.id_loaiBanBongDa, k.kqThangThua, k.name,
-            l.name, k.tyLeChapTaiXiu, b.tyLeAn, b.tyLeBo, d.time
+        WHERE b.id_user = iid_user;
+    INSERT INTO LichSuBanBongDa
+        SELECT d.betMoney, 0, NOT b.chuBanChon_ChuKhach, b.id_loaiBanBongDa, k.kqThangThua, k.name, l.name,
+            k.tyLeChapTaiXiu, b.tyLeAn, b.tyLeBo, d.time
         FROM LichSuDatCuocBongDa d JOIN BanBongDa b ON b.id_BanBongDa = d.id_banBongDa
             JOIN KeoBongDa k ON k.id_keoBongDa = b.id_keoBongDa JOIN LoaiBanBongDa l ON l.id_loaiBanBongDa = b.id_loaiBanBongDa
-        WHERE d.id_user = iid_user
-    ) h ORDER BY time DESC LIMIT 30;
+        WHERE d.id_user = iid_user;
+    SELECT * FROM LichSuBanBongDa ORDER BY time DESC LIMIT 30;
+    DROP TEMPORARY TABLE LichSuBanBongDa;
 END//
 
 -- khoaKeo and khoaBan are false when the match or the table is locked.

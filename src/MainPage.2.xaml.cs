@@ -419,6 +419,7 @@ namespace GalmeVio
                     btnChatChung.IsVisible = true;
                     abs.RaiseChild(btnChatChung);
                 };
+                abs.Children.Add(m_vChatChungView);
             }
 
             
@@ -430,7 +431,6 @@ namespace GalmeVio
            
 
             m_vChatChungView.IsVisible = true;
-            abs.Children.Add(m_vChatChungView);
         }
         /// <summary>
         /// Trái MiniGame Clicked

@@ -397,7 +397,7 @@ namespace GalmeVio
 			m_vLichSuBongDaView.IsVisible = true;
 			await m_vLichSuBongDaView.TranslateTo(0, -m_dHeight, 200);
 			m_vLichSuBongDaView.HienAnNen(true);
-		
+			Loading(false);
 		}
         #endregion
     }

@@ -517,6 +517,7 @@ namespace GalmeVio
                         // view then refreshes its lock state and the prompt closes.
                         using (clsBanBongDa clsBanBongDa = new clsBanBongDa())
                         {
+                            clsBanBongDa.iId_BanBongDa = m_iidBanBongDa;
                             clsBanBongDa.bIsVisible = false;
                             clsBanBongDa.Update();
 
@@ -531,6 +532,7 @@ namespace GalmeVio
                     {
                         using (clsBanBongDa clsBanBongDa = new clsBanBongDa())
                         {
+                            clsBanBongDa.iId_BanBongDa = m_iidBanBongDa;
                             clsBanBongDa.bIsVisible = true;
                             clsBanBongDa.Update();
 

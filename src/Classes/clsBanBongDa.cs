@@ -72,7 +72,7 @@ namespace GalmeVio.Classes
         #region Update pr_BanBongDa_Update
 
         /// <summary>
-        /// Writes every field to the table of iId_BanBongDa.
+        /// Writes the fields that are set to the table of iId_BanBongDa.
         /// </summary>
         public Boolean Update()
         {

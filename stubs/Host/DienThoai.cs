@@ -1,7 +1,8 @@
 // Stand-in for the phone: it runs the app on Xamarin.Forms and shows the current page as
 // text, each visible view with its name (x:Name, or the field that holds it), text,
 // placeholder, toggle, image source and list rows. It takes the commands a person's fingers
-// would give: screen, tap NAME [ROW], type NAME TEXT, toggle NAME, back, wait SECONDS, quit.
+// would give: screen, tap NAME [ROW], type NAME TEXT, toggle NAME, back, wait SECONDS, quit;
+// ROW is a list row's number from 1, or a text that the row shows.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +24,12 @@ namespace GalmeVio.Host
         /// <summary>How long each command lets the app work before the screen is shown.</summary>
         public static TimeSpan ThoiGianCho = TimeSpan.FromMilliseconds(400);
 
-        readonly MainLoop m_loop = new MainLoop();
+        /// <summary>
+        /// The main thread's loop, one for every phone of this process, so that each goes on
+        /// taking its messages while another is used.
+        /// </summary>
+        static readonly MainLoop m_loop = new MainLoop();
+        readonly Application m_app;
         Page m_pageDaHien;
 
         /// <summary>True once the app has asked to end.</summary>
@@ -40,13 +46,13 @@ namespace GalmeVio.Host
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("vi-VN");
             m_loop.Thread = Thread.CurrentThread;
             SynchronizationContext.SetSynchronizationContext(m_loop);
-            Device.PlatformServices = new HostPlatformServices(m_loop, () => DaThoat = true);
+            Device.PlatformServices = new HostPlatformServices(m_loop, () => DongUngDung.Current.DaThoat = true);
             Device.Info = new HostDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HostResources>();
             DependencyService.Register<ICloseApplication, DongUngDung>();
             DongUngDung.Current = this;
-            new App();
+            m_app = new App();
             m_loop.RunFor(ThoiGianCho);
             HienTrang();
         }
@@ -55,7 +61,7 @@ namespace GalmeVio.Host
         {
             get
             {
-                Page p = Application.Current.MainPage;
+                Page p = m_app.MainPage;
                 while (p is NavigationPage n)
                     p = n.CurrentPage;
                 return p;
@@ -65,9 +71,9 @@ namespace GalmeVio.Host
         /// <summary>Lays out a page that has just come up and tells it that it appears.</summary>
         void HienTrang()
         {
-            for (int i = 0; i < 10 && Application.Current.MainPage != m_pageDaHien; i++)
+            for (int i = 0; i < 10 && m_app.MainPage != m_pageDaHien; i++)
             {
-                m_pageDaHien = Application.Current.MainPage;
+                m_pageDaHien = m_app.MainPage;
                 m_pageDaHien.Layout(new Rectangle(0, 0, Rong, Cao));
                 TrangHienTai.Layout(new Rectangle(0, 0, Rong, Cao));
                 m_pageDaHien.SendAppearing();
@@ -80,6 +86,7 @@ namespace GalmeVio.Host
         {
             SynchronizationContext.SetSynchronizationContext(m_loop);
             m_loop.Thread = Thread.CurrentThread;
+            DongUngDung.Current = this;
             string[] p = dong.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (p.Length == 0)
                 return "";
@@ -101,7 +108,7 @@ namespace GalmeVio.Host
                         sw.IsToggled = !sw.IsToggled;
                     break;
                 case "back":
-                    Application.Current.MainPage.SendBackButtonPressed();
+                    m_app.MainPage.SendBackButtonPressed();
                     break;
                 case "wait":
                     m_loop.RunFor(TimeSpan.FromSeconds(double.Parse(p.Length > 1 ? p[1] : "1", CultureInfo.InvariantCulture)));
@@ -133,9 +140,11 @@ namespace GalmeVio.Host
                     b.SendClicked();
                     return null;
                 case ListView lv:
-                    var items = lv.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
-                    if (!int.TryParse(dong, out int i) || i < 1 || i > items.Count)
-                        return "tap " + ten + " ROW: a row from 1 to " + items.Count;
+                    var rows = CacHang(lv).ToList();
+                    if (!int.TryParse(dong, out int i))
+                        i = rows.FindIndex(r => dong != null && r.Contains(dong)) + 1;
+                    if (i < 1 || i > rows.Count)
+                        return "tap " + ten + " ROW: a row from 1 to " + rows.Count + ", or a text in it";
                     lv.NotifyRowTapped(i - 1, null);
                     return null;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
@@ -228,7 +237,7 @@ namespace GalmeVio.Host
             {
                 string mo = MoTa(e);
                 if (mo != null)
-                    sb.AppendLine((e.StyleId ?? "-") + ": " + mo);
+                    sb.AppendLine((e.StyleId ?? "-") + ": " + mo + (e is VisualElement ve && !ve.IsEnabled ? " (disabled)" : ""));
                 if (e is ListView lv)
                     foreach (string hang in CacHang(lv))
                         sb.AppendLine("    | " + hang);
@@ -290,6 +299,8 @@ namespace GalmeVio.Host
                 return;
             if (e is Label l && !string.IsNullOrEmpty(l.Text))
                 texts.Add(l.Text);
+            else if (e is Label f && f.FormattedText != null)
+                texts.Add(f.FormattedText.ToString());
             if (e is Button b && !string.IsNullOrEmpty(b.Text))
                 texts.Add(b.Text);
             if (e is Image im && im.Source != null)
