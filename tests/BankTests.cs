@@ -11,9 +11,7 @@ namespace GalmeVio.Tests
         static DienThoai SignedInWithLevel2(int id)
         {
             Db.Scalar("UPDATE Users SET password2 = @p WHERE id_user = @i", ("@p", Md5Of123456), ("@i", id));
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(id));
-            return phone;
+            return Db.SignedIn(id);
         }
 
         static string Transfer(DienThoai phone, int to, string gold, string password2)
@@ -27,8 +25,6 @@ namespace GalmeVio.Tests
             return screen;
         }
 
-        static long Gold(int id) => (long)Db.Scalar("SELECT gold FROM Users WHERE id_user = @i", ("@i", id));
-
         [Fact]
         public void TransferMovesGoldAndIsListedForBothAndRefusals()
         {
@@ -39,8 +35,8 @@ namespace GalmeVio.Tests
             Assert.Contains("Bạn không đủ tiền chuyển", Transfer(phone, to, "2000000", "123456"));
             Assert.Contains("Mật khẩu cấp 2 không đúng", Transfer(phone, to, "200000", "000000"));
             Assert.Contains("Đã chuyển: 200.000 GOLD đến:", Transfer(phone, to, "200000", "123456"));
-            Assert.Equal(800_000L, Gold(from));
-            Assert.Equal(200_005L, Gold(to));
+            Assert.Equal(800_000L, Db.Gold(from));
+            Assert.Equal(200_005L, Db.Gold(to));
             Assert.Contains("| Chuyển | " + Db.UserName(to) + " | quà | -200.000", phone.Lenh("tap btnLichSuGiaoDich_NganHang"));
 
             var receiver = SignedInWithLevel2(to);

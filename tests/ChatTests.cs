@@ -6,13 +6,6 @@ namespace GalmeVio.Tests
     /// <summary>Job 19: the general chat and the live-room chat, seen by the other clients.</summary>
     public class ChatTests
     {
-        static DienThoai SignedIn(string fullName)
-        {
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(Db.NewUser(fullName: fullName)));
-            return phone;
-        }
-
         static string Say(DienThoai phone, string text)
         {
             phone.Lenh("type txtNoiDung_Chat " + text);
@@ -22,8 +15,8 @@ namespace GalmeVio.Tests
         [Fact]
         public void GeneralChatMessageShowsAtOnceAndOnAnotherClient()
         {
-            var a = SignedIn("An");
-            var b = SignedIn("Bình");
+            var a = Db.SignedIn(Db.NewUser(fullName: "An"));
+            var b = Db.SignedIn(Db.NewUser(fullName: "Bình"));
             a.Lenh("tap btnChatChung");
             b.Lenh("tap btnChatChung");
             string text = "chào " + System.Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -34,8 +27,8 @@ namespace GalmeVio.Tests
         [Fact]
         public void LiveRoomChatIsKeptApartFromTheGeneralOne()
         {
-            var a = SignedIn("Chi");
-            var b = SignedIn("Dũng");
+            var a = Db.SignedIn(Db.NewUser(fullName: "Chi"));
+            var b = Db.SignedIn(Db.NewUser(fullName: "Dũng"));
             a.Lenh("tap btnTaiXiu_Home");
             b.Lenh("tap btnTaiXiu_Home");
             a.Lenh("tap btnChatChung");
@@ -44,14 +37,14 @@ namespace GalmeVio.Tests
             Assert.Contains("| Chi: " + text, Say(a, text));
             Db.Until(() => b.Lenh("wait 0").Contains("| Chi: " + text), b);
 
-            var c = SignedIn("Em");
+            var c = Db.SignedIn(Db.NewUser(fullName: "Em"));
             Assert.DoesNotContain(text, c.Lenh("tap btnChatChung"));
         }
 
         [Fact]
         public void RudeMessageIsRefusedWithItsNotice()
         {
-            var a = SignedIn("Giang");
+            var a = Db.SignedIn(Db.NewUser(fullName: "Giang"));
             a.Lenh("tap btnChatChung");
             Assert.Contains("Vui lòng nói chuyện lịch sự", Say(a, "đm"));
         }

@@ -20,6 +20,8 @@ namespace GalmeVio.Tests
             Environment.SetEnvironmentVariable("GALMEVIO_DB", ConnectionString);
             // The app's settings file goes to a folder of the tests' own.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "galmevio-tests"));
+            // The live room's chat numbers its messages 1 to 255 (a tinyint key): start it empty.
+            Scalar("TRUNCATE TABLE ChatPoker");
             // The game server's stand-in, in this process, on a free port of this machine.
             var server = new GameServer.MayChu(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
             server.Start();
@@ -57,6 +59,16 @@ namespace GalmeVio.Tests
         }
 
         public static string UserName(int id) => (string)Scalar("SELECT userName FROM Users WHERE id_user = @i", ("@i", id));
+
+        public static long Gold(int id) => (long)Scalar("SELECT gold FROM Users WHERE id_user = @i", ("@i", id));
+
+        /// <summary>A new phone, signed in to the account.</summary>
+        public static Host.DienThoai SignedIn(int id)
+        {
+            var phone = new Host.DienThoai();
+            SignIn(phone, UserName(id));
+            return phone;
+        }
 
         /// <summary>Signs in on the phone's sign-in form and returns the screen after it.</summary>
         public static string SignIn(Host.DienThoai phone, string userName, string password = "123456")

@@ -7,8 +7,6 @@ namespace GalmeVio.Tests
     /// <summary>Job 18: football tables by type, create, join and bet, lock and unlock, history.</summary>
     public class FootballTests
     {
-        static long Gold(int id) => (long)Db.Scalar("SELECT gold FROM Users WHERE id_user = @i", ("@i", id));
-
         /// <summary>A match of a fresh name, starting after the given minutes; gives its name.</summary>
         static string Match(int minutes = 24 * 60, bool locked = false)
         {
@@ -27,8 +25,7 @@ namespace GalmeVio.Tests
 
         static DienThoai AtTheTables(int id)
         {
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(id));
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnBongDa_Home");
             return phone;
         }
@@ -68,7 +65,7 @@ namespace GalmeVio.Tests
             Assert.Contains("Kèo đã khóa", Create(phone, locked, "100000"));
             Assert.Contains("Không đủ tiền đặt cược", Create(phone, match, "2000000"));
             Create(phone, match, "300000");
-            Assert.Equal(700_000L, Gold(owner));
+            Assert.Equal(700_000L, Db.Gold(owner));
             Assert.Contains(match + " | Chủ Bàn | Xỉu | 2.5 | 100:90 |", phone.Lenh("tap m_vBongDaView.btnTaiXiu"));
             Assert.DoesNotContain(match, phone.Lenh("tap m_vBongDaView.btnThangThua"));
         }
@@ -95,7 +92,7 @@ namespace GalmeVio.Tests
             Db.Scalar("UPDATE Users SET gold = 150000 WHERE id_user = @i", ("@i", player));
             string screen = Bet(phone, open, "100000");
             Assert.Contains("| Người Đặt | 100.000", screen);
-            Assert.Equal(50_000L, Gold(player));
+            Assert.Equal(50_000L, Db.Gold(player));
             Assert.Contains(open + " |", phone.Lenh("screen"));
             Assert.Contains("400.000/500.000", phone.Lenh("screen").Split(open)[1]);
         }

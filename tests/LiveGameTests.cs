@@ -11,12 +11,9 @@ namespace GalmeVio.Tests
     /// <summary>Jobs 16 and 17: the Tài Xỉu live room, bets on the spots, winnings and panels.</summary>
     public class LiveGameTests
     {
-        static long Gold(int id) => (long)Db.Scalar("SELECT gold FROM Users WHERE id_user = @i", ("@i", id));
-
         static DienThoai InTheRoom(int id)
         {
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(id));
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnTaiXiu_Home");
             return phone;
         }
@@ -41,7 +38,7 @@ namespace GalmeVio.Tests
 
             Db.NewRound("taiXiuHK", "id_taiXiuHK", phone);
             long won = (long)Db.Scalar("SELECT CAST(SUM(tienThang) AS SIGNED) FROM LichSuTaiXiu_HK WHERE id_taiXiuHK = @r", ("@r", round));
-            Assert.Equal(won, Gold(id));
+            Assert.Equal(won, Db.Gold(id));
             Assert.Contains("lbTongTien: Label \"" + won.ToString("N0", new System.Globalization.CultureInfo("vi-VN")) + "\"", phone.Lenh("screen"));
         }
 

@@ -7,12 +7,9 @@ namespace GalmeVio.Tests
     /// <summary>Jobs 14 and 15: the Tài Xỉu mini rounds, bets, payout and panels.</summary>
     public class MiniGameTests
     {
-        static long Gold(int id) => (long)Db.Scalar("SELECT gold FROM Users WHERE id_user = @i", ("@i", id));
-
         static DienThoai SignedInWithMiniOpen(int id)
         {
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(id));
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnMiniGame");
             return phone;
         }
@@ -40,7 +37,7 @@ namespace GalmeVio.Tests
             Db.NewRound("TaiXiuGames", "id_taiXiu", phone);
             int sum = Convert.ToInt32(Db.Scalar("SELECT resultDine1 + resultDine2 + resultDine3 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round)));
             long expected = sum > 10 ? 110_000 : 90_000;
-            Assert.Equal(expected, Gold(id));
+            Assert.Equal(expected, Db.Gold(id));
             if (sum > 10)
                 Assert.Contains("lbTongTien: Label \"110.000\"", phone.Lenh("screen"));
         }
@@ -64,8 +61,8 @@ namespace GalmeVio.Tests
                 bet.Insert();
             Db.NewRound("TaiXiuGames", "id_taiXiu");
             bool taiWins = Convert.ToInt32(Db.Scalar("SELECT resultDine1 + resultDine2 + resultDine3 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round))) > 10;
-            Assert.Equal(taiWins ? 6000L : 0L, Gold(tai));
-            Assert.Equal(taiWins ? 0L : 10000L, Gold(xiu));
+            Assert.Equal(taiWins ? 6000L : 0L, Db.Gold(tai));
+            Assert.Equal(taiWins ? 0L : 10000L, Db.Gold(xiu));
             Assert.Equal(8000L, (long)Db.Scalar("SELECT TongTienDatTai + TongTienDatXiu FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round)));
         }
 

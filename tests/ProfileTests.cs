@@ -6,19 +6,12 @@ namespace GalmeVio.Tests
     /// <summary>Jobs 6 to 10: profile, both passwords, phone number, gift code, gold leaderboard.</summary>
     public class ProfileTests
     {
-        static DienThoai SignedIn(int id)
-        {
-            var phone = new DienThoai();
-            Db.SignIn(phone, Db.UserName(id));
-            return phone;
-        }
-
         [Fact]
         public void ProfileShowsNameLoginGoldPhoneAndLevel()
         {
             int id = Db.NewUser(gold: 7654321, fullName: "Cô Ba");
             Db.Scalar("UPDATE Users SET id_level = 12 WHERE id_user = @i", ("@i", id));
-            string screen = SignedIn(id).Lenh("tap btnUser");
+            string screen = Db.SignedIn(id).Lenh("tap btnUser");
             Assert.Contains("lbFullName: Label \"Cô Ba\"", screen);
             Assert.Contains("lbUserName: Label \"" + Db.UserName(id) + "\"", screen);
             Assert.Contains("lbMoney: Label \"7.654.321\"", screen);
@@ -43,7 +36,7 @@ namespace GalmeVio.Tests
         public void BothPasswordsChangeWithTheOldOneCheckedAndTheNextSignInTakesTheNewOne()
         {
             int id = Db.NewUser();
-            var phone = SignedIn(id);
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnUser");
             Assert.Contains("Mật khẩu cũ không đúng", ChangePassword(phone, false, "000000", "654321", "654321"));
             Assert.Contains("Đổi mật khẩu cấp 1 thành công!", ChangePassword(phone, false, "123456", "654321", "654321"));
@@ -59,7 +52,7 @@ namespace GalmeVio.Tests
         {
             int id = Db.NewUser(), other = Db.NewUser();
             Db.Scalar("UPDATE Users SET password2 = 'E10ADC3949BA59ABBE56E057F20F883E' WHERE id_user = @i", ("@i", id));
-            var phone = SignedIn(id);
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnUser");
             phone.Lenh("tap btnDoiSDT");
             phone.Lenh("type txtMaQuaTang " + Db.Scalar("SELECT mobile FROM Users WHERE id_user = @i", ("@i", other)));
@@ -80,7 +73,7 @@ namespace GalmeVio.Tests
             Db.Scalar("UPDATE Users SET password2 = 'E10ADC3949BA59ABBE56E057F20F883E' WHERE id_user = @i", ("@i", id));
             string ma = "Q" + id;
             Db.Scalar("INSERT INTO GiftCodes (ma_giftCode, gold) VALUES (@m, 50000)", ("@m", ma));
-            var phone = SignedIn(id);
+            var phone = Db.SignedIn(id);
             phone.Lenh("tap btnGiftCode");
             phone.Lenh("type txtMaQuaTang " + ma);
             phone.Lenh("type txtMatKhauCap2_GiftCode 123456");
@@ -96,7 +89,7 @@ namespace GalmeVio.Tests
         public void LeaderboardListsTheRichestFirst()
         {
             int id = Db.NewUser(gold: 9_000_000_000_000L, fullName: "Đại Gia");
-            string screen = SignedIn(id).Lenh("tap btnTop");
+            string screen = Db.SignedIn(id).Lenh("tap btnTop");
             Assert.Contains("m_vBangXepHangView: BangXepHangView", screen);
             Assert.Contains("    | top1.png | NongDanAvata.png | Đại Gia | 9.000.000.000.000", screen);
         }

@@ -160,6 +160,8 @@ namespace GalmeVio.Host
         {
             if (!(Tim(ten) is InputView o))
                 return "no field " + ten;
+            if (!o.IsEnabled)
+                return ten + " is disabled";
             ((IElementController)o).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             o.Text = chu;
             ((IElementController)o).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
