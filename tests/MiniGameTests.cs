@@ -31,6 +31,7 @@ namespace GalmeVio.Tests
             Assert.Contains("lbTongTien: Label \"90.000\"", screen);
             Assert.Contains("lbDatTai: Label \"10.000\"", screen);
             Assert.Contains("Bạn chỉ có thể đặt ở một cửa", phone.Lenh("tap btnXiu"));
+            Db.Until(() => phone.ManHinh().Contains("lbTongTai: Label \"10.000\""), phone);
 
             Db.Until(() => Convert.ToInt32(Db.Scalar("SELECT resultDine1 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round))) > 0, phone);
             Assert.Contains("Hết thời gian đặt cược", phone.Lenh("tap btnTai"));

@@ -86,12 +86,17 @@ namespace GalmeVio.GameServer
             int id = Convert.ToInt32(ChayLenh("INSERT INTO TaiXiuGames (startTime, endTime) VALUES (NOW(), NOW()); SELECT LAST_INSERT_ID();"));
             for (int t = tg.MiniDatCuoc; t >= 0; t--)
             {
-                var tx = new strTaiXiu
+                var tx = new strTaiXiu { id_taiXiu = id };
+                using (var con = new MySqlConnection(ChuoiKetNoi))
                 {
-                    id_taiXiu = id,
-                    TongTienDatTai = Convert.ToInt64(ChayLenh("SELECT TongTienDatTai FROM TaiXiuGames WHERE id_taiXiu = @i", ("@i", id))),
-                    TongTienDatXiu = Convert.ToInt64(ChayLenh("SELECT TongTienDatXiu FROM TaiXiuGames WHERE id_taiXiu = @i", ("@i", id)))
-                };
+                    con.Open();
+                    var cmd = new MySqlCommand("SELECT TongTienDatTai, TongTienDatXiu FROM TaiXiuGames WHERE id_taiXiu = @i", con);
+                    cmd.Parameters.AddWithValue("@i", id);
+                    using var r = cmd.ExecuteReader();
+                    r.Read();
+                    tx.TongTienDatTai = r.GetInt64(0);
+                    tx.TongTienDatXiu = r.GetInt64(1);
+                }
                 foreach (KetNoi kn in DangNhapRoi())
                     Gui(kn, Enums.etCode.XuLy_TaiXiu, t.ToString(), JsonConvert.SerializeObject(tx));
                 if (t > 0)
