@@ -97,7 +97,7 @@ namespace GalmeVio.Tests
         [Fact]
         public void GoldLeaderboardIsTheTenRichestRichestFirst()
         {
-            int rich = Db.NewUser(gold: 4_000_000_000_000L + System.Random.Shared.Next());
+            int rich = Db.NewUser(gold: System.Convert.ToInt64(Db.Scalar("SELECT MAX(gold) + 1 FROM Users")));
             using var user = new clsUsers();
             DataTable dt = user.SelectAll_Top10_Gold();
             var gold = dt.Rows.Cast<DataRow>().Select(r => System.Convert.ToInt64(r["gold"].ToString())).ToList();

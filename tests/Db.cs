@@ -22,6 +22,8 @@ namespace GalmeVio.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "galmevio-tests"));
             // The live room's chat numbers its messages 1 to 255 (a tinyint key): start it empty.
             Scalar("TRUNCATE TABLE ChatPoker");
+            // The matches of earlier runs count as played, so their tables leave the lists.
+            Scalar("UPDATE KeoBongDa SET kqThangThua = 1 WHERE kqThangThua = 0");
             // The game server's stand-in, in this process, on a free port of this machine.
             var server = new GameServer.MayChu(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
             server.Start();

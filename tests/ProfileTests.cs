@@ -1,3 +1,4 @@
+using System;
 using GalmeVio.Host;
 using Xunit;
 
@@ -88,10 +89,11 @@ namespace GalmeVio.Tests
         [Fact]
         public void LeaderboardListsTheRichestFirst()
         {
-            int id = Db.NewUser(gold: 9_000_000_000_000L, fullName: "Đại Gia");
+            long gold = Convert.ToInt64(Db.Scalar("SELECT MAX(gold) + 1 FROM Users"));
+            int id = Db.NewUser(gold: gold, fullName: "Đại Gia");
             string screen = Db.SignedIn(id).Lenh("tap btnTop");
             Assert.Contains("m_vBangXepHangView: BangXepHangView", screen);
-            Assert.Contains("    | top1.png | NongDanAvata.png | Đại Gia | 9.000.000.000.000", screen);
+            Assert.Contains("    | top1.png | NongDanAvata.png | Đại Gia | " + gold.ToString("N0", new System.Globalization.CultureInfo("vi-VN")), screen);
         }
     }
 }
