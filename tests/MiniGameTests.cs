@@ -22,7 +22,7 @@ namespace GalmeVio.Tests
         }
 
         [Fact]
-        public void BetOnTaiTakesTheGoldRefusesTheOtherSideAndTheCloseAndPaysAWin()
+        public void BetOnTaiTakesTheGoldRefusesTheOtherSideAndTheCloseAndALoneStakeComesBack()
         {
             int id = Db.NewUser(gold: 100_000);
             var phone = SignedInWithMiniOpen(id);
@@ -36,11 +36,8 @@ namespace GalmeVio.Tests
             Db.Until(() => Convert.ToInt32(Db.Scalar("SELECT resultDine1 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round))) > 0, phone);
             Assert.Contains("Hết thời gian đặt cược", phone.Lenh("tap btnTai"));
             Db.NewRound("TaiXiuGames", "id_taiXiu", phone);
-            int sum = Convert.ToInt32(Db.Scalar("SELECT resultDine1 + resultDine2 + resultDine3 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round)));
-            long expected = sum > 10 ? 110_000 : 90_000;
-            Assert.Equal(expected, Db.Gold(id));
-            if (sum > 10)
-                Assert.Contains("lbTongTien: Label \"110.000\"", phone.Lenh("screen"));
+            Assert.Equal(100_000L, Db.Gold(id));
+            Assert.Contains("lbTongTien: Label \"100.000\"", phone.Lenh("screen"));
         }
 
         [Fact]
@@ -52,19 +49,24 @@ namespace GalmeVio.Tests
         }
 
         [Fact]
-        public void WinningSidePaysTwiceItsStakesAndTheLosingSideNothing()
+        public void LargerSideGetsItsExcessBackLatestBetsFirstAndAWinPaysTheStakeInPlayTimes1985()
         {
             int tai = Db.NewUser(gold: 0), xiu = Db.NewUser(gold: 0);
             int round = Db.NewRound("TaiXiuGames", "id_taiXiu");
-            using (var bet = new Classes.clsLichSuTaiXiu { iId_taiXiu = round, iId_user = tai, bBetLocation = true, lBetMoney = 3000, lLateMoney = 0 })
-                bet.Insert();
-            using (var bet = new Classes.clsLichSuTaiXiu { iId_taiXiu = round, iId_user = xiu, bBetLocation = false, lBetMoney = 5000, lLateMoney = 0 })
-                bet.Insert();
+            foreach (var (user, side, money) in new[] { (tai, true, 3000L), (xiu, false, 4000L), (xiu, false, 1000L) })
+                using (var bet = new Classes.clsLichSuTaiXiu { iId_taiXiu = round, iId_user = user, bBetLocation = side, lBetMoney = money, lLateMoney = 0 })
+                    bet.Insert();
             Db.NewRound("TaiXiuGames", "id_taiXiu");
             bool taiWins = Convert.ToInt32(Db.Scalar("SELECT resultDine1 + resultDine2 + resultDine3 FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round))) > 10;
-            Assert.Equal(taiWins ? 6000L : 0L, Db.Gold(tai));
-            Assert.Equal(taiWins ? 0L : 10000L, Db.Gold(xiu));
+            Assert.Equal("0,1000,1000", Db.Scalar("SELECT GROUP_CONCAT(lateMoney ORDER BY id_LichSuTaiXiu) FROM LichSuTaiXiu WHERE id_taiXiu = @r", ("@r", round)));
+            Assert.Equal(taiWins ? 5955L : 0L, Db.Gold(tai));
+            Assert.Equal(taiWins ? 2000L : 7955L, Db.Gold(xiu));
             Assert.Equal(8000L, (long)Db.Scalar("SELECT TongTienDatTai + TongTienDatXiu FROM TaiXiuGames WHERE id_taiXiu = @r", ("@r", round)));
+
+            // The Xỉu player's history shows what was credited: given back, and won.
+            string history = SignedInWithMiniOpen(xiu).Lenh("tap btnLichSu");
+            Assert.Contains("| 4.000 | 1.000 | " + (taiWins ? "0" : "5.955"), history);
+            Assert.Contains("| 1.000 | 1.000 | 0", history);
         }
 
         [Fact]

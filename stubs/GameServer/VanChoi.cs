@@ -3,8 +3,11 @@
 //   every signed-in client gets XuLy_TaiXiu (name the seconds left, data the round and its
 //   totals); at 0 betting closes (endTime moves on), three dice are rolled and stored, and
 //   ChayDemNguoc ticks follow (name -1, -2, ..., data the round with its dice). Tài is a sum of
-//   11 to 17, Xỉu 4 to 10; a winning bet pays its stake back twice, credited in the database, and
-//   its owner is told with DatCuocThanhCong_TaiXiu (name the new gold, data the amount won).
+//   11 to 17, Xỉu 4 to 10. The side with more staked gets its excess over the other side back:
+//   its bets, the latest first, take it as lateMoney (all of it when only one side has bets). A
+//   winning bet pays (long)((betMoney - lateMoney) * 1.985), as the client's history shows. What
+//   is given back and won is credited in the database in one transaction, and each owner credited
+//   is told with DatCuocThanhCong_TaiXiu (name the new gold, data the amount credited).
 // - Tài Xỉu live: a taiXiuHK row a round, open while startEnd is set and its dice are 0. The
 //   clients in the room (code 40) get ThoiGian_TaiXiuLive (50) each second while bets are open,
 //   then DangQuay_TaiXiuLive (51) while the dice spin, then NhanKetQuaTaiXiuLive (42) with the
@@ -120,19 +123,40 @@ namespace GalmeVio.GameServer
             }
         }
 
-        /// <summary>Pays the round's winning side twice its stakes; gives each winner's new gold and winnings.</summary>
+        /// <summary>
+        /// Settles a mini round: gives back the larger side's excess and pays the winning bets;
+        /// gives each owner credited their new gold and the amount credited.
+        /// </summary>
         static Dictionary<int, (long, long)> TraTienMini(int id, bool tai)
         {
             var thang = new Dictionary<int, (long, long)>();
             using var con = new MySqlConnection(ChuoiKetNoi);
             con.Open();
             using var tr = con.BeginTransaction();
-            var cmd = new MySqlCommand("SELECT id_user, CAST(SUM(betMoney) * 2 AS SIGNED) FROM LichSuTaiXiu WHERE id_taiXiu = @i AND betLocation = @t GROUP BY id_user", con, tr);
+            var bets = new List<(int, int, bool, long)>();
+            var cmd = new MySqlCommand("SELECT id_LichSuTaiXiu, id_user, betLocation, betMoney FROM LichSuTaiXiu WHERE id_taiXiu = @i ORDER BY id_LichSuTaiXiu DESC", con, tr);
             cmd.Parameters.AddWithValue("@i", id);
-            cmd.Parameters.AddWithValue("@t", tai);
             using (var r = cmd.ExecuteReader())
                 while (r.Read())
-                    thang[r.GetInt32(0)] = (0, r.GetInt64(1));
+                    bets.Add((r.GetInt32(0), r.GetInt32(1), r.GetBoolean(2), r.GetInt64(3)));
+            long du = bets.Sum(b => b.Item3 ? b.Item4 : -b.Item4);
+            bool cuaDu = du > 0;
+            du = Math.Abs(du);
+            foreach (var (bet, user, cua, tien) in bets)
+            {
+                long traVe = cua == cuaDu ? Math.Min(tien, du) : 0;
+                du -= traVe;
+                long nhan = traVe + (cua == tai ? (long)((tien - traVe) * 1.985) : 0);
+                if (traVe > 0)
+                {
+                    var late = new MySqlCommand("UPDATE LichSuTaiXiu SET lateMoney = @l WHERE id_LichSuTaiXiu = @b", con, tr);
+                    late.Parameters.AddWithValue("@l", traVe);
+                    late.Parameters.AddWithValue("@b", bet);
+                    late.ExecuteNonQuery();
+                }
+                if (nhan > 0)
+                    thang[user] = (0, (thang.TryGetValue(user, out var c) ? c.Item2 : 0) + nhan);
+            }
             foreach (int user in thang.Keys.ToList())
             {
                 var up = new MySqlCommand("UPDATE Users SET gold = gold + @g WHERE id_user = @u; SELECT gold FROM Users WHERE id_user = @u", con, tr);
