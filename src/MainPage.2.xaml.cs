@@ -74,8 +74,8 @@ namespace GalmeVio
                     .FirstOrDefault(intf => intf.OperationalStatus == OperationalStatus.Up
                         && (intf.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 ||
                          intf.NetworkInterfaceType == NetworkInterfaceType.Ethernet))
-                    .GetPhysicalAddress();
-                        macAddress = string.Join(":", mac.GetAddressBytes().Select(ma => ma.ToString("X2")).ToArray());
+                    ?.GetPhysicalAddress();
+                        if (mac != null) macAddress = string.Join(":", mac.GetAddressBytes().Select(ma => ma.ToString("X2")).ToArray());
                     }
                     else if (Device.RuntimePlatform == "Android")
                     {
@@ -209,13 +209,13 @@ namespace GalmeVio
                         Loading(false);
                         return;
                     }
-                    if (!CheckString.CheckPassString(passwordMd5).Equals("OK", StringComparison.OrdinalIgnoreCase))
+                    if (!CheckString.CheckPassString(txtMatKhau_KhungDangNhap_DangKy.Text).Equals("OK", StringComparison.OrdinalIgnoreCase))
                     {
-                        ThongBao(CheckString.CheckPassString(passwordMd5));
+                        ThongBao(CheckString.CheckPassString(txtMatKhau_KhungDangNhap_DangKy.Text));
                         Loading(false);
                         return;
                     }
-                    if (!CheckString.CheckSqlInjection(txtTenDangNhap_KhungDangNhap_DangKy.Text) || !CheckString.CheckSqlInjection(passwordMd5) || !CheckString.CheckSqlInjection(txtSDT_KhungDangNhap_DangKy.Text) || !CheckString.CheckSqlInjection(txtTenNhanVat_KhungDangNhap_DangKy.Text))
+                    if (!CheckString.CheckSqlInjection(txtTenDangNhap_KhungDangNhap_DangKy.Text) || !CheckString.CheckSqlInjection(txtMatKhau_KhungDangNhap_DangKy.Text) || !CheckString.CheckSqlInjection(txtSDT_KhungDangNhap_DangKy.Text) || !CheckString.CheckSqlInjection(txtTenNhanVat_KhungDangNhap_DangKy.Text))
                     {
                         ThongBao("Tài khoản đã tồn tại");
                         Loading(false);
@@ -235,8 +235,8 @@ namespace GalmeVio
                     .FirstOrDefault(intf => intf.OperationalStatus == OperationalStatus.Up
                         && (intf.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 ||
                          intf.NetworkInterfaceType == NetworkInterfaceType.Ethernet))
-                    .GetPhysicalAddress();
-                        macAddress = string.Join(":", mac.GetAddressBytes().Select(ma => ma.ToString("X2")).ToArray());
+                    ?.GetPhysicalAddress();
+                        if (mac != null) macAddress = string.Join(":", mac.GetAddressBytes().Select(ma => ma.ToString("X2")).ToArray());
 
                     }
                     else if (Device.RuntimePlatform == "Android")

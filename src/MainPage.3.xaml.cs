@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Security.Cryptography;
 using System.Text;
+using System.Transactions;
 using GalmeVio.Classes;
 using GalmeVio.CustomViews;
 using GalmeVio.Managers;
@@ -280,21 +281,26 @@ namespace GalmeVio
                                 }
                                 if (((long)m_clsUsers.lGold >= _goLD.GOLD))
                                 {
-                                    m_clsUsers.lGold -= _goLD.GOLD;
-                                    m_clsUsers.Update();
+                                    // The debit, the credit and the history row are kept together or not at all.
+                                    using (TransactionScope _tsChuyenTien = new TransactionScope())
+                                    {
+                                        m_clsUsers.lGold -= _goLD.GOLD;
+                                        m_clsUsers.Update();
+                                        _dt.lGold += _goLD.GOLD;
+                                        _dt.Update();
+                                        using (clsLichSuChuyenTien _dltf = new clsLichSuChuyenTien())
+                                        {
+                                            _dltf.iId_user_chuyen = m_clsUsers.siId_user;
+                                            _dltf.iId_user_nhan = _dt.siId_user;
+                                            _dltf.lSoTienChuyen = _goLD.GOLD;
+                                            _dltf.sLyDoChuyenTien = _goLD.lyDo;
+                                            _dltf.Insert();
+                                        };
+                                        _tsChuyenTien.Complete();
+                                    }
                                     this.lbTongTien.Text = ((long)m_clsUsers.lGold).ToString("N0");
                                     ThongBao("Đã chuyển: " + _goLD.GOLD.ToString("N0") + " GOLD đến: " + (string)_dt.sFullName);
                                     m_vChuyenTien_KetAnToan.XoaDuLieuChuyenGold();
-                                    _dt.lGold += _goLD.GOLD;
-                                    _dt.Update();
-                                    using (clsLichSuChuyenTien _dltf = new clsLichSuChuyenTien())
-                                    {
-                                        _dltf.iId_user_chuyen = m_clsUsers.siId_user;
-                                        _dltf.iId_user_nhan = _dt.siId_user;
-                                        _dltf.lSoTienChuyen = _goLD.GOLD;
-                                        _dltf.sLyDoChuyenTien = _goLD.lyDo;
-                                        _dltf.Insert();
-                                    };
                                 }
                                 else
                                 {

@@ -390,6 +390,12 @@ namespace GalmeVio
                             Loading(false);
                             return;
                         }
+                        if (!newPassword.Equals(newPassword2))
+                        {
+                            ThongBao("Nhập lại mật khẩu mới không đúng");
+                            Loading(false);
+                            return;
+                        }
                         string str = CheckString.CheckPassString(oldPassword);
                         if (!str.Equals("OK", StringComparison.OrdinalIgnoreCase))
                         {
@@ -414,6 +420,8 @@ namespace GalmeVio
                         if (!CheckString.CheckSqlInjection(oldPassword) || !CheckString.CheckSqlInjection(newPassword) || !CheckString.CheckSqlInjection(newPassword2))
                         {
                             ThongBao("Nhập sai mật khẩu");
+                            Loading(false);
+                            return;
                         }
 
 

@@ -56,6 +56,7 @@ namespace GalmeVio
 							MD5 _md5 = MD5.Create();
 							byte[] bytePassword = Encoding.ASCII.GetBytes(_strs_txtGiftCode[1]);
 							byte[] _EncodePassword = _md5.ComputeHash(bytePassword);
+							_md5.Dispose();
 
 							StringBuilder _sbMD5Password = new StringBuilder();
 							for (int i = 0; i < _EncodePassword.Length; i++)
@@ -82,8 +83,6 @@ namespace GalmeVio
 									Loading(false);
 									return;
 								}
-								_cls.bIsVisible = false;
-								_cls.Update();
 								m_clsUsers.SelectOne();
 								if (!m_clsUsers.bIsVisible)
 								{
@@ -93,6 +92,8 @@ namespace GalmeVio
 									Loading(false);
 									return;
 								}
+								_cls.bIsVisible = false;
+								_cls.Update();
 								m_clsUsers.lGold = m_clsUsers.lGold + _lGold;
 								m_clsUsers.Update();
 								ThongBao("+" + _lGold.ToString("N0"));
@@ -130,6 +131,7 @@ namespace GalmeVio
                             MD5 _md5 = MD5.Create();
                             byte[] bytePassword = Encoding.ASCII.GetBytes(_strs_txtGiftCode[1]);
                             byte[] _EncodePassword = _md5.ComputeHash(bytePassword);
+                            _md5.Dispose();
 
                             StringBuilder _sbMD5Password = new StringBuilder();
                             for (int i = 0; i < _EncodePassword.Length; i++)

@@ -275,6 +275,7 @@ namespace GalmeVio
                             if (m_adTaiXiulocation[1] > 0.25 * m_dHeight)
                             {
                                 m_adTaiXiulocation_BanDau[1] = m_adTaiXiulocation_BanDau[1] - (m_adTaiXiulocation[1] - 0.25 * m_dHeight);
+                                m_adTaiXiulocation[1] = 0.25 * m_dHeight;
                             }
 
                             AbsoluteLayout.SetLayoutBounds(m_vTaiXiuMiniView,
@@ -293,6 +294,7 @@ namespace GalmeVio
                             if (m_adTaiXiulocation[1] > 0.25 * m_dHeight)
                             {
                                 m_adTaiXiulocation_BanDau[1] = m_adTaiXiulocation_BanDau[1] - (m_adTaiXiulocation[1] - 0.25 * m_dHeight);
+                                m_adTaiXiulocation[1] = 0.25 * m_dHeight;
                             }
 
                             AbsoluteLayout.SetLayoutBounds(m_vTaiXiuMiniView,
@@ -408,6 +410,7 @@ namespace GalmeVio
                             if (m_adTaiXiulocation[1] > 0.25 * m_dHeight)
                             {
                                 m_adTaiXiulocation_BanDau[1] = m_adTaiXiulocation_BanDau[1] - (m_adTaiXiulocation[1] - 0.25 * m_dHeight);
+                                m_adTaiXiulocation[1] = 0.25 * m_dHeight;
                             }
 
                             AbsoluteLayout.SetLayoutBounds(m_vTaiXiuMiniView,

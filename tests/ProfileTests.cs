@@ -40,6 +40,7 @@ namespace GalmeVio.Tests
             var phone = Db.SignedIn(id);
             phone.Lenh("tap btnUser");
             Assert.Contains("Mật khẩu cũ không đúng", ChangePassword(phone, false, "000000", "654321", "654321"));
+            Assert.Contains("Nhập lại mật khẩu mới không đúng", ChangePassword(phone, false, "123456", "654321", "654322"));
             Assert.Contains("Đổi mật khẩu cấp 1 thành công!", ChangePassword(phone, false, "123456", "654321", "654321"));
             Assert.Contains("Tạo mật khẩu cấp 2 thành công!", ChangePassword(phone, true, "654321", "222222", "222222"));
             Assert.Contains("Đổi mật khẩu cấp 2 thành công!", ChangePassword(phone, true, "222222", "333333", "333333"));
