@@ -59,36 +59,39 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            // Only the first row is copied into the fields.
-            if (dtbTemp.Rows.Count > 0)
+            try
             {
-                // id_keoBongDa has no DBNull check and must be a non-null int. Every other column
-                // may be NULL and maps to the matching SqlTypes Null.
-                m_iId_keoBongDa = (SqlInt32)(int)dtbTemp.Rows[0]["id_keoBongDa"];
-                m_sName = dtbTemp.Rows[0]["name"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["name"];
-                // time must come back as DateTime. SqlDateTime covers a narrower range than
-                // DateTime, so a value below its minimum throws SqlTypeException here.
-                m_daTime = dtbTemp.Rows[0]["time"] == System.DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dtbTemp.Rows[0]["time"];
-                m_sTyLeChapThangThua = dtbTemp.Rows[0]["tyLeChapThangThua"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["tyLeChapThangThua"];
-                m_sTyLeChapTaiXiu = dtbTemp.Rows[0]["tyLeChapTaiXiu"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["tyLeChapTaiXiu"];
-                // The byKq columns must be tinyint; a wider integer type fails the byte unboxing
-                // cast.
-                m_byKqThangThua = dtbTemp.Rows[0]["kqThangThua"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqThangThua"];
-                m_byKqTaiXiu = dtbTemp.Rows[0]["kqTaiXiu"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqTaiXiu"];
-                m_byKqGiaoBong = dtbTemp.Rows[0]["kqGiaoBong"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqGiaoBong"];
-                m_byKqChanLe = dtbTemp.Rows[0]["kqChanLe"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqChanLe"];
-                m_bIsVisible = dtbTemp.Rows[0]["isVisible"] == System.DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dtbTemp.Rows[0]["isVisible"];
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+
+                // Only the first row is copied into the fields.
+                if (dtbTemp.Rows.Count > 0)
+                {
+                    // id_keoBongDa has no DBNull check and must be a non-null int. Every other column
+                    // may be NULL and maps to the matching SqlTypes Null.
+                    m_iId_keoBongDa = (SqlInt32)(int)dtbTemp.Rows[0]["id_keoBongDa"];
+                    m_sName = dtbTemp.Rows[0]["name"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["name"];
+                    // time must come back as DateTime. SqlDateTime covers a narrower range than
+                    // DateTime, so a value below its minimum throws SqlTypeException here.
+                    m_daTime = dtbTemp.Rows[0]["time"] == System.DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dtbTemp.Rows[0]["time"];
+                    m_sTyLeChapThangThua = dtbTemp.Rows[0]["tyLeChapThangThua"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["tyLeChapThangThua"];
+                    m_sTyLeChapTaiXiu = dtbTemp.Rows[0]["tyLeChapTaiXiu"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["tyLeChapTaiXiu"];
+                    // The byKq columns must be tinyint; a wider integer type fails the byte unboxing
+                    // cast.
+                    m_byKqThangThua = dtbTemp.Rows[0]["kqThangThua"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqThangThua"];
+                    m_byKqTaiXiu = dtbTemp.Rows[0]["kqTaiXiu"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqTaiXiu"];
+                    m_byKqGiaoBong = dtbTemp.Rows[0]["kqGiaoBong"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqGiaoBong"];
+                    m_byKqChanLe = dtbTemp.Rows[0]["kqChanLe"] == System.DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dtbTemp.Rows[0]["kqChanLe"];
+                    m_bIsVisible = dtbTemp.Rows[0]["isVisible"] == System.DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dtbTemp.Rows[0]["isVisible"];
+                }
             }
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }
@@ -111,15 +114,18 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            try
+            {
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+            }
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }
@@ -202,15 +208,18 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            try
+            {
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+            }
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }

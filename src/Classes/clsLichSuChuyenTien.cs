@@ -48,17 +48,20 @@ namespace GalmeVio.Classes
 
             //- Open database connection
             this.m_scoMainConnection.Open();
-
-            //- Execute stored procedure and assign value to the object property
-            objSQLCommand.ExecuteNonQuery();
-            // The procedure sets the output value while it runs, so this read must stay after
-            // ExecuteNonQuery.
-            m_iId_lichSuChuyenTien = (SqlInt32)objSQLCommand.Parameters["@iid_lichSuChuyenTien"].Value;
-
-            //- Close the database connection
-            this.m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
+            try
+            {
+                //- Execute stored procedure and assign value to the object property
+                objSQLCommand.ExecuteNonQuery();
+                // The procedure sets the output value while it runs, so this read must stay after
+                // ExecuteNonQuery.
+                m_iId_lichSuChuyenTien = (SqlInt32)objSQLCommand.Parameters["@iid_lichSuChuyenTien"].Value;
+            }
+            finally
+            {
+                //- Close the database connection
+                this.m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+            }
 
             return true;
         }
@@ -125,15 +128,18 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            try
+            {
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+            }
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }

@@ -35,13 +35,19 @@ namespace GalmeVio.Classes
             // The procedure fills this in. Any current id value does not choose the row.
             cmd.Parameters.Add(new SqlParameter("@iid_SuKien", SqlDbType.Int, 4, ParameterDirection.Output, false, 10, 0, "", DataRowVersion.Proposed, m_iId_SuKien));
             m_scoMainConnection.Open();
-            cmd.ExecuteNonQuery();
-            // This unboxing cast only works because the parameter was built with a SqlInt32 value,
-            // which makes SqlClient return the output as SqlInt32 too. With a plain int there,
-            // Value would be a boxed int and this cast would throw.
-            m_iId_SuKien = (SqlInt32)cmd.Parameters["@iid_SuKien"].Value;
-            m_scoMainConnection.Close();
-            cmd.Dispose();
+            try
+            {
+                cmd.ExecuteNonQuery();
+                // This unboxing cast only works because the parameter was built with a SqlInt32 value,
+                // which makes SqlClient return the output as SqlInt32 too. With a plain int there,
+                // Value would be a boxed int and this cast would throw.
+                m_iId_SuKien = (SqlInt32)cmd.Parameters["@iid_SuKien"].Value;
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return true;
         }
 
@@ -62,9 +68,15 @@ namespace GalmeVio.Classes
             cmd.Parameters.Add(new SqlParameter("@slink", SqlDbType.VarChar, 200, ParameterDirection.Input, false, 0, 0, "", DataRowVersion.Proposed, m_sLink));
             cmd.Parameters.Add(new SqlParameter("@bisVisible", SqlDbType.Bit, 1, ParameterDirection.Input, false, 0, 0, "", DataRowVersion.Proposed, m_bIsVisible));
             m_scoMainConnection.Open();
-            cmd.ExecuteNonQuery();
-            m_scoMainConnection.Close();
-            cmd.Dispose();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return true;
         }
 
@@ -79,9 +91,15 @@ namespace GalmeVio.Classes
             cmd.Connection = m_scoMainConnection;
             cmd.Parameters.Add(new SqlParameter("@iid_SuKien", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_SuKien));
             m_scoMainConnection.Open();
-            cmd.ExecuteNonQuery();
-            m_scoMainConnection.Close();
-            cmd.Dispose();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return true;
         }
 
@@ -99,26 +117,32 @@ namespace GalmeVio.Classes
             cmd.Connection = m_scoMainConnection;
             cmd.Parameters.Add(new SqlParameter("@iid_SuKien", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_SuKien));
             m_scoMainConnection.Open();
-            // Fill leaves an already open connection open, which is why Close is still needed
-            // below.
-            adpData.Fill(dataTbl);
-            if (dataTbl.Rows.Count > 0)
+            try
             {
-                // There is no DBNull check here, so id_SuKien must come back as a non-null int
-                // column.
-                m_iId_SuKien = (int)dataTbl.Rows[0]["id_SuKien"]; ;
-                // A boxed value must first be unboxed to its exact CLR type (DateTime, string,
-                // bool) before it can convert to the SqlTypes field. DBNull maps to the field
-                // type's Null.
-                m_daStartTime = dataTbl.Rows[0]["startTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["startTime"];
-                m_daEndTime = dataTbl.Rows[0]["endTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["endTime"];
-                m_sTieuDe = dataTbl.Rows[0]["tieuDe"] == DBNull.Value ? SqlString.Null : (SqlString)(string)dataTbl.Rows[0]["tieuDe"];
-                m_sLink = dataTbl.Rows[0]["link"] == DBNull.Value ? SqlString.Null : (SqlString)(string)dataTbl.Rows[0]["link"];
-                m_bIsVisible = dataTbl.Rows[0]["isVisible"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["isVisible"];
+                // Fill leaves an already open connection open, which is why Close is still needed
+                // below.
+                adpData.Fill(dataTbl);
+                if (dataTbl.Rows.Count > 0)
+                {
+                    // There is no DBNull check here, so id_SuKien must come back as a non-null int
+                    // column.
+                    m_iId_SuKien = (int)dataTbl.Rows[0]["id_SuKien"]; ;
+                    // A boxed value must first be unboxed to its exact CLR type (DateTime, string,
+                    // bool) before it can convert to the SqlTypes field. DBNull maps to the field
+                    // type's Null.
+                    m_daStartTime = dataTbl.Rows[0]["startTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["startTime"];
+                    m_daEndTime = dataTbl.Rows[0]["endTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["endTime"];
+                    m_sTieuDe = dataTbl.Rows[0]["tieuDe"] == DBNull.Value ? SqlString.Null : (SqlString)(string)dataTbl.Rows[0]["tieuDe"];
+                    m_sLink = dataTbl.Rows[0]["link"] == DBNull.Value ? SqlString.Null : (SqlString)(string)dataTbl.Rows[0]["link"];
+                    m_bIsVisible = dataTbl.Rows[0]["isVisible"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["isVisible"];
+                }
             }
-            m_scoMainConnection.Close();
-            cmd.Dispose();
-            adpData.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+                adpData.Dispose();
+            }
             return dataTbl;
         }
 
@@ -134,10 +158,16 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            m_scoMainConnection.Close();
-            cmd.Dispose();
-            adpData.Dispose();
+            try
+            {
+                adpData.Fill(dataTbl);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+                adpData.Dispose();
+            }
             return dataTbl;
         }
         #region Properties
@@ -204,10 +234,16 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            m_scoMainConnection.Close();
-            cmd.Dispose();
-            adpData.Dispose();
+            try
+            {
+                adpData.Fill(dataTbl);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+                adpData.Dispose();
+            }
             return dataTbl;
         }
         #endregion

@@ -86,10 +86,16 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            m_scoMainConnection.Close();
-            cmd.Dispose();
-            adpData.Dispose();
+            try
+            {
+                adpData.Fill(dataTbl);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+                adpData.Dispose();
+            }
             return dataTbl;
         }
 
@@ -106,27 +112,32 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            if (dataTbl.Rows.Count > 0)
+            try
             {
-                m_iId_taiXiu = (int)dataTbl.Rows[0]["id_taiXiu"];
-                m_daStartTime = dataTbl.Rows[0]["startTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["startTime"];
-                m_daEndTime = dataTbl.Rows[0]["endTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["endTime"];
-                // Unboxing to byte needs tinyint columns, and the long casts below need bigint
-                // columns; other column types throw InvalidCastException.
-                m_byResultDine1 = dataTbl.Rows[0]["resultDine1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine1"];
-                m_byResultDine2 = dataTbl.Rows[0]["resultDine2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine2"];
-                m_byResultDine3 = dataTbl.Rows[0]["resultDine3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine3"];
-                m_lTongTienDatTai = dataTbl.Rows[0]["TongTienDatTai"] == DBNull.Value ? SqlInt64.Null : (SqlInt64)(long)dataTbl.Rows[0]["TongTienDatTai"];
-                m_lTongTienDatXiu = dataTbl.Rows[0]["TongTienDatXiu"] == DBNull.Value ? SqlInt64.Null : (SqlInt64)(long)dataTbl.Rows[0]["TongTienDatXiu"];
+                adpData.Fill(dataTbl);
+                if (dataTbl.Rows.Count > 0)
+                {
+                    m_iId_taiXiu = (int)dataTbl.Rows[0]["id_taiXiu"];
+                    m_daStartTime = dataTbl.Rows[0]["startTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["startTime"];
+                    m_daEndTime = dataTbl.Rows[0]["endTime"] == DBNull.Value ? SqlDateTime.Null : (SqlDateTime)(DateTime)dataTbl.Rows[0]["endTime"];
+                    // Unboxing to byte needs tinyint columns, and the long casts below need bigint
+                    // columns; other column types throw InvalidCastException.
+                    m_byResultDine1 = dataTbl.Rows[0]["resultDine1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine1"];
+                    m_byResultDine2 = dataTbl.Rows[0]["resultDine2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine2"];
+                    m_byResultDine3 = dataTbl.Rows[0]["resultDine3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["resultDine3"];
+                    m_lTongTienDatTai = dataTbl.Rows[0]["TongTienDatTai"] == DBNull.Value ? SqlInt64.Null : (SqlInt64)(long)dataTbl.Rows[0]["TongTienDatTai"];
+                    m_lTongTienDatXiu = dataTbl.Rows[0]["TongTienDatXiu"] == DBNull.Value ? SqlInt64.Null : (SqlInt64)(long)dataTbl.Rows[0]["TongTienDatXiu"];
+                }
             }
-            m_scoMainConnection.Close();
-            cmd.Dispose();
-            adpData.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+                adpData.Dispose();
+            }
 
-            // The id is read from the table, not the field, so the procedure must return at least
-            // one row.
-            return (int)dataTbl.Rows[0]["id_taiXiu"];
+            // The id is read from the table, not the field; 0 when the procedure returns no row.
+            return dataTbl.Rows.Count > 0 ? (int)dataTbl.Rows[0]["id_taiXiu"] : 0;
         }
         #endregion
     }
