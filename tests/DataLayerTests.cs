@@ -105,5 +105,29 @@ namespace GalmeVio.Tests
             Assert.Equal(gold.OrderByDescending(g => g), gold);
             Assert.Contains(dt.Rows.Cast<DataRow>(), r => (int)r["id_user"] == rich && r["fullName"] is string && r["id_level"] is int);
         }
+
+        [Fact]
+        public void ARefusedInsertLeavesTheTransferHistoryAndTheEventsUsable()
+        {
+            // Nothing is set, so the database refuses the row; the next call on the object still runs.
+            using var lichSu = new clsLichSuChuyenTien();
+            Assert.ThrowsAny<System.Exception>(() => lichSu.Insert());
+            Assert.Empty(lichSu.Select_Top20(Db.NewUser()).Rows);
+            using var suKien = new clsSuKien();
+            Assert.ThrowsAny<System.Exception>(() => suKien.Insert());
+            Assert.NotNull(suKien.SelectAll_TonTai());
+        }
+
+        [Fact]
+        public void ARefusedInsertLeavesTheMiniBetsAndTheLiveChatUsable()
+        {
+            using var cuoc = new clsLichSuTaiXiu();
+            Assert.ThrowsAny<System.Exception>(() => cuoc.Insert());
+            cuoc.iId_user = Db.NewUser();
+            Assert.Empty(cuoc.SelectOne_With_IdUser().Rows);
+            using var chat = new clsChatPoker();
+            Assert.ThrowsAny<System.Exception>(() => chat.Insert());
+            Assert.NotNull(chat.SelectAll_Top50());
+        }
     }
 }

@@ -7,8 +7,7 @@ namespace GalmeVio.Classes
 {
     /// <summary>
     /// Wraps the ChatPoker stored procedures. Each call opens the inherited connection, runs one
-    /// procedure and closes it again, so on a normal return the connection is never left open
-    /// between calls.
+    /// procedure and closes it again, so the connection is never left open between calls.
     /// </summary>
     public class clsChatPoker : clsDBInteractionBase
     {
@@ -60,19 +59,22 @@ namespace GalmeVio.Classes
 
             //- Open database connection
             this.m_scoMainConnection.Open();
-
-            //- Execute stored procedure and assign value to the object property
-            objSQLCommand.ExecuteNonQuery();
-            // The output value is set while the procedure runs, so this read must stay after
-            // ExecuteNonQuery.
-            m_byId_ChatPoker = (SqlByte)objSQLCommand.Parameters["@byid_ChatPoker"].Value;
-
-            //- Close the database connection
-            this.m_scoMainConnection.Close();
-
-            // Disposing the command leaves the connection object intact; it belongs to the base
-            // class and later calls reuse it.
-            objSQLCommand.Dispose();
+            try
+            {
+                //- Execute stored procedure and assign value to the object property
+                objSQLCommand.ExecuteNonQuery();
+                // The output value is set while the procedure runs, so this read must stay after
+                // ExecuteNonQuery.
+                m_byId_ChatPoker = (SqlByte)objSQLCommand.Parameters["@byid_ChatPoker"].Value;
+            }
+            finally
+            {
+                //- Close the database connection
+                this.m_scoMainConnection.Close();
+                // Disposing the command leaves the connection object intact; it belongs to the base
+                // class and later calls reuse it.
+                objSQLCommand.Dispose();
+            }
 
             return true;
         }
@@ -99,14 +101,17 @@ namespace GalmeVio.Classes
 
             //- Open database connection
             this.m_scoMainConnection.Open();
-
-            //- Execute stored procedure and assign value to the object property
-            objSQLCommand.ExecuteNonQuery();
-
-            //- Close the database connection
-            this.m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
+            try
+            {
+                //- Execute stored procedure and assign value to the object property
+                objSQLCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                //- Close the database connection
+                this.m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+            }
 
             return true;
         }
@@ -133,14 +138,17 @@ namespace GalmeVio.Classes
 
             //- Open database connection
             this.m_scoMainConnection.Open();
-
-            //- Execute stored procedure and assign value to the object property
-            objSQLCommand.ExecuteNonQuery();
-
-            //- Close the database connection
-            this.m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
+            try
+            {
+                //- Execute stored procedure and assign value to the object property
+                objSQLCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                //- Close the database connection
+                this.m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+            }
 
             return true;
         }
@@ -172,32 +180,35 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            // Only the first row is copied into the fields; any further rows exist only in the
-            // returned table.
-            if (dtbTemp.Rows.Count > 0)
+            try
             {
-                // There is no DBNull check here, so id_ChatPoker must be a non-null tinyint. The
-                // inner cast must match the column's CLR type exactly: a smallint column arrives
-                // as Int16, and unboxing it as byte throws InvalidCastException.
-                m_byId_ChatPoker = (SqlByte)(byte)dtbTemp.Rows[0]["id_ChatPoker"];
-                m_iId_user = dtbTemp.Rows[0]["id_user"] == System.DBNull.Value ? SqlInt32.Null : (SqlInt32)(int)dtbTemp.Rows[0]["id_user"];
-                m_sNoiDung = dtbTemp.Rows[0]["noiDung"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["noiDung"];
-                m_bIsVisible = dtbTemp.Rows[0]["isVisible"] == System.DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dtbTemp.Rows[0]["isVisible"];
-                // id_Chat_Poker is a separate column from id_ChatPoker and fills its own field.
-                m_iId_Chat_Poker = dtbTemp.Rows[0]["id_Chat_Poker"] == System.DBNull.Value ? SqlInt32.Null : (SqlInt32)(int)dtbTemp.Rows[0]["id_Chat_Poker"];
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+
+                // Only the first row is copied into the fields; any further rows exist only in the
+                // returned table.
+                if (dtbTemp.Rows.Count > 0)
+                {
+                    // There is no DBNull check here, so id_ChatPoker must be a non-null tinyint. The
+                    // inner cast must match the column's CLR type exactly: a smallint column arrives
+                    // as Int16, and unboxing it as byte throws InvalidCastException.
+                    m_byId_ChatPoker = (SqlByte)(byte)dtbTemp.Rows[0]["id_ChatPoker"];
+                    m_iId_user = dtbTemp.Rows[0]["id_user"] == System.DBNull.Value ? SqlInt32.Null : (SqlInt32)(int)dtbTemp.Rows[0]["id_user"];
+                    m_sNoiDung = dtbTemp.Rows[0]["noiDung"] == System.DBNull.Value ? SqlString.Null : (SqlString)(string)dtbTemp.Rows[0]["noiDung"];
+                    m_bIsVisible = dtbTemp.Rows[0]["isVisible"] == System.DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dtbTemp.Rows[0]["isVisible"];
+                    // id_Chat_Poker is a separate column from id_ChatPoker and fills its own field.
+                    m_iId_Chat_Poker = dtbTemp.Rows[0]["id_Chat_Poker"] == System.DBNull.Value ? SqlInt32.Null : (SqlInt32)(int)dtbTemp.Rows[0]["id_Chat_Poker"];
+                }
             }
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            // Fill leaves an already open connection open, so the explicit Close above is what
-            // releases it.
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                // Fill leaves an already open connection open, so the explicit Close above is what
+                // releases it.
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }
@@ -220,15 +231,18 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            try
+            {
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+            }
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }
@@ -290,15 +304,18 @@ namespace GalmeVio.Classes
 
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            try
+            {
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+            }
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return dtbTemp;
         }

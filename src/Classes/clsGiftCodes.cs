@@ -49,14 +49,17 @@ namespace GalmeVio.Classes
 
             //- Open database connection
             this.m_scoMainConnection.Open();
-
-            //- Execute stored procedure and assign value to the object property
-            objSQLCommand.ExecuteNonQuery();
-
-            //- Close the database connection
-            this.m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
+            try
+            {
+                //- Execute stored procedure and assign value to the object property
+                objSQLCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                //- Close the database connection
+                this.m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+            }
 
             return true;
         }
@@ -124,27 +127,30 @@ namespace GalmeVio.Classes
             //- Assign stored procedure parameters
             objSQLCommand.Parameters.Add(new SqlParameter("@sma_giftCode", SqlDbType.VarChar, 20, ParameterDirection.Input, false, 0, 0, "", DataRowVersion.Proposed, m_sMa_giftCode));
 
+            Int64 iGoldReturn = 0;
             //- Open connection
             m_scoMainConnection.Open();
-
-            //- Fill data values to the data table
-            objSQLDataAdapter.Fill(dtbTemp);
-            Int64 iGoldReturn = 0;
-            if (dtbTemp.Rows.Count > 0)
+            try
             {
-                // iId_giftCode is set only on a match; after a miss it keeps whatever it held
-                // before. The id column must be a non-null int, or the cast throws.
-                m_iId_giftCode = (SqlInt32)(int)dtbTemp.Rows[0]["id_giftCode"];
-                // The Int64 cast unboxes, so gold must be a bigint column; an int column would
-                // throw InvalidCastException.
-                iGoldReturn = dtbTemp.Rows[0]["gold"] == System.DBNull.Value ? 0 : (Int64)dtbTemp.Rows[0]["gold"];
+                //- Fill data values to the data table
+                objSQLDataAdapter.Fill(dtbTemp);
+                if (dtbTemp.Rows.Count > 0)
+                {
+                    // iId_giftCode is set only on a match; after a miss it keeps whatever it held
+                    // before. The id column must be a non-null int, or the cast throws.
+                    m_iId_giftCode = (SqlInt32)(int)dtbTemp.Rows[0]["id_giftCode"];
+                    // The Int64 cast unboxes, so gold must be a bigint column; an int column would
+                    // throw InvalidCastException.
+                    iGoldReturn = dtbTemp.Rows[0]["gold"] == System.DBNull.Value ? 0 : (Int64)dtbTemp.Rows[0]["gold"];
+                }
             }
-
-            //- Close connection
-            m_scoMainConnection.Close();
-
-            objSQLCommand.Dispose();
-            objSQLDataAdapter.Dispose();
+            finally
+            {
+                //- Close connection
+                m_scoMainConnection.Close();
+                objSQLCommand.Dispose();
+                objSQLDataAdapter.Dispose();
+            }
 
             return iGoldReturn;
         }

@@ -98,17 +98,21 @@ namespace GalmeVio.Classes
                                                 DataRowVersion.Proposed, 
                                                 m_iId_lichSuDatCuocBongDa));
 
-            // Open is called without a using block. If ExecuteNonQuery throws, Close and Dispose
-            // below are skipped and the shared connection stays open.
+            // If ExecuteNonQuery throws, the finally below still closes the shared connection.
             m_scoMainConnection.Open();
-            sqlCommand.ExecuteNonQuery();
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
 
-            // The cast assumes the procedure returned an id. A DBNull output would make this cast
-            // throw.
-            m_iId_lichSuDatCuocBongDa = (SqlInt32)(sqlCommand.Parameters["@iid_lichSuDatCuocBongDa"].Value);
-
-            m_scoMainConnection.Close();
-            sqlCommand.Dispose();
+                // The cast assumes the procedure returned an id. A DBNull output would make this cast
+                // throw.
+                m_iId_lichSuDatCuocBongDa = (SqlInt32)(sqlCommand.Parameters["@iid_lichSuDatCuocBongDa"].Value);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
             // Returns true whenever no exception escapes. Failures surface only as exceptions,
             // never as false.
             return true;
@@ -174,14 +178,19 @@ namespace GalmeVio.Classes
             
             sqlCommand.Parameters.Add(new SqlParameter("@iid_banBongDa", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_banBongDa));
 
-            m_scoMainConnection.Open(); 
-            // Fill runs on the connection opened just above. A zero-row result gives an empty
-            // table with its columns, not null.
-            sqlDataAdapter.Fill(dt); 
-            m_scoMainConnection.Close();
-            
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            m_scoMainConnection.Open();
+            try
+            {
+                // Fill runs on the connection opened just above. A zero-row result gives an empty
+                // table with its columns, not null.
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
             
             return dt;
         }

@@ -109,13 +109,18 @@ namespace GalmeVio.Classes
                                                 m_iId_LichSuTaiXiu));
 
             m_scoMainConnection.Open();
-            sqlCommand.ExecuteNonQuery();
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
 
-            // Throws if the procedure leaves the output parameter as DBNull.
-            m_iId_LichSuTaiXiu = (SqlInt32)(sqlCommand.Parameters["@iid_LichSuTaiXiu"].Value);
-
-            m_scoMainConnection.Close();
-            sqlCommand.Dispose();
+                // Throws if the procedure leaves the output parameter as DBNull.
+                m_iId_LichSuTaiXiu = (SqlInt32)(sqlCommand.Parameters["@iid_LichSuTaiXiu"].Value);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
             return true;
         }
         #endregion
@@ -190,11 +195,16 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_user", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_user));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
 
             return dt;
         }
@@ -214,12 +224,17 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
             
-            m_scoMainConnection.Open(); 
-            sqlDataAdapter.Fill(dt); 
-            m_scoMainConnection.Close();
-            
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            m_scoMainConnection.Open();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
             
             return dt;
         }
@@ -239,10 +254,16 @@ namespace GalmeVio.Classes
             sqlCommand.Connection = m_scoMainConnection;
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
 
             return dt;
         }
@@ -262,11 +283,16 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, iId_taiXiu));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
 
             return dt;
         }
@@ -290,35 +316,40 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, iId_taiXiu));
 
             m_scoMainConnection.Open();
-            // The connection stays open through the row check, so every return path below must
-            // close it itself.
-            sqlDataAdapter.Fill(dt);
-
-            if (dt.Rows.Count > 0)
+            try
             {
-                // The cast throws if betLocation is DBNull. Only the first row is read, even if
-                // the player has several bets on the round.
-                if ((bool)dt.Rows[0]["betLocation"] == true)
-                {
-                    m_scoMainConnection.Close();
-                    sqlCommand.Dispose();
-                    sqlDataAdapter.Dispose();
+                // The connection stays open through the row check; the finally below closes it on
+                // every path.
+                sqlDataAdapter.Fill(dt);
 
-                    return 1;
-                }
-                else
+                if (dt.Rows.Count > 0)
                 {
-                    m_scoMainConnection.Close();
-                    sqlCommand.Dispose();
-                    sqlDataAdapter.Dispose();
+                    // The cast throws if betLocation is DBNull. Only the first row is read, even if
+                    // the player has several bets on the round.
+                    if ((bool)dt.Rows[0]["betLocation"] == true)
+                    {
+                        m_scoMainConnection.Close();
+                        sqlCommand.Dispose();
+                        sqlDataAdapter.Dispose();
 
-                    return 0;
+                        return 1;
+                    }
+                    else
+                    {
+                        m_scoMainConnection.Close();
+                        sqlCommand.Dispose();
+                        sqlDataAdapter.Dispose();
+
+                        return 0;
+                    }
                 }
             }
-
-            m_scoMainConnection.Close();
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
 
             return 2;
 

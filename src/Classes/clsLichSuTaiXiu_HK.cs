@@ -109,13 +109,18 @@ namespace GalmeVio.Classes
                                                 m_lTienThang));
 
             m_scoMainConnection.Open();
-            sqlCommand.ExecuteNonQuery();
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
 
-            // Throws if the procedure returns a NULL id.
-            m_iId_lichSuTaiXiu_HK = (SqlInt32)(sqlCommand.Parameters["@iid_lichSuTaiXiu_HK"].Value);
-
-            m_scoMainConnection.Close();
-            sqlCommand.Dispose();
+                // Throws if the procedure returns a NULL id.
+                m_iId_lichSuTaiXiu_HK = (SqlInt32)(sqlCommand.Parameters["@iid_lichSuTaiXiu_HK"].Value);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
             return true;
         }
         #endregion
@@ -184,10 +189,15 @@ namespace GalmeVio.Classes
             sqlCommand.Connection = m_scoMainConnection;
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
 
             return dt;
         }
@@ -212,10 +222,15 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiuHK", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_taiXiuHK));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
 
             return dt;
         }
@@ -238,10 +253,15 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_users));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
 
             return dt;
         }
@@ -264,10 +284,15 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_users));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+            }
 
             return dt;
         }

@@ -40,23 +40,27 @@ namespace GalmeVio.Classes
             sqlCommand.Parameters.Add(new SqlParameter("@byid_loaiBanBongDa", SqlDbType.TinyInt, 1, ParameterDirection.Input, false, ((System.Byte)(3)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_byId_loaiBanBongDa));
 
             m_scoMainConnection.Open();
-            sqlDataAdapter.Fill(dt);
-
-            if (dt.Rows.Count > 0)
+            try
             {
-                // id_loaiBanBongDa is cast directly with no DBNull check, so it must never be
-                // NULL.
-                m_byId_loaiBanBongDa = (SqlByte)(System.Byte)dt.Rows[0]["id_loaiBanBongDa"];
-                // DBNull in name or isVisible is mapped to the SqlTypes null so callers can test
-                // IsNull.
-                m_sName = (dt.Rows[0]["name"] == DBNull.Value) ? SqlString.Null :      (SqlString)(System.String)dt.Rows[0]["name"];
-                m_bIsVisible = (dt.Rows[0]["isVisible"] == DBNull.Value) ? SqlBoolean.Null :      (SqlBoolean)(System.Boolean)dt.Rows[0]["isVisible"];
+                sqlDataAdapter.Fill(dt);
+
+                if (dt.Rows.Count > 0)
+                {
+                    // id_loaiBanBongDa is cast directly with no DBNull check, so it must never be
+                    // NULL.
+                    m_byId_loaiBanBongDa = (SqlByte)(System.Byte)dt.Rows[0]["id_loaiBanBongDa"];
+                    // DBNull in name or isVisible is mapped to the SqlTypes null so callers can test
+                    // IsNull.
+                    m_sName = (dt.Rows[0]["name"] == DBNull.Value) ? SqlString.Null :      (SqlString)(System.String)dt.Rows[0]["name"];
+                    m_bIsVisible = (dt.Rows[0]["isVisible"] == DBNull.Value) ? SqlBoolean.Null :      (SqlBoolean)(System.Boolean)dt.Rows[0]["isVisible"];
+                }
             }
-
-            m_scoMainConnection.Close();
-
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
 
             return dt;
         }
@@ -71,12 +75,17 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
             
-            m_scoMainConnection.Open(); 
-            sqlDataAdapter.Fill(dt); 
-            m_scoMainConnection.Close();
-            
-            sqlCommand.Dispose();
-            sqlDataAdapter.Dispose();
+            m_scoMainConnection.Open();
+            try
+            {
+                sqlDataAdapter.Fill(dt);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                sqlCommand.Dispose();
+                sqlDataAdapter.Dispose();
+            }
             
             return dt;
         }

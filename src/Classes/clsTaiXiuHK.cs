@@ -76,9 +76,15 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            m_scoMainConnection.Close();           
-            cmd.Dispose();
+            try
+            {
+                adpData.Fill(dataTbl);
+            }
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return dataTbl;
         }
 
@@ -96,29 +102,35 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            if (dataTbl.Rows.Count > 0)
+            try
             {
-                m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
-                m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
-                m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
-                m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
-                m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
-                // The connection is closed here as well as below, so both return paths release it.
-                m_scoMainConnection.Close();
-                cmd.Dispose();
+                adpData.Fill(dataTbl);
+                if (dataTbl.Rows.Count > 0)
+                {
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
+                    m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
+                    m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
+                    m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
+                    // The connection is closed here as well as below, so both return paths release it.
+                    m_scoMainConnection.Close();
+                    cmd.Dispose();
 
-                if (m_bStartEnd == false && m_byXiNgau1 > 0 && m_byXiNgau2 > 0 && m_byXiNgau3 > 0)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
+                    if (m_bStartEnd == false && m_byXiNgau1 > 0 && m_byXiNgau2 > 0 && m_byXiNgau3 > 0)
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
-            m_scoMainConnection.Close();
-            cmd.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return false;
         }
 
@@ -135,28 +147,34 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            if (dataTbl.Rows.Count > 0)
+            try
             {
-                m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
-                m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
-                m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
-                m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
-                m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
-                m_scoMainConnection.Close();
-                cmd.Dispose();
+                adpData.Fill(dataTbl);
+                if (dataTbl.Rows.Count > 0)
+                {
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
+                    m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
+                    m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
+                    m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
+                    m_scoMainConnection.Close();
+                    cmd.Dispose();
 
-                if (m_bStartEnd == true && m_byXiNgau1 == 0 && m_byXiNgau2 == 0 && m_byXiNgau3 == 0)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
+                    if (m_bStartEnd == true && m_byXiNgau1 == 0 && m_byXiNgau2 == 0 && m_byXiNgau3 == 0)
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
-            m_scoMainConnection.Close();
-            cmd.Dispose();
+            finally
+            {
+                m_scoMainConnection.Close();
+                cmd.Dispose();
+            }
             return false;
         }
 
@@ -176,32 +194,38 @@ namespace GalmeVio.Classes
             var adpData = new SqlDataAdapter(cmd);
             cmd.Connection = m_scoMainConnection;
             m_scoMainConnection.Open();
-            adpData.Fill(dataTbl);
-            if (dataTbl.Rows.Count > 0)
+            try
             {
-                m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
-                m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
-                m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
-                m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
-                m_bIsVisible = dataTbl.Rows[0]["isVisible"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["isVisible"];
-                m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
+                adpData.Fill(dataTbl);
+                if (dataTbl.Rows.Count > 0)
+                {
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
+                    m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
+                    m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
+                    m_bIsVisible = dataTbl.Rows[0]["isVisible"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["isVisible"];
+                    m_bStartEnd = dataTbl.Rows[0]["startEnd"] == DBNull.Value ? SqlBoolean.Null : (SqlBoolean)(bool)dataTbl.Rows[0]["startEnd"];
+                    m_scoMainConnection.Close();
+                    cmd.Dispose();
+
+                    // A NULL isVisible or startEnd is neither true nor false under the SqlBoolean
+                    // operators, so the condition fails.
+                    if (m_byXiNgau1 == 0 && m_byXiNgau2 == 0 && m_byXiNgau3 == 0 && m_bIsVisible && m_bStartEnd)
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+
+                }
+            }
+            finally
+            {
                 m_scoMainConnection.Close();
                 cmd.Dispose();
-
-                // A NULL isVisible or startEnd is neither true nor false under the SqlBoolean
-                // operators, so the condition fails.
-                if (m_byXiNgau1 == 0 && m_byXiNgau2 == 0 && m_byXiNgau3 == 0 && m_bIsVisible && m_bStartEnd)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
-
             }
-            m_scoMainConnection.Close();
-            cmd.Dispose();
             return false;
         }
         #endregion
