@@ -51,6 +51,7 @@ namespace GalmeVio.Tests
             var phone = SignedInWithLevel2(id);
             phone.Lenh("tap btnSafe");
             phone.Lenh("tap btnGuiWin_NganHang");
+            phone.Lenh("type txtSoWinGuiRut_GuiRutWin -");
             phone.Lenh("type txtSoWinGuiRut_GuiRutWin 300000");
             phone.Lenh("type txtMatKhauCap2_GuiRutWin 000000");
             Assert.Contains("Sai mật khẩu cấp 2", phone.Lenh("tap btnDongY_GuiRutWin"));

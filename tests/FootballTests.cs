@@ -30,7 +30,7 @@ namespace GalmeVio.Tests
             return phone;
         }
 
-        static string Create(DienThoai phone, string match, string gold)
+        static string Create(DienThoai phone, string match, string gold, string an = "90")
         {
             phone.Lenh("tap m_vBongDaView.btnTaoBan");
             phone.Lenh("tap txtTranDau");
@@ -39,7 +39,7 @@ namespace GalmeVio.Tests
             phone.Lenh("tap m_vMyComboBoxView.lst Tài/Xỉu");
             phone.Lenh("tap txtCuaDat");
             phone.Lenh("tap m_vMyComboBoxView.lst Xỉu");
-            phone.Lenh("type txtAn 90");
+            phone.Lenh("type txtAn " + an);
             phone.Lenh("type txtGoldDat " + gold);
             string screen = phone.Lenh("tap m_vBongDa_TaoBan_View.btnTaoBan");
             phone.Lenh("wait 2");
@@ -64,10 +64,16 @@ namespace GalmeVio.Tests
             var phone = AtTheTables(owner);
             Assert.Contains("Kèo đã khóa", Create(phone, locked, "100000"));
             Assert.Contains("Không đủ tiền đặt cược", Create(phone, match, "2000000"));
+            Assert.Contains("Chưa chọn GOLD đặt", Create(phone, match, "-"));
+            Assert.Contains("Chưa chọn GOLD đặt", Create(phone, match, "-50000"));
             Create(phone, match, "300000");
             Assert.Equal(700_000L, Db.Gold(owner));
             Assert.Contains(match + " | Chủ Bàn | Xỉu | 2.5 | 100:90 |", phone.Lenh("tap m_vBongDaView.btnTaiXiu"));
             Assert.DoesNotContain(match, phone.Lenh("tap m_vBongDaView.btnThangThua"));
+
+            string other = Match();
+            Create(phone, other, "100000", "-5");
+            Assert.Contains(other + " | Chủ Bàn | Xỉu | 2.5 | 100:100 |", phone.Lenh("tap m_vBongDaView.btnTaiXiu"));
         }
 
         [Fact]
@@ -90,6 +96,8 @@ namespace GalmeVio.Tests
             Assert.Contains("Bàn đã hết tiền", Bet(phone, empty, "10000"));
             Assert.Contains("Không đủ tiền đặt cược", Bet(phone, open, "100000"));
             Db.Scalar("UPDATE Users SET gold = 150000 WHERE id_user = @i", ("@i", player));
+            Bet(phone, open, "-100000");
+            Assert.Equal(150_000L, Db.Gold(player));
             string screen = Bet(phone, open, "100000");
             Assert.Contains("| Người Đặt | 100.000", screen);
             Assert.Equal(50_000L, Db.Gold(player));

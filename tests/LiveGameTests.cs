@@ -73,8 +73,13 @@ namespace GalmeVio.Tests
         {
             int id = Db.NewUser(gold: 100_000);
             Db.Scalar("INSERT INTO LichSuTaiXiu_HK (id_users, id_taiXiuHK, id_viTriDatCuoc, betMoney, tienThang) SELECT @u, MAX(id_taiXiuHK), 2, 10000, 19800 FROM taiXiuHK WHERE xiNgau1 > 0", ("@u", id));
+            // A pair of ones loses on 6-6-6, whose total of 18 has no spot of its own.
+            Db.Scalar("INSERT IGNORE INTO taiXiuHK (id_taiXiuHK, xiNgau1, xiNgau2, xiNgau3, startEnd) VALUES (-2, 6, 6, 6, FALSE)");
+            Db.Scalar("INSERT INTO LichSuTaiXiu_HK (id_users, id_taiXiuHK, id_viTriDatCuoc, betMoney) VALUES (@u, -2, 20, 10000)", ("@u", id));
             var phone = InTheRoom(id);
-            Assert.Contains("| Xỉu |", phone.Lenh("tap m_vTaiXiuLiveHKView.btnLichSu"));
+            string history = phone.Lenh("tap m_vTaiXiuLiveHKView.btnLichSu");
+            Assert.Contains("| Xỉu |", history);
+            Assert.Contains("| Đôi 1 | 6-6-6 | Thua | 10.000 | 0", history);
             phone.Lenh("tap m_vLichSuTaiXiuHKView.btnClose");
             string trend = (string)Db.Scalar("SELECT CONCAT('#', MAX(id_taiXiuHK)) FROM taiXiuHK WHERE xiNgau1 > 0");
             Assert.Contains(trend, phone.Lenh("tap m_vTaiXiuLiveHKView.btnSoiCau"));

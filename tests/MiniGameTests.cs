@@ -41,11 +41,50 @@ namespace GalmeVio.Tests
         }
 
         [Fact]
-        public void BetWithNoGoldIsRefused()
+        public void BetWithNoGoldIsRefusedWhicheverSeparatorGroupsTheAmount()
         {
             var phone = SignedInWithMiniOpen(Db.NewUser(gold: 0));
             Db.NewRound("TaiXiuGames", "id_taiXiu", phone);
             Assert.Contains("Không đủ tiền đặt cược", Bet(phone, "btnXiu", "btn10k"));
+            // A phone whose culture groups thousands with commas shows the chip as "10,000".
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                Db.NewRound("TaiXiuGames", "id_taiXiu", phone);
+                Assert.Contains("Không đủ tiền đặt cược", Bet(phone, "btnXiu", "btn10k"));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("vi-VN");
+            }
+        }
+
+        [Fact]
+        public void TrendCountsEachSideOfTheRoundsInItsWindow()
+        {
+            new DienThoai();
+            var view = new CustomViews.CauTaiXiuMiniView(800, 360);
+            var tai = (Xamarin.Forms.Label)view.FindByName("lbTongTai");
+            var xiu = (Xamarin.Forms.Label)view.FindByName("lbTongXiu");
+            System.Data.DataTable Rounds(params byte[][] rounds)
+            {
+                var dt = new System.Data.DataTable();
+                dt.Columns.Add("id_taiXiu", typeof(int));
+                foreach (string c in new[] { "resultDine1", "resultDine2", "resultDine3" })
+                    dt.Columns.Add(c, typeof(byte));
+                foreach (byte[] d in rounds)
+                    dt.Rows.Add(dt.Rows.Count + 1, d[0], d[1], d[2]);
+                return dt;
+            }
+            view.HienThiDuLieu(Rounds(new byte[] { 6, 6, 1 }, new byte[] { 1, 2, 3 }, new byte[] { 5, 5, 5 }));
+            Assert.Equal(("2", "1"), (tai.Text, xiu.Text));
+            // A big round comes in and the oldest, also big, leaves.
+            view.ThemDuLieu(4, 5, 6, 4);
+            Assert.Equal(("2", "1"), (tai.Text, xiu.Text));
+
+            view.HienThiDuLieu(Rounds(new byte[] { 1, 1, 2 }));
+            view.ThemDuLieu(6, 6, 6, 2);
+            Assert.Equal(("1", "0"), (tai.Text, xiu.Text));
         }
 
         [Fact]

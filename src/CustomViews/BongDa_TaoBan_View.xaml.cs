@@ -97,9 +97,9 @@ namespace GalmeVio.CustomViews
                 return;
             }
 
-            // Both the empty and the zero stake are refused; the check strips the group separators
-            // that TxtGoldDat_Unfocused adds, so "1,000" is tested as "1000".
-            if (this.txtGoldDat.Text.Replace(",","").Replace(".","") == "" || this.txtGoldDat.Text.Replace(",", "").Replace(".", "") == "0")
+            // The empty, the zero and a negative stake are refused; the check strips the group
+            // separators that TxtGoldDat_Unfocused adds, so "1,000" is tested as "1000".
+            if (this.txtGoldDat.Text.Replace(",","").Replace(".","") == "" || this.txtGoldDat.Text.Replace(",", "").Replace(".", "") == "0" || this.txtGoldDat.Text.StartsWith("-"))
             {
                 TaoBanBongDaMoiLoi?.Invoke("Chưa chọn GOLD đặt", e);
                 return;
@@ -115,9 +115,8 @@ namespace GalmeVio.CustomViews
             Data.id_KeoBD = this.id_tranDau;
             Data.id_user = this.id_user;
             Data.LoaiBanBD = this.id_LoaiBan;
-            // The percentages reach this point already capped at 100 by the unfocus handlers, so
-            // they fit in a byte; text that is not a number, or a negative value, would still make
-            // Convert throw here.
+            // The unfocus handlers leave each percentage as plain digits from 0 to 100, so it fits
+            // in a byte.
             Data.tyLeAn = Convert.ToByte(this.txtAn.Text);
             Data.tyLeBo = Convert.ToByte(this.txtBo.Text);
 
@@ -171,11 +170,16 @@ namespace GalmeVio.CustomViews
         {
             if (this.txtAn.Text.Replace(",", "").Replace(".", "") != "")
             {
-                // Any value above 100 is capped at 100, and an empty entry is reset to 100. Int16
-                // is used because MaxLength is 3, so at most "999" can arrive here.
-                if (Convert.ToInt16(this.txtAn.Text.Replace(",", "").Replace(".", "")) > 100)
+                // Any value above 100, below 0 or not a number is reset to 100, as is an empty
+                // entry; otherwise the digits are kept without separators. Int16 is used because
+                // MaxLength is 3, so at most "999" can arrive here.
+                if (!Int16.TryParse(this.txtAn.Text.Replace(",", "").Replace(".", ""), out short tyLeAn) || tyLeAn > 100 || tyLeAn < 0)
                 {
                     this.txtAn.Text = "100";                 
+                }
+                else
+                {
+                    this.txtAn.Text = tyLeAn.ToString();
                 }
             }
             else
@@ -208,9 +212,13 @@ namespace GalmeVio.CustomViews
         {
             if (this.txtBo.Text.Replace(",", "").Replace(".", "") != "")
             {
-                if (Convert.ToInt16(this.txtBo.Text.Replace(",", "").Replace(".", "")) > 100)
+                if (!Int16.TryParse(this.txtBo.Text.Replace(",", "").Replace(".", ""), out short tyLeBo) || tyLeBo > 100 || tyLeBo < 0)
                 {                  
                     this.txtBo.Text = "100";
+                }
+                else
+                {
+                    this.txtBo.Text = tyLeBo.ToString();
                 }
             }
             else
@@ -244,12 +252,13 @@ namespace GalmeVio.CustomViews
             // stake with two group separators, e.g. "123,456,789", is not cut off by MaxLength.
             this.txtGoldDat.MaxLength = 11;
 
-            if (this.txtGoldDat.Text.Replace(",", "").Replace(".","").Length > 0)
+            if (Int64.TryParse(this.txtGoldDat.Text.Replace(".", "").Replace(",", ""), out long goldDat))
             {
                 // Shows the stake with group separators for the current culture, e.g. 1500000
                 // becomes "1,500,000". Stripping both ',' and '.' first lets a value already
-                // formatted under either culture convention be parsed again.
-                this.txtGoldDat.Text = Convert.ToInt64(this.txtGoldDat.Text.Replace(".", "").Replace(",", "")).ToString("N0");
+                // formatted under either culture convention be parsed again; text that is not a
+                // number is cleared.
+                this.txtGoldDat.Text = goldDat.ToString("N0");
             }
             else
             {

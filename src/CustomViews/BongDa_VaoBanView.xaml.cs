@@ -92,9 +92,9 @@ namespace GalmeVio.CustomViews
             txtBongDa_GoldDat.MaxLength = 11;
 
             // Both '.' and ',' are stripped because the N0 group separator depends on the culture.
-            if (txtBongDa_GoldDat.Text.Replace(",","").Replace(".","").Length > 0)
+            if (Int64.TryParse(txtBongDa_GoldDat.Text.Replace(".", "").Replace(",", ""), out long goldDat))
             {
-                txtBongDa_GoldDat.Text = Convert.ToInt64(txtBongDa_GoldDat.Text.Replace(".", "").Replace(",", "")).ToString("N0");
+                txtBongDa_GoldDat.Text = goldDat.ToString("N0");
             }
             else
             {
@@ -118,6 +118,10 @@ namespace GalmeVio.CustomViews
             if (txtBongDa_GoldDat.Text != null && txtBongDa_GoldDat.Text.Replace(",", "").Replace(".", "") != "")
             {
                 long InputGold = Convert.ToInt64(txtBongDa_GoldDat.Text.Replace(",", "").Replace(".", ""));                
+                // A negative amount is no bet. Zero still goes on: while the field is disabled it
+                // is how the caller tells why no bet can be taken.
+                if (InputGold < 0)
+                    return;
                 // The sender is the amount as a boxed long, not the button.
                 DongYDatCuoc?.Invoke(InputGold, e);
                 txtBongDa_GoldDat.Text = "0";

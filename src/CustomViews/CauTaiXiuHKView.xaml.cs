@@ -52,16 +52,16 @@ namespace GalmeVio.CustomViews
         /// </summary>
         public void HienThiDuLieu(DataTable dt)
         {
-            CauDai = new ObservableCollection<CauTaiXiu_HinhAnhViewModel>();
-            CauThongKe = new ObservableCollection<CauTaiXiuThongKeViewModel>();
-            byte dine1, dine2, dine3, prev1, prev2, prev3;
-            byte soTai = 0, soBaPhanh = 0;
-            // On an empty table the method returns before the lists are bound, so the previously
-            // bound items and totals stay on screen.
+            // On an empty table the method returns before the lists are replaced, so the
+            // previously bound items and totals stay on screen and ThemDuLieu goes on from them.
             if (dt.Rows.Count.Equals(0))
             {
                 return;
             }
+            CauDai = new ObservableCollection<CauTaiXiu_HinhAnhViewModel>();
+            CauThongKe = new ObservableCollection<CauTaiXiuThongKeViewModel>();
+            byte dine1, dine2, dine3, prev1, prev2, prev3;
+            byte soTai = 0, soBaPhanh = 0;
 
             String tong;
             List<String> tt = new List<string>();
@@ -537,10 +537,9 @@ namespace GalmeVio.CustomViews
             scrollCauDai.ScrollTo(scrollCauDai.ItemsSource.Cast<object>().LastOrDefault(), ScrollToPosition.End, true);
             scrollThongKe.ScrollTo(scrollThongKe.ItemsSource.Cast<object>().LastOrDefault(), ScrollToPosition.End, true);
             lbTongTai.Text = soTai.ToString();
-            // The low/odd count is not tallied. It is taken as the remainder of 100 after the
-            // high/even rounds and the triples. For example, 40 high and 3 triples shows 57. The
-            // figure matches a direct count only when `dt` has 100 rows.
-            lbTongXiu.Text = (100 - soTai - soBaPhanh).ToString();
+            // The low/odd count is the rows left after the high/even rounds and the triples. For
+            // example, 60 rows with 40 high and 3 triples shows 17.
+            lbTongXiu.Text = (dt.Rows.Count - soTai - soBaPhanh).ToString();
             // The table is disposed here, so callers must not use `dt` after this call.
             dt.Dispose();
         }
@@ -559,17 +558,15 @@ namespace GalmeVio.CustomViews
                 // parity like any other round.
                 if (dine1 + dine2 + dine3 > 10)
                 {
-                    // One side is raised and the other lowered by one, so the two labels keep the
-                    // same total. `Convert.ToByte` throws if a label would go below 0, or if its
-                    // text is not a number from 0 to 255.
+                    // The new round's side is raised by one; the side of the round that leaves
+                    // the window is lowered below. `Convert.ToByte` throws if a label's text is
+                    // not a number from 0 to 255.
                     lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
-                    lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) - 1).ToString();
                     temp = "blackBall.png";
                     color = Color.Red;
                 }
                 else
                 {
-                    lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) - 1).ToString();
                     lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
                     temp = "whiteBall.png";
                     color = Color.Green;
@@ -578,13 +575,11 @@ namespace GalmeVio.CustomViews
             else if ((dine1 + dine2 + dine3) % 2 == 0)
             {
                 lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
-                lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) - 1).ToString();
                 temp = "blackBall.png";
                 color = Color.Red;
             }
             else
             {
-                lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) - 1).ToString();
                 lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
                 temp = "whiteBall.png";
                 color = Color.Green;
@@ -600,7 +595,11 @@ namespace GalmeVio.CustomViews
                 MauTongDiem = color
             });
             // The oldest round is removed only after the new one is added, so the list is never
-            // empty while it is bound.
+            // empty while it is bound. Its side's count goes with it; a triple counted on none.
+            if (CauThongKe[0].MauTongDiem == Color.Red)
+                lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) - 1).ToString();
+            else if (CauThongKe[0].MauTongDiem == Color.Green)
+                lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) - 1).ToString();
             CauThongKe.RemoveAt(0);
             // Drops the oldest ball by hiding the last visible slot of the first column. When only
             // `img1` is left, the whole column is removed. The hidden slot's image name is left in
@@ -631,8 +630,9 @@ namespace GalmeVio.CustomViews
             }
 
             // The new ball is compared with the last visible ball of the last column. A full
-            // column always gets a new column, matching the six-ball limit in `HienThiDuLieu`.
-            if (CauDai[CauDai.Count - 1].img6Isvisible)
+            // column, or an empty road once its only column was dropped, always gets a new column,
+            // matching the six-ball limit in `HienThiDuLieu`.
+            if (CauDai.Count == 0 || CauDai[CauDai.Count - 1].img6Isvisible)
             {
                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                 {

@@ -44,6 +44,13 @@ namespace GalmeVio.CustomViews
         /// </summary>
         public void HienThiDuLieu(DataTable dt)
         {
+            // An empty table keeps the rounds, lists and labels already shown, so ThemDuLieu
+            // goes on from them; it needs a non-empty load first.
+            if (dt.Rows.Count.Equals(0))
+            {
+                return;
+            }
+
             // Fresh collections replace any earlier ones, so a reload never merges with rounds
             // that were already shown.
             CauDai = new ObservableCollection<CauTaiXiu_HinhAnhViewModel>();
@@ -52,13 +59,6 @@ namespace GalmeVio.CustomViews
             byte dine1, dine2, dine3;
             // A byte wraps past 255 rows of big rounds; the display assumes at most 100.
             byte tongTai = 0;
-
-            // An empty table leaves both lists empty and the labels unchanged. ThemDuLieu then
-            // fails on CauDai[0], so it needs a non-empty load first.
-            if (dt.Rows.Count.Equals(0))
-            {
-                return;
-            }
 
             List<string> listImagesFile = new List<string>();
             // Each die must parse as a byte. A null cell becomes an empty string, which makes
@@ -254,9 +254,9 @@ namespace GalmeVio.CustomViews
             scrollThongKe.ScrollTo(scrollThongKe.ItemsSource.Cast<object>().LastOrDefault(), ScrollToPosition.End, true);
 
             lbTongTai.Text = tongTai.ToString();
-            // The small count is taken as 100 minus the big count, not counted from the rows. With
-            // 40 rows of which 15 are big, this shows 15 and 85.
-            lbTongXiu.Text = (100 - tongTai).ToString();
+            // Every row that is not big is small: with 40 rows of which 15 are big, this shows 15
+            // and 25.
+            lbTongXiu.Text = (dt.Rows.Count - tongTai).ToString();
 
             // Disposes the caller's DataTable, so callers must not use it after this call.
             dt.Dispose();
@@ -273,19 +273,14 @@ namespace GalmeVio.CustomViews
             if (dine1 + dine2 + dine3 > 10)
             {
                 // The counts are parsed back from the labels' text, so HienThiDuLieu must have
-                // filled them first. Convert.ToByte throws if a label is empty or the result would
-                // fall outside 0..255.
+                // filled them first. Convert.ToByte throws if a label is empty.
                 lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
-                lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) - 1).ToString();
 
                 z = "blackBall.png";
                 _c = Color.Red;
             }
             else
             {
-                // Decrements the big count without checking which colour left the window. The
-                // totals stay at 100 in sum, e.g. 48/52 becomes 47/53 after a small round.
-                lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) - 1).ToString();
                 lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
                 z = "whiteBall.png";
                 _c = Color.Green;
@@ -301,6 +296,11 @@ namespace GalmeVio.CustomViews
                 tong = (dine1 + dine2 + dine3).ToString(),
                 MauTongDiem = _c,
             });
+            // The oldest round leaves the window, and the count of its side with it.
+            if (CauThongKe[0].MauTongDiem == Color.Red)
+                lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) - 1).ToString();
+            else
+                lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) - 1).ToString();
             CauThongKe.RemoveAt(0);
 
             // Drops the oldest ball from the first bead-road cell, taking the last visible slot.
@@ -322,9 +322,9 @@ namespace GalmeVio.CustomViews
 
             // Appends the new ball to the last run. It extends that run if its last visible ball
             // has the same colour and there is room; otherwise it starts a new cell. A full cell
-            // (img6 visible) always starts a new cell, so a run longer than six spills into the
-            // next cell.
-            if (CauDai[CauDai.Count - 1].img6Isvisible == true)
+            // (img6 visible), or an empty road once its only cell was dropped, always starts a new
+            // cell, so a run longer than six spills into the next cell.
+            if (CauDai.Count == 0 || CauDai[CauDai.Count - 1].img6Isvisible == true)
             {
                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                 {

@@ -28,8 +28,8 @@ namespace GalmeVio.CustomViews
 			//Lấy ra số tiền - Lấy trong textbox
 			if (this.txtNhapSoTien.Text != null && this.txtNhapSoTien.Text != "")
 			{
-				// Separator dots are removed so the formatted text parses as a plain number.
-				TongSoTienCuoc = Convert.ToInt64(this.txtNhapSoTien.Text.ToString().Replace(".", ""));
+				// Separator dots and commas are removed so the formatted text parses as a plain number.
+				TongSoTienCuoc = Convert.ToInt64(this.txtNhapSoTien.Text.ToString().Replace(".", "").Replace(",", ""));
 			}
 			//Đưa ra bên ngoài cho Services thực hiện
 			ChonSoTienDatCuoc?.Invoke(TongSoTienCuoc, e);
@@ -96,7 +96,7 @@ namespace GalmeVio.CustomViews
 				this.txtNhapSoTien.MaxLength = 11;
 
 			if (!string.IsNullOrEmpty(txtNhapSoTien.Text))
-				txtNhapSoTien.Text = Convert.ToInt64(this.txtNhapSoTien.Text.Replace(".", "")).ToString("N0");
+				txtNhapSoTien.Text = Convert.ToInt64(this.txtNhapSoTien.Text.Replace(".", "").Replace(",", "")).ToString("N0");
 		}
 
 		void TxtNhapSoTien_Focused(System.Object sender, Xamarin.Forms.FocusEventArgs e)
@@ -105,7 +105,7 @@ namespace GalmeVio.CustomViews
 			{
 				// Separators are stripped on focus so the player edits bare digits under the
 				// tighter length limit.
-				this.txtNhapSoTien.Text = txtNhapSoTien.Text.Replace(".", "");
+				this.txtNhapSoTien.Text = txtNhapSoTien.Text.Replace(".", "").Replace(",", "");
 			}
 			// Nine digits while typing becomes at most eleven characters once the separators are
 			// added, e.g. 999999999 shows as 999.999.999.

@@ -77,8 +77,8 @@ namespace GalmeVio.CustomViews
             txtSoWinGuiRut_GuiRutWin.MaxLength = 11;
             // Both '.' and ',' are stripped because the N0 group separator depends on the current
             // culture.
-            if (txtSoWinGuiRut_GuiRutWin.Text.Replace(",", "").Replace(".", "").Length > 0)
-                txtSoWinGuiRut_GuiRutWin.Text = Convert.ToInt64(txtSoWinGuiRut_GuiRutWin.Text.Replace(".", "").Replace(",", "")).ToString("N0");
+            if (Int64.TryParse(txtSoWinGuiRut_GuiRutWin.Text.Replace(".", "").Replace(",", ""), out long soWin))
+                txtSoWinGuiRut_GuiRutWin.Text = soWin.ToString("N0");
             else
                 txtSoWinGuiRut_GuiRutWin.Text = "";
         }
@@ -145,8 +145,8 @@ namespace GalmeVio.CustomViews
             txtSoWinGuiRut_GuiRutWin.MaxLength = 11;
             // Same reformatting as Completed, so leaving the field without pressing enter still
             // shows grouped digits.
-            if (txtSoWinGuiRut_GuiRutWin.Text.Replace(",", "").Replace(".", "").Length > 0)
-                txtSoWinGuiRut_GuiRutWin.Text = Convert.ToInt64(txtSoWinGuiRut_GuiRutWin.Text.Replace(".", "").Replace(",", "")).ToString("N0");
+            if (Int64.TryParse(txtSoWinGuiRut_GuiRutWin.Text.Replace(".", "").Replace(",", ""), out long soWin))
+                txtSoWinGuiRut_GuiRutWin.Text = soWin.ToString("N0");
             else
                 txtSoWinGuiRut_GuiRutWin.Text = "";
         }

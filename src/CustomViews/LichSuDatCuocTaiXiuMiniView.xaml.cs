@@ -12,7 +12,7 @@ namespace GalmeVio.CustomViews
     {
         /// <summary>
         /// Count of rows already added by the live (status 0 or 1) path. It persists across Load
-        /// calls, and both the live path and the status 10 path only ever increase it.
+        /// calls until a live update of a new round comes with no rows, which resets it.
         /// </summary>
         short soCotHienTai;
         ObservableCollection<LichSuDatCuocTaiXiuViewModel> LichSuDatCuocTai { set; get; }
@@ -140,16 +140,19 @@ namespace GalmeVio.CustomViews
                 }
                 else
                 {
-                    // With no rows, only the round number is set and both lists are emptied. The
-                    // running totals and the labels keep their previous values.
+                    // With no rows, the round number is set and both lists, the row count and the
+                    // running totals start again for the new round.
                     lbPhienTaiXiu.Text = id_taiXiuMini.ToString();
 
                     LichSuDatCuocTai.Clear();
                     LichSuDatCuocXiu.Clear();
+                    soCotHienTai = 0;
+                    TongSoTienTai = 0;
+                    TongSoTienXiu = 0;
                 }
 
                 //load số cột còn thiếu
-                for (int i = 0; i < _dt.Rows.Count - soCotHienTai; i++)
+                for (int i = soCotHienTai; i < _dt.Rows.Count; i++)
                 {
                     // betLocation true puts the bet on the Tài side, false on the Xỉu side.
                     if ((bool)_dt.Rows[i]["betLocation"])
@@ -163,8 +166,7 @@ namespace GalmeVio.CustomViews
                             TraVe = ((long)_dt.Rows[i]["lateMoney"]).ToString("N0")
                         });
 
-                        // Running total for this view instance. It is never reset on the live
-                        // path.
+                        // Running total of the round, reset when a new round comes with no rows.
                         TongSoTienTai += BetMoney;
                     }
                     else
@@ -181,8 +183,8 @@ namespace GalmeVio.CustomViews
                         TongSoTienXiu += BetMoney;
                     }
 
-                    // The counter is increased once per row taken in, so the next call's loop
-                    // bound shrinks by the same amount.
+                    // The counter is increased once per row taken in, so the next call starts
+                    // after the rows already shown.
                     soCotHienTai++;
                 }
 

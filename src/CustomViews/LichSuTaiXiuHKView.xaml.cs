@@ -18,10 +18,10 @@ namespace GalmeVio.CustomViews
         public void LoadDuLieu(DataTable dt)
         {
             LichSuTaiXiu = new ObservableCollection<LichSuTaiXiuHKViewModel>();
-            // An empty table returns before ItemsSource is assigned or the table is disposed, so
-            // the ListView keeps the rows it last showed.
+            // An empty table returns before the table is disposed, with the list emptied.
             if (dt.Rows.Count == 0)
             {
+                lst.ItemsSource = LichSuTaiXiu;
                 return;
             }
             // The loop counter is 1-based because it also becomes the row number shown in the #
@@ -54,9 +54,11 @@ namespace GalmeVio.CustomViews
                     else
                     { cuadat[3] = true; }
                 }
-                // Exact-total flag at total + 1; for example, a total of 11 sets index 12, matched
-                // by position id 13.
-                cuadat[a1 + a2 + a3 + 1] = true;
+                // Exact-total flag at total + 1 for the totals 4 to 17 that have a position; for
+                // example, a total of 11 sets index 12, matched by position id 13. A total of 18
+                // would land on index 19, the pair-of-ones flag.
+                if ((a1 + a2 + a3) <= 17)
+                    cuadat[a1 + a2 + a3 + 1] = true;
 
                 // Indexes 19 to 24 mean at least two dice show 1 to 6 respectively, so a triple
                 // also sets its number's flag here.

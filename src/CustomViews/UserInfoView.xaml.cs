@@ -141,8 +141,6 @@ namespace GalmeVio.CustomViews
             switch ((int)_cls.iId_level)
             {
                 case 1:// 1-10
-                    // Only level 50 caps NangCap at 1. In other levels, a value above 1 widens the
-                    // yellow bar past the black bar.
                     NangCap = (long)_cls.lTongTienThang / 3000000.0;
                     imgPhongAn.Source = "Level_1.png";
                     lbTenChucVu.Text = ("Nông dân");
@@ -556,6 +554,10 @@ namespace GalmeVio.CustomViews
                      btnUser.Source = "TongDocAvata.png";
                     break;
             }
+
+            // Spending past the target fills the bar and no more.
+            if (NangCap > 1)
+                NangCap = 1.0;
 
             // These sizes override the ones set in the constructor. After the first load, the
             // title uses 0.08 * h instead of 0.091788 * h, and the points label uses 0.03 * h
