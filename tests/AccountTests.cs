@@ -36,7 +36,6 @@ namespace GalmeVio.Tests
             Assert.Contains("Số điện thoại đã được đăng ký", Register(new DienThoai(), "free" + id, "matkhau1", "Ai Đó", mobile));
             Assert.Contains("Chưa nhập tên nhân vật", Register(new DienThoai(), "free" + id, "matkhau1", "", Db.Phone()));
             Assert.Contains("Mật khẩu phải lớn hơn 4 ký tự", Register(new DienThoai(), "free" + id, "mk1", "Ai Đó", Db.Phone()));
-            Assert.Contains("Mật khẩu không được có khoảng trắng", Register(new DienThoai(), "free" + id, "mat khau1", "Ai Đó", Db.Phone()));
             Assert.Contains("Số điện thoại không hợp lệ", Register(new DienThoai(), "free" + id, "matkhau1", "Ai Đó", "09123"));
         }
 

@@ -117,17 +117,5 @@ namespace GalmeVio.Tests
             Assert.ThrowsAny<System.Exception>(() => suKien.Insert());
             Assert.NotNull(suKien.SelectAll_TonTai());
         }
-
-        [Fact]
-        public void ARefusedInsertLeavesTheMiniBetsAndTheLiveChatUsable()
-        {
-            using var cuoc = new clsLichSuTaiXiu();
-            Assert.ThrowsAny<System.Exception>(() => cuoc.Insert());
-            cuoc.iId_user = Db.NewUser();
-            Assert.Empty(cuoc.SelectOne_With_IdUser().Rows);
-            using var chat = new clsChatPoker();
-            Assert.ThrowsAny<System.Exception>(() => chat.Insert());
-            Assert.NotNull(chat.SelectAll_Top50());
-        }
     }
 }

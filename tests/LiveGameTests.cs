@@ -87,5 +87,28 @@ namespace GalmeVio.Tests
             phone.Lenh("tap m_vCauTaiXiuHKView.btnClose");
             Assert.Contains("m_vTopTaiXiu: TopTaiXiu", phone.Lenh("tap btnTopTaiXiuLive"));
         }
+
+        [Fact]
+        public void TrendCountsEachSideOfTheRoundsInItsWindowAndNoSideForATriple()
+        {
+            new DienThoai();
+            var view = new CauTaiXiuHKView(800, 360);
+            var dt = new DataTable();
+            dt.Columns.Add("id_taiXiuHK", typeof(int));
+            foreach (string c in new[] { "xiNgau1", "xiNgau2", "xiNgau3" })
+                dt.Columns.Add(c, typeof(byte));
+            dt.Rows.Add(1, 6, 6, 1);
+            dt.Rows.Add(2, 2, 2, 2);
+            dt.Rows.Add(3, 1, 2, 3);
+            view.HienThiDuLieu(dt);
+            var tai = (Xamarin.Forms.Label)view.FindByName("lbTongTai");
+            var xiu = (Xamarin.Forms.Label)view.FindByName("lbTongXiu");
+            Assert.Equal(("1", "1"), (tai.Text, xiu.Text));
+            // A big round comes in and the oldest, also big, leaves; then one more while the triple leaves.
+            view.ThemDuLieu(4, 5, 6, 4);
+            Assert.Equal(("1", "1"), (tai.Text, xiu.Text));
+            view.ThemDuLieu(1, 1, 3, 5);
+            Assert.Equal(("1", "2"), (tai.Text, xiu.Text));
+        }
     }
 }

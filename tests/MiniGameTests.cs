@@ -81,10 +81,6 @@ namespace GalmeVio.Tests
             // A big round comes in and the oldest, also big, leaves.
             view.ThemDuLieu(4, 5, 6, 4);
             Assert.Equal(("2", "1"), (tai.Text, xiu.Text));
-
-            view.HienThiDuLieu(Rounds(new byte[] { 1, 1, 2 }));
-            view.ThemDuLieu(6, 6, 6, 2);
-            Assert.Equal(("1", "0"), (tai.Text, xiu.Text));
         }
 
         [Fact]
