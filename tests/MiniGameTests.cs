@@ -66,17 +66,14 @@ namespace GalmeVio.Tests
             var view = new CustomViews.CauTaiXiuMiniView(800, 360);
             var tai = (Xamarin.Forms.Label)view.FindByName("lbTongTai");
             var xiu = (Xamarin.Forms.Label)view.FindByName("lbTongXiu");
-            System.Data.DataTable Rounds(params byte[][] rounds)
-            {
-                var dt = new System.Data.DataTable();
-                dt.Columns.Add("id_taiXiu", typeof(int));
-                foreach (string c in new[] { "resultDine1", "resultDine2", "resultDine3" })
-                    dt.Columns.Add(c, typeof(byte));
-                foreach (byte[] d in rounds)
-                    dt.Rows.Add(dt.Rows.Count + 1, d[0], d[1], d[2]);
-                return dt;
-            }
-            view.HienThiDuLieu(Rounds(new byte[] { 6, 6, 1 }, new byte[] { 1, 2, 3 }, new byte[] { 5, 5, 5 }));
+            var dt = new System.Data.DataTable();
+            dt.Columns.Add("id_taiXiu", typeof(int));
+            foreach (string c in new[] { "resultDine1", "resultDine2", "resultDine3" })
+                dt.Columns.Add(c, typeof(byte));
+            dt.Rows.Add(1, 6, 6, 1);
+            dt.Rows.Add(2, 1, 2, 3);
+            dt.Rows.Add(3, 5, 5, 5);
+            view.HienThiDuLieu(dt);
             Assert.Equal(("2", "1"), (tai.Text, xiu.Text));
             // A big round comes in and the oldest, also big, leaves.
             view.ThemDuLieu(4, 5, 6, 4);
