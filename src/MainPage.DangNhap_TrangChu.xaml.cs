@@ -65,7 +65,7 @@ namespace GalmeVio
                     //Lấy thông tin thiết bị đăng nhập
 
                     string deviceName = string.Concat(DeviceInfo.Name + ","+ DeviceInfo.Manufacturer, DeviceInfo.Model);
-                    string IpAdress = "";
+                    string ipAddress = "";
                     string macAddress = "";
                     if (Device.RuntimePlatform == "iOS")
                     {
@@ -114,7 +114,7 @@ namespace GalmeVio
                     {
                         userName = user,
                         password = passwordMd5,
-                        ipAddress = IpAdress,
+                        ipAddress = ipAddress,
                         macAddress = macAddress,
                         deviceName = deviceName
                     };
@@ -225,7 +225,7 @@ namespace GalmeVio
 
                     //Lấy thông tin thiết bị đăng nhập
                     string deviceName = string.Concat(DeviceInfo.Name + "," + DeviceInfo.Manufacturer, DeviceInfo.Model);
-                    string IpAdress = "";
+                    string ipAddress = "";
                     string macAddress = "";
 
                     if (Device.RuntimePlatform == "iOS")
@@ -266,11 +266,10 @@ namespace GalmeVio
                         fullName = txtTenNhanVat_KhungDangNhap_DangKy.Text,
                         Mobile = txtSDT_KhungDangNhap_DangKy.Text,
                         deviceName = deviceName,
-                        ipAddress = IpAdress,
+                        ipAddress = ipAddress,
                         macAddress = macAddress
                     };
-                    var settings = new JsonSerializerSettings();
-                    settings = SqlPrimitiveConverters.AddSqlConverters(settings);
+                    var settings = SqlPrimitiveConverters.AddSqlConverters(new JsonSerializerSettings());
                     strJson _strJson = new strJson(2, m_iphienBan.ToString(), Newtonsoft.Json.JsonConvert.SerializeObject(strDangKy, settings));
                     strDangKy.Dispose();
                     var json = Newtonsoft.Json.JsonConvert.SerializeObject(_strJson, settings);
@@ -392,7 +391,7 @@ namespace GalmeVio
                                     DataTable dt = _cls.SelectAll();
                                     m_vChatChungView.LoadData(dt);
                                 }
-                                var jsonChat = JsonConvert.SerializeObject(new strJson(81, "", ""));
+                                var jsonChat = JsonConvert.SerializeObject(new strJson(Enums.etCode.LoadChat_TaiXiuHK, "", ""));
                                 Send(jsonChat);
                             }
                             else
@@ -406,7 +405,7 @@ namespace GalmeVio
                                     DataTable dt = _cls.SelectAll();
                                     m_vChatChungView.LoadData(dt);
                                 }
-                                var jsonChat = JsonConvert.SerializeObject(new strJson(80, "", ""));
+                                var jsonChat = JsonConvert.SerializeObject(new strJson(Enums.etCode.LoadChat, "", ""));
                                 Send(jsonChat);
                             }
 

@@ -12,7 +12,7 @@ namespace GalmeVio
     {
 
         #region GuiRutGold
-        private async void btnSignIn_SignUp_Clicked_1(object sender, EventArgs e)
+        private async void GuiRutGold_DongY_Clicked(object sender, EventArgs e)
         {
             Loading(true);
             switch (m_bTrangThaiMenu_GuiRutGold)

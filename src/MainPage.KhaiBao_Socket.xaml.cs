@@ -45,15 +45,20 @@ namespace GalmeVio
         double[] m_adTaiXiulocation_BanDau;
 
         int m_iThoigianDemNguocTaiXiuMini;
-        int M_Iid_taiXiuMini_HienTai;
+        int m_iId_taiXiuMini_HienTai;
         int m_iIdtaiXiuMini;
         byte m_bKetQuaVanTaiXiu;
         byte m_byteTrangThaiLoadLichSuDatCuocTaiXiuMini;
         byte m_byteTrangThaiCuaSoDatCuocTaiXiu;
         bool m_bTrangThaiAnHienMiniGame;
         byte m_bTrangThaiNgoaiSanAo;
-        bool M_bKiemTraPhienBan;
-        long[] ihepdg = new long[39];
+        bool m_bKiemTraPhienBan;
+
+        /// <summary>
+        /// Numbers read by index: [28] 0 shows the mini game's buttons, [37] and [38] the amounts that
+        /// the Tài and the Xỉu bet forms open with.
+        /// </summary>
+        long[] m_alThongSo = new long[39];
 
         /// <summary>Which pane the bank opens on: true the transfer, false the safe.</summary>
         bool m_bChuyenTien_KetSat;
@@ -200,13 +205,13 @@ namespace GalmeVio
                 AbsoluteLayout.SetLayoutFlags(m_vHomeView, AbsoluteLayoutFlags.All);
                 AbsoluteLayout.SetLayoutBounds(m_vHomeView, new Rectangle(0, 0, 1, 1));
                 abs.Children.Add(m_vHomeView);
-                m_vHomeView.Menu += TongKetPage_Click;
-                m_vHomeView.QuaTang += SuKienView_Click;
+                m_vHomeView.Menu += Menu_Click;
+                m_vHomeView.QuaTang += QuaTang_Click;
                 m_vHomeView.Top += BangXepHang_Click;
-                m_vHomeView.NganHang += ChuyenKetSat_Click;
-                m_vHomeView.KetSat += ChuyenTien_Click;
-                m_vHomeView.TaiXiuHK += LichSuDatCuoc_Click;
-                m_vHomeView.BongDa += TaiKhoan_Click;
+                m_vHomeView.NganHang += NganHang_Click;
+                m_vHomeView.KetSat += KetSat_Click;
+                m_vHomeView.TaiXiuHK += TaiXiuHK_Click;
+                m_vHomeView.BongDa += BongDa_Click;
                 m_vHomeView.Poker += BanPoker_Click;
                 m_vHomeView.BaCay += BanBaCay_Click;
                 m_vHomeView.TLMN += BanTienLen_Click;
@@ -223,7 +228,7 @@ namespace GalmeVio
             }
             // At home, outside the game rooms, with this version let in by the server.
             m_bTrangThaiNgoaiSanAo = 1;
-            M_bKiemTraPhienBan = true;
+            m_bKiemTraPhienBan = true;
             abs_KhungDangNhap_DangKy.IsVisible = false;
             lbTenBan.IsVisible = false;
             btnMainBack.IsVisible = false;

@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using System.Linq;
+using GalmeVio.ClientLib;
 using GalmeVio.CustomViews;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -12,12 +13,12 @@ namespace GalmeVio
     public partial class MainPage : ContentPage
     {
         #region Sự kiên Events của View
-        private void TongKetPage_Click(object e, EventArgs h)
+        private void Menu_Click(object e, EventArgs h)
         {
             Load_CaiDat(true);
         }
 
-        private void SuKienView_Click(object e, EventArgs h)
+        private void QuaTang_Click(object e, EventArgs h)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -41,9 +42,9 @@ namespace GalmeVio
 
                 using (Classes.clsUsers _cls = new Classes.clsUsers())
                 {
-                    DataTable str_dTable = _cls.SelectAll_Top10_Gold();
+                    DataTable dt = _cls.SelectAll_Top10_Gold();
 
-                    m_vBangXepHangView.LoadDuLieu(str_dTable);
+                    m_vBangXepHangView.LoadDuLieu(dt);
 
                     m_vBangXepHangView.HienAnNen(false);
 
@@ -60,7 +61,7 @@ namespace GalmeVio
             Loading(true);
         }
 
-        private void ChuyenKetSat_Click(object e, EventArgs h)
+        private void NganHang_Click(object e, EventArgs h)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -72,7 +73,7 @@ namespace GalmeVio
             Loading(true);
         }
 
-        private void ChuyenTien_Click(object e, EventArgs h)
+        private void KetSat_Click(object e, EventArgs h)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -84,7 +85,7 @@ namespace GalmeVio
             Loading(true);
         }
 
-        private void LichSuDatCuoc_Click(object e, EventArgs h)
+        private void TaiXiuHK_Click(object e, EventArgs h)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -94,7 +95,7 @@ namespace GalmeVio
             Loading(true);
         }
 
-        private void TaiKhoan_Click(object e, EventArgs h)
+        private void BongDa_Click(object e, EventArgs h)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -165,20 +166,20 @@ namespace GalmeVio
 
         private void LocationTai_Click(object o, EventArgs e2)
         {
-            using (Classes.clsTaiXiuGames str_tx = new Classes.clsTaiXiuGames())
+            using (Classes.clsTaiXiuGames taiXiu = new Classes.clsTaiXiuGames())
             {
-                str_tx.SelectOne_TOP1();
-                if ((DateTime)str_tx.daStartTime != (DateTime)str_tx.daEndTime)
+                taiXiu.SelectOne_TOP1();
+                if ((DateTime)taiXiu.daStartTime != (DateTime)taiXiu.daEndTime)
                 {
                     ThongBao_time("Hết thời gian đặt cược", 2000);
                     return;
                 }
 
-                using (Classes.clsLichSuTaiXiu str_lsTx = new Classes.clsLichSuTaiXiu())
+                using (Classes.clsLichSuTaiXiu lichSu = new Classes.clsLichSuTaiXiu())
                 {
-                    str_lsTx.iId_user = m_clsUsers.siId_user;
-                    str_lsTx.iId_taiXiu = str_tx.iId_taiXiu;
-                    if (str_lsTx.Select_With_IdTaiXiu_IdUser() == 0)
+                    lichSu.iId_user = m_clsUsers.siId_user;
+                    lichSu.iId_taiXiu = taiXiu.iId_taiXiu;
+                    if (lichSu.Select_With_IdTaiXiu_IdUser() == 0)
                     {
                         ThongBao_time("Bạn chỉ có thể đặt ở một cửa", 2000);
                         switch (Device.RuntimePlatform)
@@ -318,20 +319,20 @@ namespace GalmeVio
 
         private void LocationXiu_Click(object o, EventArgs e2)
         {
-            using (Classes.clsTaiXiuGames str_tx = new Classes.clsTaiXiuGames())
+            using (Classes.clsTaiXiuGames taiXiu = new Classes.clsTaiXiuGames())
             {
-                str_tx.SelectOne_TOP1();
-                if ((DateTime)str_tx.daStartTime != (DateTime)str_tx.daEndTime)
+                taiXiu.SelectOne_TOP1();
+                if ((DateTime)taiXiu.daStartTime != (DateTime)taiXiu.daEndTime)
                 {
                     ThongBao_time("Hết thời gian đặt cược", 2000);
                     return;
                 }
 
-                using (Classes.clsLichSuTaiXiu str_lsTx = new Classes.clsLichSuTaiXiu())
+                using (Classes.clsLichSuTaiXiu lichSu = new Classes.clsLichSuTaiXiu())
                 {
-                    str_lsTx.iId_user = m_clsUsers.siId_user;
-                    str_lsTx.iId_taiXiu = str_tx.iId_taiXiu;
-                    if (str_lsTx.Select_With_IdTaiXiu_IdUser() == 1)
+                    lichSu.iId_user = m_clsUsers.siId_user;
+                    lichSu.iId_taiXiu = taiXiu.iId_taiXiu;
+                    if (lichSu.Select_With_IdTaiXiu_IdUser() == 1)
                     {
                         ThongBao_time("Bạn chỉ có thể đặt ở một cửa", 2000);
                         switch (Device.RuntimePlatform)
@@ -432,9 +433,9 @@ namespace GalmeVio
             }
         }
 
-        private void locationVara_Click(Object ooo, EventArgs eee)
+        private void LocationMoi_Click(object o, EventArgs e2)
         {
-            m_adTaiXiulocation = (Double[])ooo;
+            m_adTaiXiulocation = (Double[])o;
 
         }
 
@@ -493,9 +494,9 @@ namespace GalmeVio
                 using (Classes.clsLichSuTaiXiu cls = new Classes.clsLichSuTaiXiu())
                 {
                     cls.iId_user = m_clsUsers.siId_user;
-                    DataTable str_dTable = cls.SelectOne_With_IdUser();
+                    DataTable dt = cls.SelectOne_With_IdUser();
 
-                    m_vLichSuChoiTaiXiu.LoadDuLieu(str_dTable);
+                    m_vLichSuChoiTaiXiu.LoadDuLieu(dt);
 
                     abs.RaiseChild(m_vLichSuChoiTaiXiu);
 
@@ -518,9 +519,9 @@ namespace GalmeVio
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                using (Classes.clsTaiXiuGames str_tx = new Classes.clsTaiXiuGames())
+                using (Classes.clsTaiXiuGames taiXiu = new Classes.clsTaiXiuGames())
                 {
-                    DataTable str_dTable = str_tx.Select_Top100();
+                    DataTable dt = taiXiu.Select_Top100();
 
                     if (m_vCauTaiXiuMiniView == null)
                     {
@@ -533,7 +534,7 @@ namespace GalmeVio
                     abs.RaiseChild(m_vCauTaiXiuMiniView);
                     m_vCauTaiXiuMiniView.HienAnNen(false);
 
-                    m_vCauTaiXiuMiniView.HienThiDuLieu(str_dTable);
+                    m_vCauTaiXiuMiniView.HienThiDuLieu(dt);
 
                     m_vCauTaiXiuMiniView.IsVisible = true;
                     await m_vCauTaiXiuMiniView.TranslateTo(0, -m_dHeight, 200);
@@ -591,10 +592,10 @@ namespace GalmeVio
                 return;
             }
 
-            using (Classes.clsTaiXiuGames str_tx = new Classes.clsTaiXiuGames())
+            using (Classes.clsTaiXiuGames taiXiu = new Classes.clsTaiXiuGames())
             {
-                str_tx.SelectOne_TOP1();
-                if ((DateTime)str_tx.daEndTime != (DateTime)str_tx.daStartTime)
+                taiXiu.SelectOne_TOP1();
+                if ((DateTime)taiXiu.daEndTime != (DateTime)taiXiu.daStartTime)
                 {
                     ThongBao_time("Hết thời gian đặt cược", 2000);
                     return;
@@ -634,21 +635,21 @@ namespace GalmeVio
 
                     #region Lưu lịch sử đặt cược
 
-                    using (Classes.clsLichSuTaiXiu str_ls = new Classes.clsLichSuTaiXiu())
+                    using (Classes.clsLichSuTaiXiu lichSu = new Classes.clsLichSuTaiXiu())
                     {
-                        str_ls.iId_taiXiu = str_tx.iId_taiXiu;
-                        str_ls.iId_user = m_clsUsers.siId_user;
+                        lichSu.iId_taiXiu = taiXiu.iId_taiXiu;
+                        lichSu.iId_user = m_clsUsers.siId_user;
                         if (m_vTaiXiuMiniView.chonTaiXiu)
                         {
-                            str_ls.bBetLocation = true;
+                            lichSu.bBetLocation = true;
                         }
                         else
                         {
-                            str_ls.bBetLocation = false;
+                            lichSu.bBetLocation = false;
                         }
-                        str_ls.lBetMoney = tienDatCuoc;
-                        str_ls.lLateMoney = 0;
-                        str_ls.Insert();
+                        lichSu.lBetMoney = tienDatCuoc;
+                        lichSu.lLateMoney = 0;
+                        lichSu.Insert();
                     }
                     #endregion
 
@@ -718,7 +719,7 @@ namespace GalmeVio
             ThongBao((String)o);
         }
 
-        private void ThongBao_Load_Sim_DienThoai(Object o, EventArgs e)
+        private void ThongBao_KhoaBan(Object o, EventArgs e)
         {
             Device.BeginInvokeOnMainThread(() =>
                         {
@@ -761,17 +762,17 @@ namespace GalmeVio
         {
             Device.BeginInvokeOnMainThread(() =>
                 {
-                    m_vBongDa_TaoBan_View.trangThai = 1;
+                    m_vBongDa_TaoBan_View.trangThai = (byte)CommonPokerGames.BongDaTrangThai.TaoBanBongDa;
                     using (Classes.clsKeoBongDa cls = new Classes.clsKeoBongDa())
                     {
-                        DataTable str_dTable = cls.SelectAll_ChuaTongKet();
-                        Structs.strMyComboBox str_cbx = new Structs.strMyComboBox(str_dTable.Rows.Count);
-                        for (int i = 0; i < str_dTable.Rows.Count; i++)
+                        DataTable dt = cls.SelectAll_ChuaTongKet();
+                        Structs.strMyComboBox str_cbx = new Structs.strMyComboBox(dt.Rows.Count);
+                        for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            str_cbx.id_User[i] = (Int32)str_dTable.Rows[i]["id_keoBongDa"];
-                            str_cbx.NoiDung[i] = (String)str_dTable.Rows[i]["name"];
+                            str_cbx.id_User[i] = (Int32)dt.Rows[i]["id_keoBongDa"];
+                            str_cbx.NoiDung[i] = (String)dt.Rows[i]["name"];
                         }
-                        str_dTable = null;
+                        dt = null;
                         Load_MyComboBox(str_cbx);
                     }
                     Loading(false);
@@ -782,17 +783,17 @@ namespace GalmeVio
         {
             Device.BeginInvokeOnMainThread(() =>
                     {
-                        m_vBongDa_TaoBan_View.trangThai = 2;
+                        m_vBongDa_TaoBan_View.trangThai = (byte)CommonPokerGames.BongDaTrangThai.ChonLoaiBan;
                         using (Classes.clsLoaiBanBongDa loaiBan = new Classes.clsLoaiBanBongDa())
                         {
-                            DataTable str_dTable = loaiBan.SelectAll();
-                            Structs.strMyComboBox strBan = new Structs.strMyComboBox(str_dTable.Rows.Count);
-                            for (int i = 0; i < str_dTable.Rows.Count; i++)
+                            DataTable dt = loaiBan.SelectAll();
+                            Structs.strMyComboBox strBan = new Structs.strMyComboBox(dt.Rows.Count);
+                            for (int i = 0; i < dt.Rows.Count; i++)
                             {
-                                strBan.id_User[i] = (byte)str_dTable.Rows[i]["id_loaiBanBongDa"];
-                                strBan.NoiDung[i] = (String)str_dTable.Rows[i]["name"];
+                                strBan.id_User[i] = (byte)dt.Rows[i]["id_loaiBanBongDa"];
+                                strBan.NoiDung[i] = (String)dt.Rows[i]["name"];
                             }
-                            str_dTable = null;
+                            dt = null;
                             Load_MyComboBox(strBan);
                         }
 
@@ -805,7 +806,7 @@ namespace GalmeVio
         {
             Device.BeginInvokeOnMainThread(() =>
                     {
-                        m_vBongDa_TaoBan_View.trangThai = 3;
+                        m_vBongDa_TaoBan_View.trangThai = (byte)CommonPokerGames.BongDaTrangThai.LuaMuaKhach;
                         Structs.strMyComboBox strBang = new Structs.strMyComboBox(2);
                         switch ((String)o)
                         {

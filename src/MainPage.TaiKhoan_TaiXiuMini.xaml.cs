@@ -170,7 +170,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vGui_RutGold);
                             m_vGui_RutGold.DongY_Clicked += (object o2, EventArgs ee) =>
                             {
-                                btnSignIn_SignUp_Clicked_1(o2, ee);
+                                GuiRutGold_DongY_Clicked(o2, ee);
                             };
                         }
                         this.abs.RaiseChild(m_vGui_RutGold);
@@ -198,7 +198,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vGui_RutGold);
                             m_vGui_RutGold.DongY_Clicked += (object o2, EventArgs ee) =>
                             {
-                                btnSignIn_SignUp_Clicked_1(o2, ee);
+                                GuiRutGold_DongY_Clicked(o2, ee);
                             };
                         }
                         this.abs.RaiseChild(m_vGui_RutGold);
@@ -229,12 +229,12 @@ namespace GalmeVio
                             Loading(false);
                             return;
                         }
-                        strChuyenGOLD _goLD = default(strChuyenGOLD);
-                        _goLD.id_TaiKhoanNhan = Convert.ToInt32(arr[0].Replace(".", "").Replace(",", ""));
-                        _goLD.id_TaiKhoanChuyen = (int)m_clsUsers.siId_user;
-                        _goLD.GOLD = Convert.ToInt64((arr[1].Replace(",", "").Replace(".", "")));
-                        _goLD.password2 = arr[2];
-                        _goLD.lyDo = arr[4];
+                        strChuyenGOLD _chuyenGold = default(strChuyenGOLD);
+                        _chuyenGold.id_TaiKhoanNhan = Convert.ToInt32(arr[0].Replace(".", "").Replace(",", ""));
+                        _chuyenGold.id_TaiKhoanChuyen = (int)m_clsUsers.siId_user;
+                        _chuyenGold.GOLD = Convert.ToInt64((arr[1].Replace(",", "").Replace(".", "")));
+                        _chuyenGold.password2 = arr[2];
+                        _chuyenGold.lyDo = arr[4];
                         m_clsUsers.SelectOne();
                         if (!(bool)m_clsUsers.bIsVisible)
                         {
@@ -246,7 +246,7 @@ namespace GalmeVio
                         }
 
                         MD5 mD5 = MD5.Create();
-                        byte[] inputBytes = Encoding.ASCII.GetBytes(_goLD.password2);
+                        byte[] inputBytes = Encoding.ASCII.GetBytes(_chuyenGold.password2);
                         byte[] hash2 = mD5.ComputeHash(inputBytes);
                         StringBuilder sb = new StringBuilder();
                         for (int i = 0; i < hash2.Length; i++)
@@ -255,51 +255,51 @@ namespace GalmeVio
                         }
                         if (((string)m_clsUsers.sPassword2).Equals(sb.ToString(), StringComparison.OrdinalIgnoreCase))
                         {
-                            using (clsUsers _dt = new clsUsers())
+                            using (clsUsers _nguoiNhan = new clsUsers())
                             {
-                                _dt.siId_user = _goLD.id_TaiKhoanNhan;
-                                if (_dt.SelectOne().Rows.Count <= 0)
+                                _nguoiNhan.siId_user = _chuyenGold.id_TaiKhoanNhan;
+                                if (_nguoiNhan.SelectOne().Rows.Count <= 0)
                                 {
                                     ThongBao("Không tồn tại tài khoản nhận");
                                     m_vChuyenTien_KetAnToan.XoaDuLieuChuyenGold();
                                     Loading(false);
                                     return;
                                 }
-                                if (_goLD.GOLD < 100000)
+                                if (_chuyenGold.GOLD < 100000)
                                 {
                                     ThongBao("Số tiền chuyển ít nhất là 100k");
                                     m_vChuyenTien_KetAnToan.XoaDuLieuChuyenGold();
                                     Loading(false);
                                     return;
                                 }
-                                if (_goLD.GOLD > (long)m_clsUsers.lGold)
+                                if (_chuyenGold.GOLD > (long)m_clsUsers.lGold)
                                 {
                                     ThongBao("Bạn không đủ tiền chuyển");
                                     m_vChuyenTien_KetAnToan.XoaDuLieuChuyenGold();
                                     Loading(false);
                                     return;
                                 }
-                                if (((long)m_clsUsers.lGold >= _goLD.GOLD))
+                                if (((long)m_clsUsers.lGold >= _chuyenGold.GOLD))
                                 {
                                     // The debit, the credit and the history row are kept together or not at all.
                                     using (TransactionScope _tsChuyenTien = new TransactionScope())
                                     {
-                                        m_clsUsers.lGold -= _goLD.GOLD;
+                                        m_clsUsers.lGold -= _chuyenGold.GOLD;
                                         m_clsUsers.Update();
-                                        _dt.lGold += _goLD.GOLD;
-                                        _dt.Update();
-                                        using (clsLichSuChuyenTien _dltf = new clsLichSuChuyenTien())
+                                        _nguoiNhan.lGold += _chuyenGold.GOLD;
+                                        _nguoiNhan.Update();
+                                        using (clsLichSuChuyenTien _lichSu = new clsLichSuChuyenTien())
                                         {
-                                            _dltf.iId_user_chuyen = m_clsUsers.siId_user;
-                                            _dltf.iId_user_nhan = _dt.siId_user;
-                                            _dltf.lSoTienChuyen = _goLD.GOLD;
-                                            _dltf.sLyDoChuyenTien = _goLD.lyDo;
-                                            _dltf.Insert();
+                                            _lichSu.iId_user_chuyen = m_clsUsers.siId_user;
+                                            _lichSu.iId_user_nhan = _nguoiNhan.siId_user;
+                                            _lichSu.lSoTienChuyen = _chuyenGold.GOLD;
+                                            _lichSu.sLyDoChuyenTien = _chuyenGold.lyDo;
+                                            _lichSu.Insert();
                                         };
                                         _tsChuyenTien.Complete();
                                     }
                                     this.lbTongTien.Text = ((long)m_clsUsers.lGold).ToString("N0");
-                                    ThongBao("Đã chuyển: " + _goLD.GOLD.ToString("N0") + " GOLD đến: " + (string)_dt.sFullName);
+                                    ThongBao("Đã chuyển: " + _chuyenGold.GOLD.ToString("N0") + " GOLD đến: " + (string)_nguoiNhan.sFullName);
                                     m_vChuyenTien_KetAnToan.XoaDuLieuChuyenGold();
                                 }
                                 else
@@ -336,12 +336,12 @@ namespace GalmeVio
                 m_vChuyenTien_KetAnToan.NhapXongTaiKhoanNhan += (object o, EventArgs e) =>
                 {
                     int _idNguoiNhan = Convert.ToInt32(o);
-                    using (clsUsers _dt = new clsUsers())
+                    using (clsUsers _nguoiNhan = new clsUsers())
                     {
-                        _dt.siId_user = _idNguoiNhan;
-                        if (_dt.SelectOne().Rows.Count > 0)
+                        _nguoiNhan.siId_user = _idNguoiNhan;
+                        if (_nguoiNhan.SelectOne().Rows.Count > 0)
                         {
-                            m_vChuyenTien_KetAnToan.Load_TaiKhoanNhan((string)_dt.sFullName);
+                            m_vChuyenTien_KetAnToan.Load_TaiKhoanNhan((string)_nguoiNhan.sFullName);
                         }
                         else
                         {
@@ -473,7 +473,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vDatCuocTaiXiuMiniView);
                         }
                         this.abs.RaiseChild(m_vDatCuocTaiXiuMiniView);
-                        m_vDatCuocTaiXiuMiniView.LoadFormDatCuoc(1, Convert.ToInt64(ihepdg[37]));
+                        m_vDatCuocTaiXiuMiniView.LoadFormDatCuoc(1, m_alThongSo[37]);
                         m_vDatCuocTaiXiuMiniView.IsVisible = true;
                         await m_vDatCuocTaiXiuMiniView.TranslateTo(0, -m_dHeight, 200, null);
                         m_vDatCuocTaiXiuMiniView.HienAnNen(true);
@@ -493,7 +493,7 @@ namespace GalmeVio
                             abs.Children.Add(m_vDatCuocTaiXiuMiniView);
                         }
                         this.abs.RaiseChild(m_vDatCuocTaiXiuMiniView);
-                        m_vDatCuocTaiXiuMiniView.LoadFormDatCuoc(2, Convert.ToInt64(ihepdg[38]));
+                        m_vDatCuocTaiXiuMiniView.LoadFormDatCuoc(2, m_alThongSo[38]);
                         m_vDatCuocTaiXiuMiniView.IsVisible = true;
                         await m_vDatCuocTaiXiuMiniView.TranslateTo(0, -m_dHeight, 200, null);
                         m_vDatCuocTaiXiuMiniView.HienAnNen(true);
@@ -566,12 +566,12 @@ namespace GalmeVio
 
                 m_vTaiXiuMiniView.ThongBao += ((object e, EventArgs h) =>
                 {
-                    var aa = h as CustomEventObject<int>;
-                    ThongBao_time((string)aa.message, aa.time);
+                    var thongBao = h as CustomEventObject<int>;
+                    ThongBao_time((string)thongBao.message, thongBao.time);
                 });
             }
-            this.btnMiniGame.IsVisible = (m_bTrangThaiNgoaiSanAo == 1 && M_bKiemTraPhienBan) ? true : false;
-            (this.m_vTaiXiuMiniView as TaiXiuMiniView).HienAnChucNang((ihepdg[28]).ToString().Equals("0"));
+            this.btnMiniGame.IsVisible = m_bTrangThaiNgoaiSanAo == 1 && m_bKiemTraPhienBan;
+            this.m_vTaiXiuMiniView.HienAnChucNang(m_alThongSo[28].ToString().Equals("0"));
             this.m_vTaiXiuMiniView.IsVisible = true;
             this.abs.RaiseChild(m_vTaiXiuMiniView);
         }
@@ -587,13 +587,13 @@ namespace GalmeVio
 
                 m_vLichSuDatCuocTaiXiuMiniView.GuiYeuCauLenServer += ((object o, EventArgs e) =>
                 {
-                    using (clsLichSuTaiXiu _dt = new clsLichSuTaiXiu())
+                    using (clsLichSuTaiXiu _lichSu = new clsLichSuTaiXiu())
                     {
-                        int _iTaiXiuID_DangChon = Convert.ToInt32((int)o);
-                        _dt.iId_taiXiu = _iTaiXiuID_DangChon;
-                        DataTable _dtb = _dt.SelectAll_IdTaiXiu();
+                        int _iTaiXiuID_DangChon = (int)o;
+                        _lichSu.iId_taiXiu = _iTaiXiuID_DangChon;
+                        DataTable _dtb = _lichSu.SelectAll_IdTaiXiu();
                         m_byteTrangThaiLoadLichSuDatCuocTaiXiuMini = 2;
-                        if (_iTaiXiuID_DangChon == M_Iid_taiXiuMini_HienTai)
+                        if (_iTaiXiuID_DangChon == m_iId_taiXiuMini_HienTai)
                         {
                             m_vLichSuDatCuocTaiXiuMiniView.Load(_dtb, 10, _iTaiXiuID_DangChon, false);
                         }
@@ -606,16 +606,16 @@ namespace GalmeVio
             }
             this.abs.RaiseChild(m_vLichSuDatCuocTaiXiuMiniView);
             int _id_taiXiuMini;
-            using (clsLichSuTaiXiu _dt = new clsLichSuTaiXiu())
+            using (clsLichSuTaiXiu _lichSu = new clsLichSuTaiXiu())
             {
                 _id_taiXiuMini = 0;
-                using (clsTaiXiuGames _dtb = new clsTaiXiuGames())
+                using (clsTaiXiuGames _taiXiu = new clsTaiXiuGames())
                 {
-                    _id_taiXiuMini = _dtb.SelectOne_TOP1();
+                    _id_taiXiuMini = _taiXiu.SelectOne_TOP1();
                 }
-                DataTable _dtd = _dt.SelectAll_NoIdTaiXiu();
+                DataTable _dtd = _lichSu.SelectAll_NoIdTaiXiu();
                 m_byteTrangThaiLoadLichSuDatCuocTaiXiuMini = 1;
-                if (_id_taiXiuMini == M_Iid_taiXiuMini_HienTai)
+                if (_id_taiXiuMini == m_iId_taiXiuMini_HienTai)
                 {
                     m_vLichSuDatCuocTaiXiuMiniView.Load(_dtd, 10, _id_taiXiuMini, false);
                 }

@@ -39,7 +39,7 @@ namespace GalmeVio
                 await m_vTopTaiXiu.TranslateTo(0, -m_dHeight, 200, null);
             }
         }
-        private async void Load_TaiXiuLive(DataTable _dt37)
+        private async void Load_TaiXiuLive(DataTable _dtDatCuoc)
         {
             if (m_vTaiXiuLiveHKView == null)
             {
@@ -100,11 +100,10 @@ namespace GalmeVio
                     Loading(true);
                 };
             }
-            m_vTaiXiuLiveHKView.LoadDuLieuDatCuoc(_dt37);
+            m_vTaiXiuLiveHKView.LoadDuLieuDatCuoc(_dtDatCuoc);
             if (m_clsUsers.siId_user.ToString() != null)
             {
-                string s2 = JsonConvert.SerializeObject(new strJson(40, m_clsUsers.siId_user.ToString(), "Vao"));
-                Send(s2);
+                Send(JsonConvert.SerializeObject(new strJson(40, m_clsUsers.siId_user.ToString(), "Vao")));
             }
             m_vTaiXiuMiniView.IsVisible = false;
             DragHienThiKetQua.IsVisible = false;
@@ -163,9 +162,9 @@ namespace GalmeVio
         }
         private async void LoadCauTaiXiuAsync(bool tt)
         {
-            using (clsTaiXiuHK str_tx = new clsTaiXiuHK())
+            using (clsTaiXiuHK taiXiuHK = new clsTaiXiuHK())
             {
-                DataTable dt = str_tx.SelectOne_Top100();
+                DataTable dt = taiXiuHK.SelectOne_Top100();
                 if (m_vCauTaiXiuHKView == null)
                 {
                     m_vCauTaiXiuHKView = new CustomViews.CauTaiXiuHKView(m_dWidth, m_dHeight);
@@ -176,9 +175,9 @@ namespace GalmeVio
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            using (clsTaiXiuHK str_txx = new clsTaiXiuHK())
+                            using (clsTaiXiuHK cls = new clsTaiXiuHK())
                             {
-                                DataTable dtt = str_txx.SelectOne_Top100();
+                                DataTable dtt = cls.SelectOne_Top100();
                                 m_vCauTaiXiuHKView.HienThiDuLieu(dtt);
                                 Loading(false);
                             }
@@ -189,9 +188,9 @@ namespace GalmeVio
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            using (clsTaiXiuHK str_txx = new clsTaiXiuHK())
+                            using (clsTaiXiuHK cls = new clsTaiXiuHK())
                             {
-                                DataTable dtt = str_txx.SelectOne_Top100();
+                                DataTable dtt = cls.SelectOne_Top100();
                                 m_vCauTaiXiuHKView.HienThiDuLieu(dtt);
                                 Loading(false);
                             }

@@ -75,9 +75,9 @@ namespace GalmeVio {
                                 // After the home screen loads, the user id is sent back to request
                                 // the user's details.
                                 strJson str = new strJson(Enums.etCode.LoadThongTinUser, "clsLogin", m_clsUsers.siId_user.ToString());
-                                var story = JsonConvert.SerializeObject(str, config);
+                                var json = JsonConvert.SerializeObject(str, config);
                                 str.Dispose();
-                                Send(story);
+                                Send(json);
                             }
                             else {
                                 ThongBao(myJson.name);
@@ -101,9 +101,9 @@ namespace GalmeVio {
                             if ((bool)m_clsUsers.bIsVisible) {
                                 Load_Home();
                                 strJson str = new strJson(Enums.etCode.LoadThongTinUser, "clsLogin", m_clsUsers.siId_user.ToString());
-                                var story = JsonConvert.SerializeObject(str, config);
+                                var json = JsonConvert.SerializeObject(str, config);
                                 str.Dispose();
-                                Send(story);
+                                Send(json);
                             }
                             else {
                                 ThongBao("Tài khoản của bạn hiện đang bị tạm khóa! Vui lòng liên hệ với kỹ thuật viên để được hỗ trợ");
@@ -338,7 +338,7 @@ namespace GalmeVio {
                                 m_iThoigianDemNguocTaiXiuMini = Convert.ToInt32(myJson.name);
                                 if (!myJson.data.Equals("")) {
                                     var tx = JsonConvert.DeserializeObject<strTaiXiu>(myJson.data);
-                                    M_Iid_taiXiuMini_HienTai = tx.id_taiXiu;
+                                    m_iId_taiXiuMini_HienTai = tx.id_taiXiu;
                                     // The bet history reloads only while it is visible and its
                                     // load state is 0 or 1. The state is then reset to 0 before
                                     // Load is called, so the else branch always passes 0.
@@ -355,7 +355,7 @@ namespace GalmeVio {
                                             // just announced, the history loads with 10. Otherwise
                                             // it loads with the state flag and the extra true
                                             // argument.
-                                            if (id == M_Iid_taiXiuMini_HienTai) {
+                                            if (id == m_iId_taiXiuMini_HienTai) {
                                                 m_vLichSuDatCuocTaiXiuMiniView.Load(dt, 10, id, false);
                                             }
                                             else {
@@ -592,12 +592,9 @@ namespace GalmeVio {
                             var taiXiu = JsonConvert.DeserializeObject<clsTaiXiuHK>(myJson.data, StaticClasses.SqlPrimitiveConverters.AddSqlConverters(new JsonSerializerSettings()));
                             // When a live result arrives, the client sends MayChayDenGio with its
                             // user id as the name field and an empty data field.
-                            var t2 = Enums.etCode.MayChayDenGio;
-                            var t3 = m_clsUsers.siId_user.ToString();
-                            var t4 = "";
-                            strJson ass = new strJson(t2, t3, t4);
-                            var taiXiuJs = JsonConvert.SerializeObject(ass);
-                            ass.Dispose();
+                            strJson str = new strJson(Enums.etCode.MayChayDenGio, m_clsUsers.siId_user.ToString(), "");
+                            var taiXiuJs = JsonConvert.SerializeObject(str);
+                            str.Dispose();
                             Send(taiXiuJs);
                             if (m_vCauTaiXiuHKView != null && m_vCauTaiXiuHKView.IsVisible) {
                                 m_vCauTaiXiuHKView.ThemDuLieu((byte)taiXiu.byXiNgau1, (byte)taiXiu.byXiNgau2, (byte)taiXiu.byXiNgau3, (int)taiXiu.iId_taiXiuHK);
