@@ -64,7 +64,7 @@ namespace GalmeVio.CustomViews
             byte soTai = 0, soBaPhanh = 0;
 
             String tong;
-            List<String> tt = new List<string>();
+            List<String> listImagesFile = new List<string>();
 
             // `Convert.ToByte` throws on a non-numeric or out-of-range cell, which aborts the
             // whole refresh. Columns `xiNgau1` to `xiNgau3` and `id_taiXiuHK` must exist.
@@ -72,7 +72,7 @@ namespace GalmeVio.CustomViews
             dine2 = Convert.ToByte(dt.Rows[0]["xiNgau2"].ToString());
             dine3 = Convert.ToByte(dt.Rows[0]["xiNgau3"].ToString());
 
-            int temp;
+            int ketQuaTruoc;
 
             Color mau;
             if (TaiXiuChanLe)
@@ -80,9 +80,9 @@ namespace GalmeVio.CustomViews
                 lbChuTai.Text = "TÀI";
                 lbChuXiu.Text = "XỈU";
                 // The sum of three dice is at most 18, so the cast to byte cannot wrap for normal
-                // dice values. `temp` starts as the first round's value so the loop can compare
-                // round 1 against round 0.
-                temp = (byte)(dine1 + dine2 + dine3);
+                // dice values. `ketQuaTruoc` starts as the first round's value so the loop can
+                // compare round 1 against round 0.
+                ketQuaTruoc = (byte)(dine1 + dine2 + dine3);
                 prev1 = dine1;
                 prev2 = dine2;
                 prev3 = dine3;
@@ -91,20 +91,20 @@ namespace GalmeVio.CustomViews
                 if (dine1 == dine2 && dine2 == dine3)
                 {
                     soBaPhanh++;
-                    tt.Add("yellowBall.png");
+                    listImagesFile.Add("yellowBall.png");
                     mau = Color.Yellow;
                     tong = "Bộ ba";
                 }
                 else if (dine1 + dine2 + dine3 > 10)
                 {
                     soTai++;
-                    tt.Add("blackBall.png");
+                    listImagesFile.Add("blackBall.png");
                     mau = Color.Red;
                     tong = (dine1 + dine2 + dine3).ToString();
                 }
                 else
                 {
-                    tt.Add("whiteBall.png");
+                    listImagesFile.Add("whiteBall.png");
                     mau = Color.Green;
                     tong = (dine1 + dine2 + dine3).ToString();
                 }
@@ -113,29 +113,29 @@ namespace GalmeVio.CustomViews
             {
                 lbChuTai.Text = "CHẴN";
                 lbChuXiu.Text = "LẺ";
-                // In this mode `temp` holds the parity of the sum: 0 when the sum is even, 1 when
-                // it is odd.
-                temp = (byte)((dine1 + dine2 + dine3) % 2);
+                // In this mode `ketQuaTruoc` holds the parity of the sum: 0 when the sum is even,
+                // 1 when it is odd.
+                ketQuaTruoc = (byte)((dine1 + dine2 + dine3) % 2);
                 prev1 = dine1;
                 prev2 = dine2;
                 prev3 = dine3;
                 if (dine1 == dine2 && dine2 == dine3)
                 {
                     soBaPhanh++;
-                    tt.Add("yellowBall.png");
+                    listImagesFile.Add("yellowBall.png");
                     mau = Color.Yellow;
                     tong = "Bộ ba";
                 }
                 else if ((dine1 + dine2 + dine3) % 2 == 0)
                 {
                     soTai++;
-                    tt.Add("blackBall.png");
+                    listImagesFile.Add("blackBall.png");
                     mau = Color.Red;
                     tong = (dine1 + dine2 + dine3).ToString();
                 }
                 else
                 {
-                    tt.Add("whiteBall.png");
+                    listImagesFile.Add("whiteBall.png");
                     mau = Color.Green;
                     tong = (dine1 + dine2 + dine3).ToString();
                 }
@@ -167,24 +167,24 @@ namespace GalmeVio.CustomViews
                         // A column holds at most six balls. A full column is pushed as-is, and the
                         // new ball starts the next column whatever its colour, so one long run can
                         // span several columns.
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("yellowBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("yellowBall.png");
                         }
                         else
                         {
@@ -192,26 +192,26 @@ namespace GalmeVio.CustomViews
                             // closes the current column and starts a new one with a yellow ball.
                             if (prev1 == prev2 && prev2 == prev3)
                             {
-                                tt.Add("yellowBall.png");
+                                listImagesFile.Add("yellowBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("yellowBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("yellowBall.png");
                             }
                         }
                     }
@@ -220,54 +220,54 @@ namespace GalmeVio.CustomViews
                         tong = (dine1 + dine2 + dine3).ToString();
                         mau = Color.Red;
                         soTai++;
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("blackBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("blackBall.png");
                         }
                         else
                         {
                             // A high ball joins the current column only when the previous round
-                            // was also high and not a triple. `temp` still holds the previous
+                            // was also high and not a triple. `ketQuaTruoc` still holds the previous
                             // round's sum here, because it is updated only at the bottom of the
                             // loop. A triple always ends a high or low run, even when the sum
                             // matches.
-                            if (temp > 10 && !(prev1 == prev2 && prev2 == prev3))
+                            if (ketQuaTruoc > 10 && !(prev1 == prev2 && prev2 == prev3))
                             {
-                                tt.Add("blackBall.png");
+                                listImagesFile.Add("blackBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("blackBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("blackBall.png");
                             }
                         }
                     }
@@ -275,24 +275,24 @@ namespace GalmeVio.CustomViews
                     {
                         tong = (dine1 + dine2 + dine3).ToString();
                         mau = Color.Green;
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("whiteBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("whiteBall.png");
                         }
                         else
                         {
@@ -300,34 +300,34 @@ namespace GalmeVio.CustomViews
                             // the previous round must not be a triple. For example, a previous
                             // roll of 2,3,4 (sum 9) followed by 1,2,3 extends the run, while a
                             // previous roll of 3,3,3 starts a new column.
-                            if (temp <= 10 && !(prev1 == prev2 && prev2 == prev3))
+                            if (ketQuaTruoc <= 10 && !(prev1 == prev2 && prev2 == prev3))
                             {
-                                tt.Add("whiteBall.png");
+                                listImagesFile.Add("whiteBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("whiteBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("whiteBall.png");
                             }
                         }
                     }
                     // These must be updated after the branch above, because the branch compares
                     // the new round against the previous round's sum and dice.
-                    temp = (byte)(dine1 + dine2 + dine3);
+                    ketQuaTruoc = (byte)(dine1 + dine2 + dine3);
                     prev1 = dine1;
                     prev2 = dine2;
                     prev3 = dine3;
@@ -339,49 +339,49 @@ namespace GalmeVio.CustomViews
                         mau = Color.Yellow;
                         soBaPhanh++;
                         tong = "Bộ ba";
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("yellowBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("yellowBall.png");
                         }
                         else
                         {
                             if (prev1 == prev2 && prev2 == prev3)
                             {
-                                tt.Add("yellowBall.png");
+                                listImagesFile.Add("yellowBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("yellowBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("yellowBall.png");
                             }
                         }
                     }
@@ -390,52 +390,52 @@ namespace GalmeVio.CustomViews
                         tong = (dine1 + dine2 + dine3).ToString();
                         mau = Color.Red;
                         soTai++;
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("blackBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("blackBall.png");
                         }
                         else
                         {
-                            // In even/odd mode `temp` holds the previous round's parity (0 for
+                            // In even/odd mode `ketQuaTruoc` holds the previous round's parity (0 for
                             // even, 1 for odd), so even extends the run only after an even,
                             // non-triple round.
-                            if (temp.Equals(0) && !(prev1 == prev2 && prev2 == prev3))
+                            if (ketQuaTruoc.Equals(0) && !(prev1 == prev2 && prev2 == prev3))
                             {
-                                tt.Add("blackBall.png");
+                                listImagesFile.Add("blackBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("blackBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("blackBall.png");
                             }
                         }
                     }
@@ -443,57 +443,57 @@ namespace GalmeVio.CustomViews
                     {
                         tong = (dine1 + dine2 + dine3).ToString();
                         mau = Color.Green;
-                        if (tt.Count == 6)
+                        if (listImagesFile.Count == 6)
                         {
                             CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                             {
-                                img1 = tt[0],
-                                img2 = 1 < tt.Count ? tt[1] : null,
-                                img3 = 2 < tt.Count ? tt[2] : null,
-                                img4 = 3 < tt.Count ? tt[3] : null,
-                                img5 = 4 < tt.Count ? tt[4] : null,
-                                img6 = 5 < tt.Count ? tt[5] : null,
-                                img2Isvisible = 1 < tt.Count ? true : false,
-                                img3Isvisible = 2 < tt.Count ? true : false,
-                                img4Isvisible = 3 < tt.Count ? true : false,
-                                img5Isvisible = 4 < tt.Count ? true : false,
-                                img6Isvisible = 5 < tt.Count ? true : false
+                                img1 = listImagesFile[0],
+                                img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                img2Isvisible = 1 < listImagesFile.Count,
+                                img3Isvisible = 2 < listImagesFile.Count,
+                                img4Isvisible = 3 < listImagesFile.Count,
+                                img5Isvisible = 4 < listImagesFile.Count,
+                                img6Isvisible = 5 < listImagesFile.Count
                             });
-                            tt = new List<string>();
-                            tt.Add("whiteBall.png");
+                            listImagesFile = new List<string>();
+                            listImagesFile.Add("whiteBall.png");
                         }
                         else
                         {
                             // Odd extends the run only when the previous parity was 1 and the
                             // previous round was not a triple.
-                            if (!temp.Equals(0) && !(prev1 == prev2 && prev2 == prev3))
+                            if (!ketQuaTruoc.Equals(0) && !(prev1 == prev2 && prev2 == prev3))
                             {
-                                tt.Add("whiteBall.png");
+                                listImagesFile.Add("whiteBall.png");
                             }
                             else
                             {
                                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                                 {
-                                    img1 = tt[0],
-                                    img2 = 1 < tt.Count ? tt[1] : null,
-                                    img3 = 2 < tt.Count ? tt[2] : null,
-                                    img4 = 3 < tt.Count ? tt[3] : null,
-                                    img5 = 4 < tt.Count ? tt[4] : null,
-                                    img6 = 5 < tt.Count ? tt[5] : null,
-                                    img2Isvisible = 1 < tt.Count ? true : false,
-                                    img3Isvisible = 2 < tt.Count ? true : false,
-                                    img4Isvisible = 3 < tt.Count ? true : false,
-                                    img5Isvisible = 4 < tt.Count ? true : false,
-                                    img6Isvisible = 5 < tt.Count ? true : false
+                                    img1 = listImagesFile[0],
+                                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                                    img2Isvisible = 1 < listImagesFile.Count,
+                                    img3Isvisible = 2 < listImagesFile.Count,
+                                    img4Isvisible = 3 < listImagesFile.Count,
+                                    img5Isvisible = 4 < listImagesFile.Count,
+                                    img6Isvisible = 5 < listImagesFile.Count
                                 });
-                                tt = new List<string>();
-                                tt.Add("whiteBall.png");
+                                listImagesFile = new List<string>();
+                                listImagesFile.Add("whiteBall.png");
                             }
                         }
                     }
                     // Parity, not the sum, is kept for the next comparison in even/odd mode, so
-                    // the `temp` tests differ between the two modes.
-                    temp = (byte)((dine1 + dine2 + dine3) % 2);
+                    // the `ketQuaTruoc` tests differ between the two modes.
+                    ketQuaTruoc = (byte)((dine1 + dine2 + dine3) % 2);
                     prev1 = dine1;
                     prev2 = dine2;
                     prev3 = dine3;
@@ -510,26 +510,26 @@ namespace GalmeVio.CustomViews
                     MauTongDiem = mau
                 });
             }
-            // The last run is never closed inside the loop, so it is pushed here. `tt` always
+            // The last run is never closed inside the loop, so it is pushed here. `listImagesFile` always
             // holds at least one ball at this point, because every round adds one.
-            if (tt.Count > 0)
+            if (listImagesFile.Count > 0)
             {
                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                 {
-                    img1 = tt[0],
-                    img2 = 1 < tt.Count ? tt[1] : null,
-                    img3 = 2 < tt.Count ? tt[2] : null,
-                    img4 = 3 < tt.Count ? tt[3] : null,
-                    img5 = 4 < tt.Count ? tt[4] : null,
-                    img6 = 5 < tt.Count ? tt[5] : null,
-                    img2Isvisible = 1 < tt.Count ? true : false,
-                    img3Isvisible = 2 < tt.Count ? true : false,
-                    img4Isvisible = 3 < tt.Count ? true : false,
-                    img5Isvisible = 4 < tt.Count ? true : false,
-                    img6Isvisible = 5 < tt.Count ? true : false
+                    img1 = listImagesFile[0],
+                    img2 = 1 < listImagesFile.Count ? listImagesFile[1] : null,
+                    img3 = 2 < listImagesFile.Count ? listImagesFile[2] : null,
+                    img4 = 3 < listImagesFile.Count ? listImagesFile[3] : null,
+                    img5 = 4 < listImagesFile.Count ? listImagesFile[4] : null,
+                    img6 = 5 < listImagesFile.Count ? listImagesFile[5] : null,
+                    img2Isvisible = 1 < listImagesFile.Count,
+                    img3Isvisible = 2 < listImagesFile.Count,
+                    img4Isvisible = 3 < listImagesFile.Count,
+                    img5Isvisible = 4 < listImagesFile.Count,
+                    img6Isvisible = 5 < listImagesFile.Count
                 });
             }
-            tt = null;
+            listImagesFile = null;
             scrollThongKe.ItemsSource = CauThongKe;
             scrollCauDai.ItemsSource = CauDai;
             // `LastOrDefault` gives null when a list is empty. The scroll targets the last item so
@@ -550,7 +550,7 @@ namespace GalmeVio.CustomViews
         /// </summary>
         public void ThemDuLieu(byte dine1, byte dine2, byte dine3, int id_TaiXiu)
         {
-            string temp = null;
+            string imageFile = null;
             Color color;
             if (TaiXiuChanLe)
             {
@@ -562,26 +562,26 @@ namespace GalmeVio.CustomViews
                     // the window is lowered below. `Convert.ToByte` throws if a label's text is
                     // not a number from 0 to 255.
                     lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
-                    temp = "blackBall.png";
+                    imageFile = "blackBall.png";
                     color = Color.Red;
                 }
                 else
                 {
                     lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
-                    temp = "whiteBall.png";
+                    imageFile = "whiteBall.png";
                     color = Color.Green;
                 }
             }
             else if ((dine1 + dine2 + dine3) % 2 == 0)
             {
                 lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
-                temp = "blackBall.png";
+                imageFile = "blackBall.png";
                 color = Color.Red;
             }
             else
             {
                 lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
-                temp = "whiteBall.png";
+                imageFile = "whiteBall.png";
                 color = Color.Green;
             }
 
@@ -636,7 +636,7 @@ namespace GalmeVio.CustomViews
             {
                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                 {
-                    img1 = temp,
+                    img1 = imageFile,
                     img2 = null,
                     img3 = null,
                     img4 = null,
@@ -660,13 +660,13 @@ namespace GalmeVio.CustomViews
                         (dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img5.Equals("whiteBall.png")))
                     {
                         CauDai[CauDai.Count - 1].img6Isvisible = true;
-                        CauDai[CauDai.Count - 1].img6 = temp;
+                        CauDai[CauDai.Count - 1].img6 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -688,13 +688,13 @@ namespace GalmeVio.CustomViews
                         || !((dine1 + dine2 + dine3) % 2).Equals(0) && CauDai[CauDai.Count - 1].img5.Equals("whiteBall.png"))
                     {
                         CauDai[CauDai.Count - 1].img6Isvisible = true;
-                        CauDai[CauDai.Count - 1].img6 = temp;
+                        CauDai[CauDai.Count - 1].img6 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -717,13 +717,13 @@ namespace GalmeVio.CustomViews
                         (dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img4.Equals("whiteBall.png")))
                     {
                         CauDai[CauDai.Count - 1].img5Isvisible = true;
-                        CauDai[CauDai.Count - 1].img5 = temp;
+                        CauDai[CauDai.Count - 1].img5 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -743,13 +743,13 @@ namespace GalmeVio.CustomViews
                         || !((dine1 + dine2 + dine3) % 2).Equals(0) && CauDai[CauDai.Count - 1].img4.Equals("whiteBall.png"))
                     {
                         CauDai[CauDai.Count - 1].img5Isvisible = true;
-                        CauDai[CauDai.Count - 1].img5 = temp;
+                        CauDai[CauDai.Count - 1].img5 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -772,13 +772,13 @@ namespace GalmeVio.CustomViews
                         (dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img3.Equals("whiteBall.png")))
                     {
                         CauDai[CauDai.Count - 1].img4Isvisible = true;
-                        CauDai[CauDai.Count - 1].img4 = temp;
+                        CauDai[CauDai.Count - 1].img4 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -798,13 +798,13 @@ namespace GalmeVio.CustomViews
                         || !((dine1 + dine2 + dine3) % 2).Equals(0) && CauDai[CauDai.Count - 1].img3.Equals("whiteBall.png"))
                     {
                         CauDai[CauDai.Count - 1].img4Isvisible = true;
-                        CauDai[CauDai.Count - 1].img4 = temp;
+                        CauDai[CauDai.Count - 1].img4 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -827,13 +827,13 @@ namespace GalmeVio.CustomViews
                         (dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img2.Equals("whiteBall.png")))
                     {
                         CauDai[CauDai.Count - 1].img3Isvisible = true;
-                        CauDai[CauDai.Count - 1].img3 = temp;
+                        CauDai[CauDai.Count - 1].img3 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -853,13 +853,13 @@ namespace GalmeVio.CustomViews
                         || !((dine1 + dine2 + dine3) % 2).Equals(0) && CauDai[CauDai.Count - 1].img2.Equals("whiteBall.png"))
                     {
                         CauDai[CauDai.Count - 1].img3Isvisible = true;
-                        CauDai[CauDai.Count - 1].img3 = temp;
+                        CauDai[CauDai.Count - 1].img3 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -882,13 +882,13 @@ namespace GalmeVio.CustomViews
                        (dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img1.Equals("whiteBall.png")))
                     {
                         CauDai[CauDai.Count - 1].img2Isvisible = true;
-                        CauDai[CauDai.Count - 1].img2 = temp;
+                        CauDai[CauDai.Count - 1].img2 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -908,13 +908,13 @@ namespace GalmeVio.CustomViews
                         || !((dine1 + dine2 + dine3) % 2).Equals(0) && CauDai[CauDai.Count - 1].img1.Equals("whiteBall.png"))
                     {
                         CauDai[CauDai.Count - 1].img2Isvisible = true;
-                        CauDai[CauDai.Count - 1].img2 = temp;
+                        CauDai[CauDai.Count - 1].img2 = imageFile;
                     }
                     else
                     {
                         CauDai.Add(new CauTaiXiu_HinhAnhViewModel
                         {
-                            img1 = temp,
+                            img1 = imageFile,
                             img2 = null,
                             img3 = null,
                             img4 = null,
@@ -929,7 +929,7 @@ namespace GalmeVio.CustomViews
                     }
                 }
             }
-            temp = null;
+            imageFile = null;
             // Assigning the same collection again and then scrolling keeps the newest column and
             // round in view.
             scrollCauDai.ItemsSource = CauDai;

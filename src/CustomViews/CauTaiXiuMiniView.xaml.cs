@@ -123,11 +123,11 @@ namespace GalmeVio.CustomViews
                             img5 = listImagesFile.Count > 4 ? listImagesFile[4] : null,
                             img6 = listImagesFile.Count > 5 ? listImagesFile[5] : null,
 
-                            img2Isvisible = listImagesFile.Count > 1 ? true : false,
-                            img3Isvisible = listImagesFile.Count > 2 ? true : false,
-                            img4Isvisible = listImagesFile.Count > 3 ? true : false,
-                            img5Isvisible = listImagesFile.Count > 4 ? true : false,
-                            img6Isvisible = listImagesFile.Count > 5 ? true : false,
+                            img2Isvisible = listImagesFile.Count > 1,
+                            img3Isvisible = listImagesFile.Count > 2,
+                            img4Isvisible = listImagesFile.Count > 3,
+                            img5Isvisible = listImagesFile.Count > 4,
+                            img6Isvisible = listImagesFile.Count > 5,
                         });
                         listImagesFile = new List<string>();
                         listImagesFile.Add("blackBall.png");
@@ -147,11 +147,11 @@ namespace GalmeVio.CustomViews
                             img5 = listImagesFile.Count > 4 ? listImagesFile[4] : null,
                             img6 = listImagesFile.Count > 5 ? listImagesFile[5] : null,
 
-                            img2Isvisible = listImagesFile.Count > 1 ? true : false,
-                            img3Isvisible = listImagesFile.Count > 2 ? true : false,
-                            img4Isvisible = listImagesFile.Count > 3 ? true : false,
-                            img5Isvisible = listImagesFile.Count > 4 ? true : false,
-                            img6Isvisible = listImagesFile.Count > 5 ? true : false,
+                            img2Isvisible = listImagesFile.Count > 1,
+                            img3Isvisible = listImagesFile.Count > 2,
+                            img4Isvisible = listImagesFile.Count > 3,
+                            img5Isvisible = listImagesFile.Count > 4,
+                            img6Isvisible = listImagesFile.Count > 5,
                         });
                         listImagesFile = new List<string>();
                         listImagesFile.Add("blackBall.png");
@@ -171,11 +171,11 @@ namespace GalmeVio.CustomViews
                             img5 = listImagesFile.Count > 4 ? listImagesFile[4] : null,
                             img6 = listImagesFile.Count > 5 ? listImagesFile[5] : null,
 
-                            img2Isvisible = listImagesFile.Count > 1 ? true : false,
-                            img3Isvisible = listImagesFile.Count > 2 ? true : false,
-                            img4Isvisible = listImagesFile.Count > 3 ? true : false,
-                            img5Isvisible = listImagesFile.Count > 4 ? true : false,
-                            img6Isvisible = listImagesFile.Count > 5 ? true : false,
+                            img2Isvisible = listImagesFile.Count > 1,
+                            img3Isvisible = listImagesFile.Count > 2,
+                            img4Isvisible = listImagesFile.Count > 3,
+                            img5Isvisible = listImagesFile.Count > 4,
+                            img6Isvisible = listImagesFile.Count > 5,
                         });
                         listImagesFile = new List<string>();
                         listImagesFile.Add("whiteBall.png");
@@ -195,11 +195,11 @@ namespace GalmeVio.CustomViews
                             img5 = listImagesFile.Count > 4 ? listImagesFile[4] : null,
                             img6 = listImagesFile.Count > 5 ? listImagesFile[5] : null,
 
-                            img2Isvisible = listImagesFile.Count > 1 ? true : false,
-                            img3Isvisible = listImagesFile.Count > 2 ? true : false,
-                            img4Isvisible = listImagesFile.Count > 3 ? true : false,
-                            img5Isvisible = listImagesFile.Count > 4 ? true : false,
-                            img6Isvisible = listImagesFile.Count > 5 ? true : false,
+                            img2Isvisible = listImagesFile.Count > 1,
+                            img3Isvisible = listImagesFile.Count > 2,
+                            img4Isvisible = listImagesFile.Count > 3,
+                            img5Isvisible = listImagesFile.Count > 4,
+                            img6Isvisible = listImagesFile.Count > 5,
                         });
                         listImagesFile = new List<string>();
                         listImagesFile.Add("whiteBall.png");
@@ -235,11 +235,11 @@ namespace GalmeVio.CustomViews
                     img5 = listImagesFile.Count > 4 ? listImagesFile[4] : null,
                     img6 = listImagesFile.Count > 5 ? listImagesFile[5] : null,
 
-                    img2Isvisible = listImagesFile.Count > 1 ? true : false,
-                    img3Isvisible = listImagesFile.Count > 2 ? true : false,
-                    img4Isvisible = listImagesFile.Count > 3 ? true : false,
-                    img5Isvisible = listImagesFile.Count > 4 ? true : false,
-                    img6Isvisible = listImagesFile.Count > 5 ? true : false,
+                    img2Isvisible = listImagesFile.Count > 1,
+                    img3Isvisible = listImagesFile.Count > 2,
+                    img4Isvisible = listImagesFile.Count > 3,
+                    img5Isvisible = listImagesFile.Count > 4,
+                    img6Isvisible = listImagesFile.Count > 5,
                 });
             }
 
@@ -267,7 +267,7 @@ namespace GalmeVio.CustomViews
         /// </summary>
         public void ThemDuLieu(byte dine1, byte dine2, byte dine3, int id_TaiXiu)
         {
-            string z = null;
+            string imageFile = null;
             Color _c;
             //Check Tai/Xiu
             if (dine1 + dine2 + dine3 > 10)
@@ -276,13 +276,13 @@ namespace GalmeVio.CustomViews
                 // filled them first. Convert.ToByte throws if a label is empty.
                 lbTongTai.Text = (Convert.ToByte(lbTongTai.Text) + 1).ToString();
 
-                z = "blackBall.png";
+                imageFile = "blackBall.png";
                 _c = Color.Red;
             }
             else
             {
                 lbTongXiu.Text = (Convert.ToByte(lbTongXiu.Text) + 1).ToString();
-                z = "whiteBall.png";
+                imageFile = "whiteBall.png";
                 _c = Color.Green;
             }
             // Adds the new row first and then removes the oldest, so the list never drops to one
@@ -328,7 +328,7 @@ namespace GalmeVio.CustomViews
             {
                 CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                 {
-                    img1 = z,
+                    img1 = imageFile,
                     img2 = null,
                     img3 = null,
                     img4 = null,
@@ -349,13 +349,13 @@ namespace GalmeVio.CustomViews
                 if (dine1 + dine2 + dine3 > 10 && CauDai[CauDai.Count - 1].img5.Equals("blackBall.png") || dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img5.Equals("whiteBall.png"))
                 {
                     CauDai[CauDai.Count - 1].img6Isvisible = true;
-                    CauDai[CauDai.Count - 1].img6 = z;
+                    CauDai[CauDai.Count - 1].img6 = imageFile;
                 }
                 else
                 {
                     CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                     {
-                        img1 = z,
+                        img1 = imageFile,
                         img2 = null,
                         img3 = null,
                         img4 = null,
@@ -375,13 +375,13 @@ namespace GalmeVio.CustomViews
                 if (dine1 + dine2 + dine3 > 10 && CauDai[CauDai.Count - 1].img4.Equals("blackBall.png") || dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img4.Equals("whiteBall.png"))
                 {
                     CauDai[CauDai.Count - 1].img5Isvisible = true;
-                    CauDai[CauDai.Count - 1].img5 = z;
+                    CauDai[CauDai.Count - 1].img5 = imageFile;
                 }
                 else
                 {
                     CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                     {
-                        img1 = z,
+                        img1 = imageFile,
                         img2 = null,
                         img3 = null,
                         img4 = null,
@@ -401,13 +401,13 @@ namespace GalmeVio.CustomViews
                 if (dine1 + dine2 + dine3 > 10 && CauDai[CauDai.Count - 1].img3.Equals("blackBall.png") || dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img3.Equals("whiteBall.png"))
                 {
                     CauDai[CauDai.Count - 1].img4Isvisible = true;
-                    CauDai[CauDai.Count - 1].img4 = z;
+                    CauDai[CauDai.Count - 1].img4 = imageFile;
                 }
                 else
                 {
                     CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                     {
-                        img1 = z,
+                        img1 = imageFile,
                         img2 = null,
                         img3 = null,
                         img4 = null,
@@ -427,13 +427,13 @@ namespace GalmeVio.CustomViews
                 if (dine1 + dine2 + dine3 > 10 && CauDai[CauDai.Count - 1].img2.Equals("blackBall.png") || dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img2.Equals("whiteBall.png"))
                 {
                     CauDai[CauDai.Count - 1].img3Isvisible = true;
-                    CauDai[CauDai.Count - 1].img3 = z;
+                    CauDai[CauDai.Count - 1].img3 = imageFile;
                 }
                 else
                 {
                     CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                     {
-                        img1 = z,
+                        img1 = imageFile,
                         img2 = null,
                         img3 = null,
                         img4 = null,
@@ -453,13 +453,13 @@ namespace GalmeVio.CustomViews
                 if (dine1 + dine2 + dine3 > 10 && CauDai[CauDai.Count - 1].img1.Equals("blackBall.png") || dine1 + dine2 + dine3 <= 10 && CauDai[CauDai.Count - 1].img1.Equals("whiteBall.png"))
                 {
                     CauDai[CauDai.Count - 1].img2Isvisible = true;
-                    CauDai[CauDai.Count - 1].img2 = z;
+                    CauDai[CauDai.Count - 1].img2 = imageFile;
                 }
                 else
                 {
                     CauDai.Add(new CauTaiXiu_HinhAnhViewModel()
                     {
-                        img1 = z,
+                        img1 = imageFile,
                         img2 = null,
                         img3 = null,
                         img4 = null,
@@ -474,7 +474,7 @@ namespace GalmeVio.CustomViews
                     });
                 }
             }
-            z = null;
+            imageFile = null;
 
             // The same collection is assigned again; the scroll then brings the newest item into
             // view.
