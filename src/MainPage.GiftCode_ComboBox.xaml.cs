@@ -24,7 +24,7 @@ namespace GalmeVio
 				AbsoluteLayout.SetLayoutFlags(m_vGiftCodeView, AbsoluteLayoutFlags.HeightProportional | AbsoluteLayoutFlags.WidthProportional);
 				AbsoluteLayout.SetLayoutBounds(m_vGiftCodeView, new Rectangle(0, m_dHeight, 1, 1));
 				abs.Children.Add(m_vGiftCodeView);
-				m_vGiftCodeView.DongY_GuiRutWin_Clicked += (o, ee) =>
+				m_vGiftCodeView.DongY_GiftCode_Clicked += (o, ee) =>
 				{
 					Device.BeginInvokeOnMainThread(async () =>
 					{

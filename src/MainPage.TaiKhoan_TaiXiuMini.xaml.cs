@@ -53,7 +53,7 @@ namespace GalmeVio
                     Loading(true);
                 };
 
-                m_vUserInfoView.BtnDoiSDT_Clicked_Clicked_UserInfoView += (object oo, EventArgs ee) =>
+                m_vUserInfoView.BtnDoiSDT_Clicked_UserInfoView += (object oo, EventArgs ee) =>
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {

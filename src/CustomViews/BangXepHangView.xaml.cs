@@ -10,7 +10,7 @@ namespace GalmeVio.CustomViews
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class BangXepHangView : ContentView
 	{
-		ObservableCollection<BangXepHangViewModel> TopTaiXiuModel { get; set; }
+		ObservableCollection<BangXepHangViewModel> BangXepHangModel { get; set; }
 
 		public BangXepHangView ()
 		{
@@ -19,7 +19,7 @@ namespace GalmeVio.CustomViews
 
 		public void LoadDuLieu(DataTable _dt)
 		{
-			TopTaiXiuModel = new ObservableCollection<BangXepHangViewModel> ();
+			BangXepHangModel = new ObservableCollection<BangXepHangViewModel> ();
 
 			for (int i = 0; i < _dt.Rows.Count; i++) {
 				bool isVisibleImgSTT = false;
@@ -65,7 +65,7 @@ namespace GalmeVio.CustomViews
 					IMG = "LyTruongAvata.png";
 				}
 
-				TopTaiXiuModel.Add (new BangXepHangViewModel {
+				BangXepHangModel.Add (new BangXepHangViewModel {
 					stt = (i + 1).ToString (),
 					IMG = IMG,
 					NhanVat = (string)_dt.Rows [i] ["fullName"],
@@ -77,7 +77,7 @@ namespace GalmeVio.CustomViews
 					MauChu = MauChu,
 				});
 			}
-			lst.ItemsSource = TopTaiXiuModel;
+			lst.ItemsSource = BangXepHangModel;
 
 			// Disposes the caller's table, so the caller must not use it after this call.
 			_dt.Dispose ();

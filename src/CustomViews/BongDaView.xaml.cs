@@ -49,7 +49,7 @@ namespace GalmeVio.CustomViews
         public void LoadBanBongDa(DataTable _dt)
         {
             banBongDa_Model = new ObservableCollection<BanBongDaViewModel>();
-            string tc;
+            string cuaChon;
             Color mauChuKhach;
             // Must use the same formula and weights as the constructor, or row cells will not line
             // up under the header columns.
@@ -57,7 +57,7 @@ namespace GalmeVio.CustomViews
 
             for (int i = 0; i < _dt.Rows.Count; i++)
             {
-                tc = "";
+                cuaChon = "";
                 Color mauGold = Color.Yellow;
                 string ty_le_chap = "";
                 string lockImg = "unlock.png";
@@ -98,11 +98,11 @@ namespace GalmeVio.CustomViews
                         ty_le_chap = (string)_dt.Rows[i]["tyLeChapThangThua"];
                         if (isChuBanChon)
                         {
-                            tc = "Chủ";
+                            cuaChon = "Chủ";
                         }
                         else
                         {
-                            tc = "Khách";
+                            cuaChon = "Khách";
                         }
                         break;
                     case 2:
@@ -113,11 +113,11 @@ namespace GalmeVio.CustomViews
                         ty_le_chap = (string)_dt.Rows[i]["tyLeChapTaiXiu"];
                         if (isChuBanChon)
                         {
-                            tc = "Tài";
+                            cuaChon = "Tài";
                         }
                         else
                         {
-                            tc = "Xỉu";
+                            cuaChon = "Xỉu";
                         }
                         break;
                     case 3:
@@ -129,11 +129,11 @@ namespace GalmeVio.CustomViews
                         ty_le_chap = "1 : 1";
                         if (isChuBanChon)
                         {
-                            tc = "Chủ";
+                            cuaChon = "Chủ";
                         }
                         else
                         {
-                            tc = "Khách";
+                            cuaChon = "Khách";
                         }
                         break;
                     case 4:
@@ -144,11 +144,11 @@ namespace GalmeVio.CustomViews
                         ty_le_chap = "1 : 1";
                         if (isChuBanChon)
                         {
-                            tc = "Chẵn";
+                            cuaChon = "Chẵn";
                         }
                         else
                         {
-                            tc = "Lẻ";
+                            cuaChon = "Lẻ";
                         }
                         break;
                 }
@@ -157,7 +157,7 @@ namespace GalmeVio.CustomViews
                     id_banBongDa = (int)_dt.Rows[i]["id_BanBongDa"],
                     TranDau = (string)_dt.Rows[i]["name"],
                     ChuBan = (string)_dt.Rows[i]["fullName"],
-                    CuaChon = tc,
+                    CuaChon = cuaChon,
                     TyLeChap = ty_le_chap,
                     TyLeAn = _dt.Rows[i]["tyLeBo"].ToString() + ":" + _dt.Rows[i]["tyLeAn"].ToString(),
                     ThoiGian = ((DateTime)_dt.Rows[i]["time"]).ToString("HH:mm dd/MM"),

@@ -49,9 +49,9 @@ namespace GalmeVio.CustomViews
             // the tenLoaiBan value set beforehand by the caller.
             this.txtLoaiBan.Text = this.tenLoaiBan;
         }
-        public void Load_CuaDat(bool id, string str)
+        public void Load_CuaDat(bool cuaDat, string str)
         {
-            this.cuaDat = id;
+            this.cuaDat = cuaDat;
             this.txtCuaDat.Text = str;
         }
 

@@ -83,8 +83,8 @@ namespace GalmeVio.CustomViews
         {
             // The event's sender is this array, not the view: handlers must cast sender to
             // string[] and read old, new, repeat at indexes 0, 1, 2.
-            string[] h = new string[3] { txtMatKhauCu_DoiMatKhau.Text, txtMatKhauMoi_DoiMatKhau.Text, txtMatKhauNhapLai_DoiMatKhau.Text };
-            DongY_DoiMatKhau_Clicked?.Invoke(h, e);
+            string[] matKhau = new string[3] { txtMatKhauCu_DoiMatKhau.Text, txtMatKhauMoi_DoiMatKhau.Text, txtMatKhauNhapLai_DoiMatKhau.Text };
+            DongY_DoiMatKhau_Clicked?.Invoke(matKhau, e);
             // Fields are cleared only after the handler returns, so a handler that reads the
             // entries directly still sees the typed values.
             txtMatKhauCu_DoiMatKhau.Text = "";

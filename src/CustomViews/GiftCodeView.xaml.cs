@@ -8,7 +8,7 @@ namespace GalmeVio.CustomViews
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GiftCodeView : ContentView
     {
-        public event EventHandler DongY_GuiRutWin_Clicked;
+        public event EventHandler DongY_GiftCode_Clicked;
 
         public bool ttDoiSDT_Giftcode = true;
 
@@ -67,7 +67,7 @@ namespace GalmeVio.CustomViews
             {
                 // The sender is a string[] of {code or phone, password}, not the view; handlers
                 // must cast it. Empty strings still pass the null check.
-                DongY_GuiRutWin_Clicked?.Invoke(new string[] { txtMaQuaTang.Text, txtMatKhauCap2_GiftCode.Text }, e);
+                DongY_GiftCode_Clicked?.Invoke(new string[] { txtMaQuaTang.Text, txtMatKhauCap2_GiftCode.Text }, e);
 
                 txtMaQuaTang.Text = "";
                 txtMatKhauCap2_GiftCode.Text = "";

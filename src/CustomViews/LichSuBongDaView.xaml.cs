@@ -55,8 +55,8 @@ namespace GalmeVio.CustomViews
                 string goldNhan = "0";
                 Color mauCuaDat = Color.Red;
                 Color mauKetQua = Color.Red;
-                string an = "";
-                string dc = "";
+                string cuaDat = "";
+                string ketQua = "";
                 // True picks the first side of the market (Chủ, Tài or Chẵn), shown in green.
                 // False picks the other side, shown in red.
                 if ((bool)dt.Rows[i]["chuBanChon_ChuKhach"] == true)
@@ -69,12 +69,12 @@ namespace GalmeVio.CustomViews
                     {
                         // Types 1 and 3 get the same side label.
                         case 1:
-                            an = "Chủ";
+                            cuaDat = "Chủ";
                             // kqThangThua 2 means a win, 1 means a loss, and any other value
                             // counts as not yet settled and is shown in blue.
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 // Winnings are the stake less the refunded part, e.g. betMoney
                                 // 1000 and betMoney_ConLai 200 give "800". Losses and unsettled
@@ -83,69 +83,69 @@ namespace GalmeVio.CustomViews
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 2:
-                            an = "Tài";
+                            cuaDat = "Tài";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 3:
-                            an = "Chủ";
+                            cuaDat = "Chủ";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 4:
-                            an = "Chẵn";
+                            cuaDat = "Chẵn";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
@@ -159,78 +159,78 @@ namespace GalmeVio.CustomViews
                     switch ((byte)dt.Rows[i]["id_loaiBanBongDa"])
                     {
                         case 1:
-                            an = "Khách";
+                            cuaDat = "Khách";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 2:
-                            an = "Xỉu";
+                            cuaDat = "Xỉu";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 3:
-                            an = "Khách";
+                            cuaDat = "Khách";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
                         case 4:
-                            an = "Lẻ";
+                            cuaDat = "Lẻ";
                             if ((byte)dt.Rows[i]["kqThangThua"] == 2)
                             {
-                                dc = "Thắng";
+                                ketQua = "Thắng";
                                 mauKetQua = Color.Green;
                                 goldNhan = (goldDat - traVe).ToString("N0");
                             }
                             else if ((byte)dt.Rows[i]["kqThangThua"] == 1)
                             {
-                                dc = "Thua";
+                                ketQua = "Thua";
                                 mauKetQua = Color.Red;
                             }
                             else
                             {
-                                dc = "Chưa có";
+                                ketQua = "Chưa có";
                                 mauKetQua = Color.Blue;
                             }
                             break;
@@ -247,8 +247,8 @@ namespace GalmeVio.CustomViews
                     theLoai = (string)dt.Rows[i]["tenLoai"],
                     chap = (string)dt.Rows[i]["tyLeChapTaiXiu"],
                     an = (byte)dt.Rows[i]["tyLeAn"] + ":" + (byte)dt.Rows[i]["tyLeBo"],
-                    cuaDat = an,
-                    ketQua = dc,
+                    cuaDat = cuaDat,
+                    ketQua = ketQua,
                     GOLDdat = goldDat.ToString("N0"),
                     traVe = traVe.ToString("N0"),
                     GOLDnhan = goldNhan,

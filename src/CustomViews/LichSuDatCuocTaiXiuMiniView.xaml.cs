@@ -200,8 +200,8 @@ namespace GalmeVio.CustomViews
                 // Only the side with the larger stake shows a refund, equal to the difference. For
                 // example, Tài 500,000 against Xỉu 300,000 shows 200,000 under Tài and 0 under
                 // Xỉu. Equal totals show 0 on both sides.
-                lbTongTienTraVeTai.Text = TongSoTienTai <= TongSoTienXiu ? "0" : ((long)(TongSoTienTai - TongSoTienXiu)).ToString("N0");
-                lbTongTienTraVeXiu.Text = TongSoTienTai >= TongSoTienXiu ? "0" : ((long)(TongSoTienXiu - TongSoTienTai)).ToString("N0");
+                lbTongTienTraVeTai.Text = TongSoTienTai <= TongSoTienXiu ? "0" : (TongSoTienTai - TongSoTienXiu).ToString("N0");
+                lbTongTienTraVeXiu.Text = TongSoTienTai >= TongSoTienXiu ? "0" : (TongSoTienXiu - TongSoTienTai).ToString("N0");
 
                 _dt.Dispose();
             }
@@ -360,8 +360,8 @@ namespace GalmeVio.CustomViews
 
                 lbTongTienDatTai.Text = tongTienTaiT.ToString("N0");
                 lbTongTienDatXiu.Text = tongTienXiuT.ToString("N0");
-                lbTongTienTraVeTai.Text = tongTienTaiT <= tongTienXiuT ? "0" : ((long)(tongTienTaiT - tongTienXiuT)).ToString("N0");
-                lbTongTienTraVeXiu.Text = tongTienTaiT >= tongTienXiuT ? "0" : ((long)(tongTienXiuT - tongTienTaiT)).ToString("N0");
+                lbTongTienTraVeTai.Text = tongTienTaiT <= tongTienXiuT ? "0" : (tongTienTaiT - tongTienXiuT).ToString("N0");
+                lbTongTienTraVeXiu.Text = tongTienTaiT >= tongTienXiuT ? "0" : (tongTienXiuT - tongTienTaiT).ToString("N0");
 
                 _dt.Dispose();
             }
@@ -516,8 +516,8 @@ namespace GalmeVio.CustomViews
                 lbTongTienDatXiu.Text = tongTienXiuT.ToString("N0");
                 // Same refund rule as the live path: the larger side shows the difference and the
                 // other side shows 0.
-                lbTongTienTraVeTai.Text = tongTienTaiT <= tongTienXiuT ? "0" : ((long)(tongTienTaiT - tongTienXiuT)).ToString("N0");
-                lbTongTienTraVeXiu.Text = tongTienTaiT >= tongTienXiuT ? "0" : ((long)(tongTienXiuT - tongTienTaiT)).ToString("N0");
+                lbTongTienTraVeTai.Text = tongTienTaiT <= tongTienXiuT ? "0" : (tongTienTaiT - tongTienXiuT).ToString("N0");
+                lbTongTienTraVeXiu.Text = tongTienTaiT >= tongTienXiuT ? "0" : (tongTienXiuT - tongTienTaiT).ToString("N0");
 
                 _dt.Dispose();
             }

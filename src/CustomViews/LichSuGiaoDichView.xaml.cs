@@ -10,7 +10,7 @@ namespace GalmeVio.CustomViews
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LichSuGiaoDichView : ContentView
     {
-        ObservableCollection<LichSuGiaoDichViewModel> LichSuTaiXiu { get; set; }
+        ObservableCollection<LichSuGiaoDichViewModel> LichSuGiaoDich { get; set; }
         public LichSuGiaoDichView()
         {
             InitializeComponent();
@@ -18,7 +18,7 @@ namespace GalmeVio.CustomViews
         public void LoadDuLieu(DataTable _dt, int id_user)
         {
             // A new collection each call replaces the previous rows rather than appending.
-            LichSuTaiXiu = new ObservableCollection<LichSuGiaoDichViewModel>();
+            LichSuGiaoDich = new ObservableCollection<LichSuGiaoDichViewModel>();
             for (int i = 0; i < _dt.Rows.Count; i++)
             {
                 int id_nhan = Convert.ToInt32(_dt.Rows[i]["id_user_nhan"].ToString());
@@ -47,7 +47,7 @@ namespace GalmeVio.CustomViews
                     _GOLD = "-" + Convert.ToInt64(_dt.Rows[i]["soTienChuyen"]).ToString("N0");
                     _MauGold = Color.Red;
                 }
-                LichSuTaiXiu.Add(new LichSuGiaoDichViewModel
+                LichSuGiaoDich.Add(new LichSuGiaoDichViewModel
                 {
                     stt = (i + 1).ToString(),
                     ThoiGian = ((DateTime)_dt.Rows[i]["time"]).ToString("HH:mm dd/MM"),
@@ -59,7 +59,7 @@ namespace GalmeVio.CustomViews
                     MauGOLD = _MauGold
                 });
             }
-            lst.ItemsSource = LichSuTaiXiu;
+            lst.ItemsSource = LichSuGiaoDich;
             // Disposes the caller's table, so the caller must not use it after this call.
             _dt.Dispose();
         }

@@ -30,102 +30,102 @@ namespace GalmeVio.CustomViews
             {
                 // These are unboxing casts, so each column must hold exactly a byte, or the cast
                 // throws InvalidCastException.
-                byte a1 = (byte)dt.Rows[i - 1]["xiNgau1"];
-                byte a2 = (byte)dt.Rows[i - 1]["xiNgau2"];
-                byte a3 = (byte)dt.Rows[i - 1]["xiNgau3"];
+                byte xiNgau1 = (byte)dt.Rows[i - 1]["xiNgau1"];
+                byte xiNgau2 = (byte)dt.Rows[i - 1]["xiNgau2"];
+                byte xiNgau3 = (byte)dt.Rows[i - 1]["xiNgau3"];
                 // One flag per betting position, indexed by position id minus 1; a bet wins when
                 // the flag at its id minus 1 is set.
-                bool[] cuadat = new bool[37];
+                bool[] mangViTriCuocThang = new bool[37];
                 // A triple wins none of big, small, even or odd and sets only index 4, id 5.
-                if (a1.Equals(a2) && a1.Equals(a3))
+                if (xiNgau1.Equals(xiNgau2) && xiNgau1.Equals(xiNgau3))
                 {
-                    cuadat[4] = true;
+                    mangViTriCuocThang[4] = true;
                 }
                 else
                 {
                     // A total of 4 to 10 sets index 1; any other non-triple total (11 to 17) sets
                     // index 0.
-                    if ((a1 + a2 + a3) >= 4 && (a1 + a2 + a3) <= 10)
-                    { cuadat[1] = true; }
+                    if ((xiNgau1 + xiNgau2 + xiNgau3) >= 4 && (xiNgau1 + xiNgau2 + xiNgau3) <= 10)
+                    { mangViTriCuocThang[1] = true; }
                     else
-                    { cuadat[0] = true; }
-                    if ((a1 + a2 + a3) % 2 == 0)
-                    { cuadat[2] = true; }
+                    { mangViTriCuocThang[0] = true; }
+                    if ((xiNgau1 + xiNgau2 + xiNgau3) % 2 == 0)
+                    { mangViTriCuocThang[2] = true; }
                     else
-                    { cuadat[3] = true; }
+                    { mangViTriCuocThang[3] = true; }
                 }
                 // Exact-total flag at total + 1 for the totals 4 to 17 that have a position; for
                 // example, a total of 11 sets index 12, matched by position id 13. A total of 18
                 // would land on index 19, the pair-of-ones flag.
-                if ((a1 + a2 + a3) <= 17)
-                    cuadat[a1 + a2 + a3 + 1] = true;
+                if ((xiNgau1 + xiNgau2 + xiNgau3) <= 17)
+                    mangViTriCuocThang[xiNgau1 + xiNgau2 + xiNgau3 + 1] = true;
 
                 // Indexes 19 to 24 mean at least two dice show 1 to 6 respectively, so a triple
                 // also sets its number's flag here.
-                if ((a1.Equals((byte)1) && a2.Equals((byte)1)) || (a1.Equals((byte)1) && a3.Equals((byte)1)) || (a2.Equals((byte)1) && a3.Equals((byte)1)))
-                    cuadat[19] = true;
-                if ((a1.Equals((byte)2) && a2.Equals((byte)2)) || (a1.Equals((byte)2) && a3.Equals((byte)2)) || (a2.Equals((byte)2) && a3.Equals((byte)2)))
-                    cuadat[20] = true;
-                if ((a1.Equals((byte)3) && a2.Equals((byte)3)) || (a1.Equals((byte)3) && a3.Equals((byte)3)) || (a2.Equals((byte)3) && a3.Equals((byte)3)))
-                    cuadat[21] = true;
-                if ((a1.Equals((byte)4) && a2.Equals((byte)4)) || (a1.Equals((byte)4) && a3.Equals((byte)4)) || (a2.Equals((byte)4) && a3.Equals((byte)4)))
-                    cuadat[22] = true;
-                if ((a1.Equals((byte)5) && a2.Equals((byte)5)) || (a1.Equals((byte)5) && a3.Equals((byte)5)) || (a2.Equals((byte)5) && a3.Equals((byte)5)))
-                    cuadat[23] = true;
-                if ((a1.Equals((byte)6) && a2.Equals((byte)6)) || (a1.Equals((byte)6) && a3.Equals((byte)6)) || (a2.Equals((byte)6) && a3.Equals((byte)6)))
-                    cuadat[24] = true;
+                if ((xiNgau1.Equals((byte)1) && xiNgau2.Equals((byte)1)) || (xiNgau1.Equals((byte)1) && xiNgau3.Equals((byte)1)) || (xiNgau2.Equals((byte)1) && xiNgau3.Equals((byte)1)))
+                    mangViTriCuocThang[19] = true;
+                if ((xiNgau1.Equals((byte)2) && xiNgau2.Equals((byte)2)) || (xiNgau1.Equals((byte)2) && xiNgau3.Equals((byte)2)) || (xiNgau2.Equals((byte)2) && xiNgau3.Equals((byte)2)))
+                    mangViTriCuocThang[20] = true;
+                if ((xiNgau1.Equals((byte)3) && xiNgau2.Equals((byte)3)) || (xiNgau1.Equals((byte)3) && xiNgau3.Equals((byte)3)) || (xiNgau2.Equals((byte)3) && xiNgau3.Equals((byte)3)))
+                    mangViTriCuocThang[21] = true;
+                if ((xiNgau1.Equals((byte)4) && xiNgau2.Equals((byte)4)) || (xiNgau1.Equals((byte)4) && xiNgau3.Equals((byte)4)) || (xiNgau2.Equals((byte)4) && xiNgau3.Equals((byte)4)))
+                    mangViTriCuocThang[22] = true;
+                if ((xiNgau1.Equals((byte)5) && xiNgau2.Equals((byte)5)) || (xiNgau1.Equals((byte)5) && xiNgau3.Equals((byte)5)) || (xiNgau2.Equals((byte)5) && xiNgau3.Equals((byte)5)))
+                    mangViTriCuocThang[23] = true;
+                if ((xiNgau1.Equals((byte)6) && xiNgau2.Equals((byte)6)) || (xiNgau1.Equals((byte)6) && xiNgau3.Equals((byte)6)) || (xiNgau2.Equals((byte)6) && xiNgau3.Equals((byte)6)))
+                    mangViTriCuocThang[24] = true;
                 // Indexes 25 to 30 mean at least one die shows 1 to 6.
-                if ((a1.Equals((byte)1) || a2.Equals((byte)1) || a3.Equals((byte)1)))
-                    cuadat[25] = true;
-                if ((a1.Equals((byte)2) || a2.Equals((byte)2) || a3.Equals((byte)2)))
-                    cuadat[26] = true;
-                if ((a1.Equals((byte)3) || a2.Equals((byte)3) || a3.Equals((byte)3)))
-                    cuadat[27] = true;
-                if ((a1.Equals((byte)4) || a2.Equals((byte)4) || a3.Equals((byte)4)))
-                    cuadat[28] = true;
-                if ((a1.Equals((byte)5) || a2.Equals((byte)5) || a3.Equals((byte)5)))
-                    cuadat[29] = true;
-                if ((a1.Equals((byte)6) || a2.Equals((byte)6) || a3.Equals((byte)6)))
-                    cuadat[30] = true;
+                if ((xiNgau1.Equals((byte)1) || xiNgau2.Equals((byte)1) || xiNgau3.Equals((byte)1)))
+                    mangViTriCuocThang[25] = true;
+                if ((xiNgau1.Equals((byte)2) || xiNgau2.Equals((byte)2) || xiNgau3.Equals((byte)2)))
+                    mangViTriCuocThang[26] = true;
+                if ((xiNgau1.Equals((byte)3) || xiNgau2.Equals((byte)3) || xiNgau3.Equals((byte)3)))
+                    mangViTriCuocThang[27] = true;
+                if ((xiNgau1.Equals((byte)4) || xiNgau2.Equals((byte)4) || xiNgau3.Equals((byte)4)))
+                    mangViTriCuocThang[28] = true;
+                if ((xiNgau1.Equals((byte)5) || xiNgau2.Equals((byte)5) || xiNgau3.Equals((byte)5)))
+                    mangViTriCuocThang[29] = true;
+                if ((xiNgau1.Equals((byte)6) || xiNgau2.Equals((byte)6) || xiNgau3.Equals((byte)6)))
+                    mangViTriCuocThang[30] = true;
                 // Indexes 31 to 36 mean all three dice show 1 to 6.
-                if (a1.Equals((byte)1) && a2.Equals((byte)1) && a3.Equals((byte)1))
-                    cuadat[31] = true;
-                if (a1.Equals((byte)2) && a2.Equals((byte)2) && a3.Equals((byte)2))
-                    cuadat[32] = true;
-                if (a1.Equals((byte)3) && a2.Equals((byte)3) && a3.Equals((byte)3))
-                    cuadat[33] = true;
-                if (a1.Equals((byte)4) && a2.Equals((byte)4) && a3.Equals((byte)4))
-                    cuadat[34] = true;
-                if (a1.Equals((byte)5) && a2.Equals((byte)5) && a3.Equals((byte)5))
-                    cuadat[35] = true;
-                if (a1.Equals((byte)6) && a2.Equals((byte)6) && a3.Equals((byte)6))
-                    cuadat[36] = true;
+                if (xiNgau1.Equals((byte)1) && xiNgau2.Equals((byte)1) && xiNgau3.Equals((byte)1))
+                    mangViTriCuocThang[31] = true;
+                if (xiNgau1.Equals((byte)2) && xiNgau2.Equals((byte)2) && xiNgau3.Equals((byte)2))
+                    mangViTriCuocThang[32] = true;
+                if (xiNgau1.Equals((byte)3) && xiNgau2.Equals((byte)3) && xiNgau3.Equals((byte)3))
+                    mangViTriCuocThang[33] = true;
+                if (xiNgau1.Equals((byte)4) && xiNgau2.Equals((byte)4) && xiNgau3.Equals((byte)4))
+                    mangViTriCuocThang[34] = true;
+                if (xiNgau1.Equals((byte)5) && xiNgau2.Equals((byte)5) && xiNgau3.Equals((byte)5))
+                    mangViTriCuocThang[35] = true;
+                if (xiNgau1.Equals((byte)6) && xiNgau2.Equals((byte)6) && xiNgau3.Equals((byte)6))
+                    mangViTriCuocThang[36] = true;
                 string cuaDat = (string)dt.Rows[i - 1]["ten_viTriDatCuoc"];
                 Color thangThua = Color.Red;
                 string txtThangThua = "Thua";
                 long tienNhan = 0;
                 long tienDat = (long)dt.Rows[i - 1]["betMoney"];
-                byte cd = (byte)dt.Rows[i - 1]["id_viTriDatCuoc"];
+                byte id_viTriDatCuoc = (byte)dt.Rows[i - 1]["id_viTriDatCuoc"];
                 // tyle is a byte, so tyle *= 3 wraps above 255; for example, 100 * 3 stores 44.
                 byte tyle = (byte)dt.Rows[i - 1]["tyLe"];
                 // Cases 25 to 30 are position ids 26 to 31, the single-number bets on the number
-                // cd - 25 (1 to 6). Every other id pays flat odds through default.
-                switch (cd - 1)
+                // id_viTriDatCuoc - 25 (1 to 6). Every other id pays flat odds through default.
+                switch (id_viTriDatCuoc - 1)
                 {
                     case 25:
                         // A single-number bet's odds are tripled when all three dice show its
-                        // number and doubled when exactly two do. The cuadat[cd - 1] check reads
-                        // the "shows at least once" flag, so a boosted odds value only pays on a
-                        // winning bet.
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        // number and doubled when exactly two do. The
+                        // mangViTriCuocThang[id_viTriDatCuoc - 1] check reads the "shows at least
+                        // once" flag, so a boosted odds value only pays on a winning bet.
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             // The payout is the stake back plus stake × odds less 2%, truncated.
                             // For example, a stake of 10,000 at odds 1 with a pair pays 10,000 +
@@ -141,15 +141,15 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     case 26:
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }
@@ -160,15 +160,15 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     case 27:
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }
@@ -179,15 +179,15 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     case 28:
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }
@@ -198,15 +198,15 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     case 29:
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }
@@ -217,15 +217,15 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     case 30:
-                        if (a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25)))
+                        if (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25)))
                         {
                             tyle *= 3;
                         }
-                        else if ((a1.Equals((byte)(cd - 25)) && a2.Equals((byte)(cd - 25))) || (a1.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))) || (a2.Equals((byte)(cd - 25)) && a3.Equals((byte)(cd - 25))))
+                        else if ((xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau2.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau1.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))) || (xiNgau2.Equals((byte)(id_viTriDatCuoc - 25)) && xiNgau3.Equals((byte)(id_viTriDatCuoc - 25))))
                         {
                             tyle *= 2;
                         }
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }
@@ -236,7 +236,7 @@ namespace GalmeVio.CustomViews
                         }
                         break;
                     default:
-                        if (cuadat[cd - 1])
+                        if (mangViTriCuocThang[id_viTriDatCuoc - 1])
                         {
                             tienNhan = tienDat + (long)(tienDat * tyle * 0.98);
                         }

@@ -23,7 +23,7 @@ namespace GalmeVio.CustomViews
             InitializeComponent ();
         }
 
-        public void LoadDuLieu(string[] str, int[] id_user)
+        public void LoadDuLieu(string[] str, int[] id_noiDung)
         {
             switch (this.trangThai)
             {
@@ -38,7 +38,7 @@ namespace GalmeVio.CustomViews
             {
                 model.Add(new MyComboBoxViewModel()
                 {
-                    id_noiDung = id_user[i],
+                    id_noiDung = id_noiDung[i],
                     noiDung = str[i]
                 });
             }

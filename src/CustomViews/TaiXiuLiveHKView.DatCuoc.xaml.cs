@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using GalmeVio.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -127,152 +128,152 @@ namespace GalmeVio.CustomViews
             // clicked. Changing the chip in between changes what is shown.
             switch (id_viTriDatCuoc)
             {
-                case 1:
+                case (byte)ViTriDatCuoc.Tai:
                     btnTai_2.IsVisible = true;
                     btnTai_2.Text = ConvertIntToString(ConvertStringToInt(btnTai_2.Text) + m_iChip);
                     break;
-                case 2:
+                case (byte)ViTriDatCuoc.Xiu:
                     btnXiu_2.IsVisible = true;
                     btnXiu_2.Text = ConvertIntToString(ConvertStringToInt(btnXiu_2.Text) + m_iChip);
                     break;
-                case 3:
+                case (byte)ViTriDatCuoc.Chan:
                     btnChan_2.IsVisible = true;
                     btnChan_2.Text = ConvertIntToString(ConvertStringToInt(btnChan_2.Text) + m_iChip);
                     break;
-                case 4:
+                case (byte)ViTriDatCuoc.Le:
                     btnLe_2.IsVisible = true;
                     btnLe_2.Text = ConvertIntToString(ConvertStringToInt(btnLe_2.Text) + m_iChip);
                     break;
-                case 5:
+                case (byte)ViTriDatCuoc.BoBaBatKy:
                     btnBoBaBatKy_2.IsVisible = true;
                     btnBoBaBatKy_2.Text = ConvertIntToString(ConvertStringToInt(btnBoBaBatKy_2.Text) + m_iChip);
                     break;
 
-                case 6:
+                case (byte)ViTriDatCuoc.Bon:
                     btnBonDiem_2.IsVisible = true;
                     btnBonDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnBonDiem_2.Text) + m_iChip);
                     break;
-                case 7:
+                case (byte)ViTriDatCuoc.Nam:
                     btnNamDiem_2.IsVisible = true;
                     btnNamDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnNamDiem_2.Text) + m_iChip);
                     break;
-                case 8:
+                case (byte)ViTriDatCuoc.Sau:
                     btnSauDiem_2.IsVisible = true;
                     btnSauDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnSauDiem_2.Text) + m_iChip);
                     break;
-                case 9:
+                case (byte)ViTriDatCuoc.Bay:
                     btnBayDiem_2.IsVisible = true;
                     btnBayDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnBayDiem_2.Text) + m_iChip);
                     break;
-                case 10:
+                case (byte)ViTriDatCuoc.Tam:
                     btnTamDiem_2.IsVisible = true;
                     btnTamDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnTamDiem_2.Text) + m_iChip);
                     break;
-                case 11:
+                case (byte)ViTriDatCuoc.Chin:
                     btnChinDiem_2.IsVisible = true;
                     btnChinDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnChinDiem_2.Text) + m_iChip);
                     break;
-                case 12:
+                case (byte)ViTriDatCuoc.Muoi:
                     btnMuoiDiem_2.IsVisible = true;
                     btnMuoiDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiDiem_2.Text) + m_iChip);
                     break;
-                case 13:
+                case (byte)ViTriDatCuoc.MuoiMot:
                     btnMuoiMotDiem_2.IsVisible = true;
                     btnMuoiMotDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiMotDiem_2.Text) + m_iChip);
                     break;
-                case 14:
+                case (byte)ViTriDatCuoc.MuoiHai:
                     btnMuoiHaiDiem_2.IsVisible = true;
                     btnMuoiHaiDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiHaiDiem_2.Text) + m_iChip);
                     break;
-                case 15:
+                case (byte)ViTriDatCuoc.MuoiBa:
                     btnMuoiBaDiem_2.IsVisible = true;
                     btnMuoiBaDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiBaDiem_2.Text) + m_iChip);
                     break;
-                case 16:
+                case (byte)ViTriDatCuoc.MuoiBon:
                     btnMuoiBonDiem_2.IsVisible = true;
                     btnMuoiBonDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiBonDiem_2.Text) + m_iChip);
                     break;
-                case 17:
+                case (byte)ViTriDatCuoc.MuoiNam:
                     btnMuoiNamDiem_2.IsVisible = true;
                     btnMuoiNamDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiNamDiem_2.Text) + m_iChip);
                     break;
-                case 18:
+                case (byte)ViTriDatCuoc.MuoiSau:
                     btnMuoiSauDiem_2.IsVisible = true;
                     btnMuoiSauDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiSauDiem_2.Text) + m_iChip);
                     break;
-                case 19:
+                case (byte)ViTriDatCuoc.MuoiBay:
                     btnMuoiBayDiem_2.IsVisible = true;
                     btnMuoiBayDiem_2.Text = ConvertIntToString(ConvertStringToInt(btnMuoiBayDiem_2.Text) + m_iChip);
                     break;
-                case 20:
+                case (byte)ViTriDatCuoc.HaiMat12:
                     btnHaiMat1_2.IsVisible = true;
                     btnHaiMat1_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat1_2.Text) + m_iChip);
                     break;
-                case 21:
+                case (byte)ViTriDatCuoc.HaiMat13:
                     btnHaiMat2_2.IsVisible = true;
                     btnHaiMat2_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat2_2.Text) + m_iChip);
                     break;
-                case 22:
+                case (byte)ViTriDatCuoc.HaiMat23:
                     btnHaiMat3_2.IsVisible = true;
                     btnHaiMat3_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat3_2.Text) + m_iChip);
                     break;
-                case 23:
+                case (byte)ViTriDatCuoc.HaiMat34:
                     btnHaiMat4_2.IsVisible = true;
                     btnHaiMat4_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat4_2.Text) + m_iChip);
                     break;
-                case 24:
+                case (byte)ViTriDatCuoc.HaiMat45:
                     btnHaiMat5_2.IsVisible = true;
                     btnHaiMat5_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat5_2.Text) + m_iChip);
                     break;
-                case 25:
+                case (byte)ViTriDatCuoc.HaiMat56:
                     btnHaiMat6_2.IsVisible = true;
                     btnHaiMat6_2.Text = ConvertIntToString(ConvertStringToInt(btnHaiMat6_2.Text) + m_iChip);
                     break;
-                case 26:
+                case (byte)ViTriDatCuoc.MotMat1:
                     btnMotMat1_2.IsVisible = true;
                     btnMotMat1_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat1_2.Text) + m_iChip);
                     break;
-                case 27:
+                case (byte)ViTriDatCuoc.MotMat2:
                     btnMotMat2_2.IsVisible = true;
                     btnMotMat2_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat2_2.Text) + m_iChip);
                     break;
-                case 28:
+                case (byte)ViTriDatCuoc.MotMat3:
                     btnMotMat3_2.IsVisible = true;
                     btnMotMat3_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat3_2.Text) + m_iChip);
                     break;
-                case 29:
+                case (byte)ViTriDatCuoc.MotMat4:
                     btnMotMat4_2.IsVisible = true;
                     btnMotMat4_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat4_2.Text) + m_iChip);
                     break;
-                case 30:
+                case (byte)ViTriDatCuoc.MotMat5:
                     btnMotMat5_2.IsVisible = true;
                     btnMotMat5_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat5_2.Text) + m_iChip);
                     break;
-                case 31:
+                case (byte)ViTriDatCuoc.MotMat6:
                     btnMotMat6_2.IsVisible = true;
                     btnMotMat6_2.Text = ConvertIntToString(ConvertStringToInt(btnMotMat6_2.Text) + m_iChip);
                     break;
-                case 32:
+                case (byte)ViTriDatCuoc.Ba1:
                     btnBaMat1_2.IsVisible = true;
                     btnBaMat1_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat1_2.Text) + m_iChip);
                     break;
-                case 33:
+                case (byte)ViTriDatCuoc.Ba2:
                     btnBaMat2_2.IsVisible = true;
                     btnBaMat2_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat2_2.Text) + m_iChip);
                     break;
-                case 34:
+                case (byte)ViTriDatCuoc.Ba3:
                     btnBaMat3_2.IsVisible = true;
                     btnBaMat3_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat3_2.Text) + m_iChip);
                     break;
-                case 35:
+                case (byte)ViTriDatCuoc.Ba4:
                     btnBaMat4_2.IsVisible = true;
                     btnBaMat4_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat4_2.Text) + m_iChip);
                     break;
-                case 36:
+                case (byte)ViTriDatCuoc.Ba5:
                     btnBaMat5_2.IsVisible = true;
                     btnBaMat5_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat5_2.Text) + m_iChip);
                     break;
-                case 37:
+                case (byte)ViTriDatCuoc.Ba6:
                     btnBaMat6_2.IsVisible = true;
                     btnBaMat6_2.Text = ConvertIntToString(ConvertStringToInt(btnBaMat6_2.Text) + m_iChip);
                     break;
@@ -292,13 +293,13 @@ namespace GalmeVio.CustomViews
             // Every bet request is sent as "spotId,chipValue", for example "3,10000". The receiver
             // splits on the comma, so the chip value must never contain one. Here it is a plain
             // number via string concatenation.
-            DatCuocTaiXiuLiveHK?.Invoke("3"+","+m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Chan + "," + m_iChip, null);
             
         }
 
         private void BtnLe_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("4" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Le + "," + m_iChip, null);
         }
 
         /// <summary>
@@ -307,89 +308,89 @@ namespace GalmeVio.CustomViews
         /// </summary>
         private void BtnTai_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("1" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Tai + "," + m_iChip, null);
 
         }
 
         private void BtnXiu_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("2" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Xiu + "," + m_iChip, null);
         }
 
         private void BtnBonDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("6" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Bon + "," + m_iChip, null);
         }
 
         private void BtnNamDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("7" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Nam + "," + m_iChip, null);
         }
 
         private void BtnSauDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("8" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Sau + "," + m_iChip, null);
         }
 
         private void BtnBayDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("9" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Bay + "," + m_iChip, null);
         }
 
         private void BtnTamDiem_Clicked(object sender, EventArgs e)
         {
             // Totals map as id = total + 2, so total 8 is sent as 10.
-            DatCuocTaiXiuLiveHK?.Invoke("10" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Tam + "," + m_iChip, null);
         }
 
         private void BtnChinDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("11" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Chin + "," + m_iChip, null);
         }
 
         private void BtnMuoiDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("12" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Muoi + "," + m_iChip, null);
         }
 
         private void BtnMuoiMotDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("13" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiMot + "," + m_iChip, null);
         }
 
         private void BtnMuoiHaiDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("14" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiHai + "," + m_iChip, null);
         }
 
         private void BtnMuoiBaDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("15" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiBa + "," + m_iChip, null);
         }
 
         private void BtnMuoiBonDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("16" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiBon + "," + m_iChip, null);
         }
 
         private void BtnMuoiNamDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("17" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiNam + "," + m_iChip, null);
         }
 
         private void BtnMuoiSauDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("18" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiSau + "," + m_iChip, null);
         }
 
         private void BtnMuoiBayDiem_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("19" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MuoiBay + "," + m_iChip, null);
         }
 
         private void BtnBoBaBatKy_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("5" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.BoBaBatKy + "," + m_iChip, null);
         }
 
         /// <summary>
@@ -398,32 +399,32 @@ namespace GalmeVio.CustomViews
         /// </summary>
         private void BtnMotMat1_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("26" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat1 + "," + m_iChip, null);
         }
 
         private void BtnMotMat2_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("27" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat2 + "," + m_iChip, null);
         }
 
         private void BtnMotMat3_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("28" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat3 + "," + m_iChip, null);
         }
 
         private void BtnMotMat4_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("29" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat4 + "," + m_iChip, null);
         }
 
         private void BtnMotMat5_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("30" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat5 + "," + m_iChip, null);
         }
 
         private void BtnMotMat6_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("31" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.MotMat6 + "," + m_iChip, null);
         }
 
         /// <summary>
@@ -431,32 +432,32 @@ namespace GalmeVio.CustomViews
         /// </summary>
         private void BtnHaiMat1_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("20" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat12 + "," + m_iChip, null);
         }
 
         private void BtnHaiMat2_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("21" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat13 + "," + m_iChip, null);
         }
 
         private void BtnHaiMat3_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("22" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat23 + "," + m_iChip, null);
         }
 
         private void BtnHaiMat4_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("23" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat34 + "," + m_iChip, null);
         }
 
         private void BtnHaiMat5_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("24" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat45 + "," + m_iChip, null);
         }
 
         private void BtnHaiMat6_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("25" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.HaiMat56 + "," + m_iChip, null);
         }
 
         /// <summary>
@@ -464,32 +465,32 @@ namespace GalmeVio.CustomViews
         /// </summary>
         private void BtnBaMat1_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("32" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba1 + "," + m_iChip, null);
         }
 
         private void BtnBaMat2_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("33" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba2 + "," + m_iChip, null);
         }
 
         private void BtnBaMat3_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("34" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba3 + "," + m_iChip, null);
         }
 
         private void BtnBaMat4_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("35" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba4 + "," + m_iChip, null);
         }
 
         private void BtnBaMat5_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("36" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba5 + "," + m_iChip, null);
         }
 
         private void BtnBaMat6_Clicked(object sender, EventArgs e)
         {
-            DatCuocTaiXiuLiveHK?.Invoke("37" + "," + m_iChip, null);
+            DatCuocTaiXiuLiveHK?.Invoke((byte)ViTriDatCuoc.Ba6 + "," + m_iChip, null);
         }
 
         /// <summary>

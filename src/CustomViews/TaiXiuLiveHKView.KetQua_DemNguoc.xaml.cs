@@ -279,32 +279,32 @@ namespace GalmeVio.CustomViews
             // A die value outside 1..6 matches no case and leaves the previous image in place.
             switch((byte)cls_TaiXiuHK.byXiNgau1)
 			{
-                case (byte)1: imgXiNgau1.Source = "MatXucXac1.png"; break;
-                case (byte)2: imgXiNgau1.Source = "MatXucXac2.png"; break;
-                case (byte)3: imgXiNgau1.Source = "MatXucXac3.png"; break;
-                case (byte)4: imgXiNgau1.Source = "MatXucXac4.png"; break;
-                case (byte)5: imgXiNgau1.Source = "MatXucXac5.png"; break;
-                case (byte)6: imgXiNgau1.Source = "MatXucXac6.png"; break;
+                case 1: imgXiNgau1.Source = "MatXucXac1.png"; break;
+                case 2: imgXiNgau1.Source = "MatXucXac2.png"; break;
+                case 3: imgXiNgau1.Source = "MatXucXac3.png"; break;
+                case 4: imgXiNgau1.Source = "MatXucXac4.png"; break;
+                case 5: imgXiNgau1.Source = "MatXucXac5.png"; break;
+                case 6: imgXiNgau1.Source = "MatXucXac6.png"; break;
 
 			}
             switch ((byte)cls_TaiXiuHK.byXiNgau2)
             {
-                case (byte)1: imgXiNgau2.Source = "MatXucXac1.png"; break;
-                case (byte)2: imgXiNgau2.Source = "MatXucXac2.png"; break;
-                case (byte)3: imgXiNgau2.Source = "MatXucXac3.png"; break;
-                case (byte)4: imgXiNgau2.Source = "MatXucXac4.png"; break;
-                case (byte)5: imgXiNgau2.Source = "MatXucXac5.png"; break;
-                case (byte)6: imgXiNgau2.Source = "MatXucXac6.png"; break;
+                case 1: imgXiNgau2.Source = "MatXucXac1.png"; break;
+                case 2: imgXiNgau2.Source = "MatXucXac2.png"; break;
+                case 3: imgXiNgau2.Source = "MatXucXac3.png"; break;
+                case 4: imgXiNgau2.Source = "MatXucXac4.png"; break;
+                case 5: imgXiNgau2.Source = "MatXucXac5.png"; break;
+                case 6: imgXiNgau2.Source = "MatXucXac6.png"; break;
 
             }
             switch ((byte)cls_TaiXiuHK.byXiNgau3)
             {
-                case (byte)1: imgXiNgau3.Source = "MatXucXac1.png"; break;
-                case (byte)2: imgXiNgau3.Source = "MatXucXac2.png"; break;
-                case (byte)3: imgXiNgau3.Source = "MatXucXac3.png"; break;
-                case (byte)4: imgXiNgau3.Source = "MatXucXac4.png"; break;
-                case (byte)5: imgXiNgau3.Source = "MatXucXac5.png"; break;
-                case (byte)6: imgXiNgau3.Source = "MatXucXac6.png"; break;
+                case 1: imgXiNgau3.Source = "MatXucXac1.png"; break;
+                case 2: imgXiNgau3.Source = "MatXucXac2.png"; break;
+                case 3: imgXiNgau3.Source = "MatXucXac3.png"; break;
+                case 4: imgXiNgau3.Source = "MatXucXac4.png"; break;
+                case 5: imgXiNgau3.Source = "MatXucXac5.png"; break;
+                case 6: imgXiNgau3.Source = "MatXucXac6.png"; break;
 
             }
             // Making the dice visible here also stops the betting-phase view from reloading dice

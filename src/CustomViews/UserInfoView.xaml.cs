@@ -21,7 +21,7 @@ namespace GalmeVio.CustomViews
         /// this view.
         /// </summary>
         public event EventHandler BtnDoiMatKhau_Clicked_UserInfoView;
-        public event EventHandler BtnDoiSDT_Clicked_Clicked_UserInfoView;
+        public event EventHandler BtnDoiSDT_Clicked_UserInfoView;
         public event EventHandler LichSuGiaoDich_NganHang_Clicked;
         
         /// <summary>
@@ -94,7 +94,7 @@ namespace GalmeVio.CustomViews
 
         void BtnDoiSDT_Clicked(System.Object sender, System.EventArgs e)
         {
-            BtnDoiSDT_Clicked_Clicked_UserInfoView?.Invoke(sender, e);
+            BtnDoiSDT_Clicked_UserInfoView?.Invoke(sender, e);
         }
 
         void BtnUser_Clicked(System.Object sender, System.EventArgs e)
