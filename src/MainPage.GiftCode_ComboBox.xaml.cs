@@ -310,7 +310,7 @@ namespace GalmeVio
 
 			}
 			
-			m_vMyComboBoxView.LoadDuLieu(_strMyComboBox.NoiDung, _strMyComboBox.id_User);
+			m_vMyComboBoxView.LoadDuLieu(_strMyComboBox.NoiDung, _strMyComboBox.id_NoiDung);
 			m_vMyComboBoxView.HienAnNen(false);
 			abs.RaiseChild(m_vMyComboBoxView);
 			m_vMyComboBoxView.IsVisible = true;

@@ -769,7 +769,7 @@ namespace GalmeVio
                         Structs.strMyComboBox str_cbx = new Structs.strMyComboBox(dt.Rows.Count);
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            str_cbx.id_User[i] = (Int32)dt.Rows[i]["id_keoBongDa"];
+                            str_cbx.id_NoiDung[i] = (Int32)dt.Rows[i]["id_keoBongDa"];
                             str_cbx.NoiDung[i] = (String)dt.Rows[i]["name"];
                         }
                         dt = null;
@@ -790,7 +790,7 @@ namespace GalmeVio
                             Structs.strMyComboBox strBan = new Structs.strMyComboBox(dt.Rows.Count);
                             for (int i = 0; i < dt.Rows.Count; i++)
                             {
-                                strBan.id_User[i] = (byte)dt.Rows[i]["id_loaiBanBongDa"];
+                                strBan.id_NoiDung[i] = (byte)dt.Rows[i]["id_loaiBanBongDa"];
                                 strBan.NoiDung[i] = (String)dt.Rows[i]["name"];
                             }
                             dt = null;
@@ -811,29 +811,29 @@ namespace GalmeVio
                         switch ((String)o)
                         {
                             case "Thắng/Thua":
-                                strBang.id_User[0] = 1;
-                                strBang.id_User[1] = 2;
+                                strBang.id_NoiDung[0] = 1;
+                                strBang.id_NoiDung[1] = 2;
                                 strBang.NoiDung[0] = "Chủ";
                                 strBang.NoiDung[1] = "Khách";
                                 Load_MyComboBox(strBang);
                                 break;
                             case "Tài/Xỉu":
-                                strBang.id_User[0] = 1;
-                                strBang.id_User[1] = 2;
+                                strBang.id_NoiDung[0] = 1;
+                                strBang.id_NoiDung[1] = 2;
                                 strBang.NoiDung[0] = "Tài";
                                 strBang.NoiDung[1] = "Xỉu";
                                 Load_MyComboBox(strBang);
                                 break;
                             case "Giao bóng":
-                                strBang.id_User[0] = 1;
-                                strBang.id_User[1] = 2;
+                                strBang.id_NoiDung[0] = 1;
+                                strBang.id_NoiDung[1] = 2;
                                 strBang.NoiDung[0] = "Chủ";
                                 strBang.NoiDung[1] = "Khách";
                                 Load_MyComboBox(strBang);
                                 break;
                             case "Chẵn lẻ":
-                                strBang.id_User[0] = 1;
-                                strBang.id_User[1] = 2;
+                                strBang.id_NoiDung[0] = 1;
+                                strBang.id_NoiDung[1] = 2;
                                 strBang.NoiDung[0] = "Chẵn";
                                 strBang.NoiDung[1] = "Lẻ";
                                 Load_MyComboBox(strBang);

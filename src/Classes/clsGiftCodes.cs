@@ -127,7 +127,7 @@ namespace GalmeVio.Classes
             //- Assign stored procedure parameters
             objSQLCommand.Parameters.Add(new SqlParameter("@sma_giftCode", SqlDbType.VarChar, 20, ParameterDirection.Input, false, 0, 0, "", DataRowVersion.Proposed, m_sMa_giftCode));
 
-            Int64 iGoldReturn = 0;
+            Int64 lGoldReturn = 0;
             //- Open connection
             m_scoMainConnection.Open();
             try
@@ -141,7 +141,7 @@ namespace GalmeVio.Classes
                     m_iId_giftCode = (SqlInt32)(int)dtbTemp.Rows[0]["id_giftCode"];
                     // The Int64 cast unboxes, so gold must be a bigint column; an int column would
                     // throw InvalidCastException.
-                    iGoldReturn = dtbTemp.Rows[0]["gold"] == System.DBNull.Value ? 0 : (Int64)dtbTemp.Rows[0]["gold"];
+                    lGoldReturn = dtbTemp.Rows[0]["gold"] == System.DBNull.Value ? 0 : (Int64)dtbTemp.Rows[0]["gold"];
                 }
             }
             finally
@@ -152,7 +152,7 @@ namespace GalmeVio.Classes
                 objSQLDataAdapter.Dispose();
             }
 
-            return iGoldReturn;
+            return lGoldReturn;
         }
 
 

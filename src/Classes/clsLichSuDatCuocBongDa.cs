@@ -46,8 +46,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_user));
@@ -57,8 +57,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_banBongDa));
@@ -68,8 +68,8 @@ namespace GalmeVio.Classes
                                                 8, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(19)),
-                                                ((System.Byte)(0)), 
+                                                19,
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_lBetMoney));
@@ -79,8 +79,8 @@ namespace GalmeVio.Classes
                                                 1, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(0)), 
-                                                ((System.Byte)(0)), 
+                                                0, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_bIsVisible));
@@ -92,8 +92,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Output, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_lichSuDatCuocBongDa));
@@ -176,7 +176,7 @@ namespace GalmeVio.Classes
             sqlCommand.Connection = m_scoMainConnection;
             
             
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_banBongDa", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_banBongDa));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_banBongDa", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_banBongDa));
 
             m_scoMainConnection.Open();
             try

@@ -45,8 +45,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_taiXiu));
@@ -56,8 +56,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_user));
@@ -67,8 +67,8 @@ namespace GalmeVio.Classes
                                                 1, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(0)), 
-                                                ((System.Byte)(0)), 
+                                                0, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_bBetLocation));
@@ -78,8 +78,8 @@ namespace GalmeVio.Classes
                                                 8, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(19)),
-                                                ((System.Byte)(0)),
+                                                19,
+                                                0,
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_lBetMoney));
@@ -89,8 +89,8 @@ namespace GalmeVio.Classes
                                                 8, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(19)),
-                                                ((System.Byte)(0)),
+                                                19,
+                                                0,
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_lLateMoney));
@@ -102,8 +102,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Output, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_LichSuTaiXiu));
@@ -192,7 +192,7 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_user", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_user));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_user", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_user));
 
             m_scoMainConnection.Open();
             try
@@ -280,7 +280,7 @@ namespace GalmeVio.Classes
 
 
             // Passes the property rather than the field. Both read the same value.
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, iId_taiXiu));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, iId_taiXiu));
 
             m_scoMainConnection.Open();
             try
@@ -312,8 +312,8 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_user", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_user));
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, iId_taiXiu));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_user", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_user));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiu", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, iId_taiXiu));
 
             m_scoMainConnection.Open();
             try

@@ -45,8 +45,8 @@ namespace GalmeVio.Classes
                                                 8, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(19)),
-                                                ((System.Byte)(0)),
+                                                19,
+                                                0,
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_lBetMoney));
@@ -56,8 +56,8 @@ namespace GalmeVio.Classes
                                                 1, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(3)),
-                                                ((System.Byte)(0)),
+                                                3,
+                                                0,
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_byId_viTriDatCuoc));
@@ -67,8 +67,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_users));
@@ -78,8 +78,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_taiXiuHK));
@@ -91,8 +91,8 @@ namespace GalmeVio.Classes
                                                 4, 
                                                 ParameterDirection.Output, 
                                                 false, 
-                                                ((System.Byte)(10)), 
-                                                ((System.Byte)(0)), 
+                                                10, 
+                                                0, 
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_iId_lichSuTaiXiu_HK));
@@ -102,8 +102,8 @@ namespace GalmeVio.Classes
                                                 8, 
                                                 ParameterDirection.Input, 
                                                 false, 
-                                                ((System.Byte)(19)),
-                                                ((System.Byte)(0)),
+                                                19,
+                                                0,
                                                 "", 
                                                 DataRowVersion.Proposed, 
                                                 m_lTienThang));
@@ -219,7 +219,7 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiuHK", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_taiXiuHK));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_taiXiuHK", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_taiXiuHK));
 
             m_scoMainConnection.Open();
             try
@@ -250,7 +250,7 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_users));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_users));
 
             m_scoMainConnection.Open();
             try
@@ -281,7 +281,7 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, ((System.Byte)(10)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_iId_users));
+            sqlCommand.Parameters.Add(new SqlParameter("@iid_users", SqlDbType.Int, 4, ParameterDirection.Input, false, 10, 0, "", DataRowVersion.Proposed, m_iId_users));
 
             m_scoMainConnection.Open();
             try

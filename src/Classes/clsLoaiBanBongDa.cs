@@ -37,7 +37,7 @@ namespace GalmeVio.Classes
 
             sqlCommand.Connection = m_scoMainConnection;
 
-            sqlCommand.Parameters.Add(new SqlParameter("@byid_loaiBanBongDa", SqlDbType.TinyInt, 1, ParameterDirection.Input, false, ((System.Byte)(3)), ((System.Byte)(0)), "", DataRowVersion.Proposed, m_byId_loaiBanBongDa));
+            sqlCommand.Parameters.Add(new SqlParameter("@byid_loaiBanBongDa", SqlDbType.TinyInt, 1, ParameterDirection.Input, false, 3, 0, "", DataRowVersion.Proposed, m_byId_loaiBanBongDa));
 
             m_scoMainConnection.Open();
             try
@@ -48,7 +48,7 @@ namespace GalmeVio.Classes
                 {
                     // id_loaiBanBongDa is cast directly with no DBNull check, so it must never be
                     // NULL.
-                    m_byId_loaiBanBongDa = (SqlByte)(System.Byte)dt.Rows[0]["id_loaiBanBongDa"];
+                    m_byId_loaiBanBongDa = (SqlByte)(byte)dt.Rows[0]["id_loaiBanBongDa"];
                     // DBNull in name or isVisible is mapped to the SqlTypes null so callers can test
                     // IsNull.
                     m_sName = (dt.Rows[0]["name"] == DBNull.Value) ? SqlString.Null :      (SqlString)(System.String)dt.Rows[0]["name"];

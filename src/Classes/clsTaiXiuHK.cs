@@ -107,7 +107,7 @@ namespace GalmeVio.Classes
                 adpData.Fill(dataTbl);
                 if (dataTbl.Rows.Count > 0)
                 {
-                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"];
                     m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
                     m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
                     m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
@@ -152,7 +152,7 @@ namespace GalmeVio.Classes
                 adpData.Fill(dataTbl);
                 if (dataTbl.Rows.Count > 0)
                 {
-                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"];
                     m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
                     m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
                     m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];
@@ -199,7 +199,7 @@ namespace GalmeVio.Classes
                 adpData.Fill(dataTbl);
                 if (dataTbl.Rows.Count > 0)
                 {
-                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"]; ;
+                    m_iId_taiXiuHK = (int)dataTbl.Rows[0]["id_taiXiuHK"];
                     m_byXiNgau1 = dataTbl.Rows[0]["xiNgau1"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau1"];
                     m_byXiNgau2 = dataTbl.Rows[0]["xiNgau2"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau2"];
                     m_byXiNgau3 = dataTbl.Rows[0]["xiNgau3"] == DBNull.Value ? SqlByte.Null : (SqlByte)(byte)dataTbl.Rows[0]["xiNgau3"];

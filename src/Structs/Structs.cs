@@ -144,12 +144,12 @@ namespace GalmeVio.Structs
     /// </summary>
     public struct strMyComboBox
     {
-        public int[] id_User;
+        public int[] id_NoiDung;
         public string[] NoiDung;
 
         public strMyComboBox(int n)
         {
-            id_User = new int[n];
+            id_NoiDung = new int[n];
             NoiDung = new string[n];
         }
     }
