@@ -159,8 +159,8 @@ namespace GalmeVio
 							using (clsUsers _cls = new clsUsers())
 							{
                                 _cls.sMobile = _sdtMoi;
-                                bool _bk = _cls.SelectOne_With_Mobile();
-                                if (_bk)
+                                bool _bDaDangKy = _cls.SelectOne_With_Mobile();
+                                if (_bDaDangKy)
                                 {
                                     ThongBao("Số điện thoại đã được đăng ký");
                                     Loading(false);
@@ -334,18 +334,18 @@ namespace GalmeVio
             {
 				using (clsChatPoker clsPoker = new clsChatPoker())
 				{
-					System.Data.DataTable dt_ChUsers = clsPoker.SelectAll_Top50();
-					m_vChatChungView.LoadData(dt_ChUsers);
-					dt_ChUsers.Dispose();
+					System.Data.DataTable dtChat = clsPoker.SelectAll_Top50();
+					m_vChatChungView.LoadData(dtChat);
+					dtChat.Dispose();
 				}
 			}
             else
             {
 				using (clsChat clsChat = new clsChat())
 				{
-					System.Data.DataTable dt_ChUsers = clsChat.SelectAll_Top50();
-					m_vChatChungView.LoadData(dt_ChUsers);
-					dt_ChUsers.Dispose();
+					System.Data.DataTable dtChat = clsChat.SelectAll_Top50();
+					m_vChatChungView.LoadData(dtChat);
+					dtChat.Dispose();
 				}
 			}
 
